@@ -1,0 +1,10 @@
+using Sce.PlayStation.Core;
+/// <summary>
+/// An empty class holding no effect data.
+/// </summary>
+public class EffectDef
+{
+	public EffectDef()
+	{
+	}
+}
