@@ -60,7 +60,7 @@ public class Camera
 		m_PosOffset.Y = 0.0f;
 
 		m_Obj = null;
-		m_Itpl_Pos = new TelvefenInterpolatePlural( TypeID.Vector2 );
+		m_Itpl_Pos = new TelvefenInterpolatePlural( TelvefenInterpolatePlural.TypeID.Vector2 );
 
 		m_ShakeTime = 0;
 		m_ShakeTimer = 0;

@@ -43,3 +43,23 @@ public class DBAnimData {
 
 
 }
+
+/// <summary>
+/// Animation IDs that the code names.
+/// </summary>
+public class DBAnimID {
+	public const int	GeneratorCrystalFloat	= 249;
+
+	public const int	Crystal_Small_Blue		= 254;
+	public const int	Crystal_Small_Green		= 255;
+	public const int	Crystal_Small_Red		= 256;
+	public const int	Crystal_Small_Yellow	= 257;
+	public const int	Crystal_Small_Purple	= 258;
+	public const int	Tree01					= 259;
+	public const int	Tree02					= 260;
+	public const int	Tree03					= 261;
+	public const int	Tree04					= 262;
+	public const int	Tree05					= 263;
+	public const int	Tree06					= 264;
+	public const int	MapObj35				= 265;
+}

@@ -176,3 +176,41 @@ public class DBObjectData
         m_BaseScale = diff.m_BaseScale;
     }
 };
+
+/// <summary>
+/// Object IDs that the code names.
+/// </summary>
+public class DBObjectID
+{
+	public const int	Npc_1					= 1;
+
+	public const int	Tree03					= 262;	// 樽
+	public const int	Tree04					= 263;	// 壺
+	public const int	Tree05					= 264;	// 木箱
+	public const int	Crystal_Small_Blue		= 265;	// サファイア
+	public const int	Crystal_Small_Green		= 266;
+	public const int	Crystal_Small_Red		= 267;	// ルビー
+	public const int	Crystal_Small_Yellow	= 268;
+	public const int	Tree06					= 269;	// 宝箱
+	public const int	Tree01					= 270;
+	public const int	Tree02					= 271;
+	public const int	Crystal_Small_Purple	= 272;
+	public const int	MapObj35				= 273;	// 溶岩
+}
+
+/// <summary>
+/// Object IDs of the items that a defeated object drops.
+/// </summary>
+public class SpriteAnimID
+{
+	public const int	Layout_DropItem_Green_Herb			= 188;
+	public const int	Layout_DropItem_Coin_Orange_Small	= 189;
+	public const int	Layout_DropItem_Coin_Orange_Mid		= 190;
+	public const int	Layout_DropItem_Coin_Orange_Big		= 191;
+	public const int	Layout_DropItem_Coin_Green			= 192;
+	public const int	Layout_DropItem_Coin_Purple			= 193;
+	public const int	Layout_DropItem_Coin_Gold			= 194;
+	public const int	Layout_DropItem_ItemCharm_Orange	= 195;
+	public const int	Layout_DropItem_ItemCharm_Green		= 196;
+	public const int	Layout_DropItem_ItemCharm_Red		= 197;
+}

@@ -44,7 +44,7 @@ public class DispObject
 	/// Creates the sprite at the origin and applies the offset. An sd_id of -1 keeps the sprite
 	/// image unassigned so it can be set later.
 	/// </summary>
-	public void onInit_Sprite( SpriteListID sl_id, int sd_id, float offset_x, float offset_y )
+	public void onInit_Sprite( SpriteListID sl_id, int sd_id, float offset_x = 0.0f, float offset_y = 0.0f )
 	{
 		m_Type = Type.Sprite;
 
@@ -54,7 +54,7 @@ public class DispObject
 		setupSprite( sd_id, offset_x, offset_y );
 	}
 	
-	public void onInit_Animation( SpriteListID sl_id, int ad_id, float offset_x, float offset_y )
+	public void onInit_Animation( SpriteListID sl_id, int ad_id, float offset_x = 0.0f, float offset_y = 0.0f )
 	{
 		m_Type = Type.Animation;
 

@@ -587,7 +587,7 @@ public class DispResult
 				}
 				// The message window gets its own 2 second wait, matching the skip delay set
 				// below.
-				win.setWaitTime(2.0f);
+				win.setWaitTime(2.0f, -1.0f);
 				win.open();
 				m_WaitTimer = 4.0f;
 				m_SkipTimer = 2.0f;
@@ -850,7 +850,7 @@ public class DispResult
 			anim_gold.setPauseFlag(true);		
 
 			//演出データ.
-			m_Effect.setPos(480.0f, 334.0f);
+			m_Effect.setPos(480.0f, 334.0f, 0.0f);
 		}
 
 		// Starting a result forces the overlay visible again even if setVisible(false) was called

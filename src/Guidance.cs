@@ -142,7 +142,7 @@ public class Guidance
 			spr.setFromSpriteDataID( 696/*Id.System_Inf_UP_ShootingKr_01*/ );
 			spr.setPos( v.x + v.w * 0.5f, (v.y + v.h * 0.5f) );
 		}
-		for( int i = 0; i < ( int )CharacterStatus.ACTION_MAX_NUM; i++ )
+		for( int i = 0; i < ( int )ActionType.Num; i++ )
 		{
 			int _iNo = i;
 
@@ -404,7 +404,7 @@ public class Guidance
 		}
 		{
 			// スキルボタン.
-			for( int i = 0; i < ( int )CharacterStatus.ACTION_MAX_NUM; i++ )
+			for( int i = 0; i < ( int )ActionType.Num; i++ )
 			{
 				float alphaM = 1.0f;
 				Sce.PlayStation.Core.Vector4 color;
@@ -644,7 +644,7 @@ public class Guidance
 	public void setupOperate()
 	{
 		bool bTouchPanel = ConfigData.m_OperateType == OperateType.TouchPanel;
-		for( int i = 0; i < ( int )CharacterStatus.ACTION_MAX_NUM; i++ )
+		for( int i = 0; i < ( int )ActionType.Num; i++ )
 		{
 			int charpatternIndex = i;
 

@@ -535,10 +535,10 @@ public class Map
 				switch(point.m_No)
 				{
 					case	0:
-							obj	=	(Object_Generator)ObjectMan.getInstance().addObject(ObjectID.Generator, obj_id_no1, 1000, 0.0f);
+							obj	=	(Object_Generator)ObjectMan.getInstance().addObject(ObjectType.Generator, obj_id_no1, 1000, 0.0f);
 							break;
 					case	1:
-							obj	=	(Object_Generator)ObjectMan.getInstance().addObject(ObjectID.Generator, obj_id_no2, 1000, 0.0f);
+							obj	=	(Object_Generator)ObjectMan.getInstance().addObject(ObjectType.Generator, obj_id_no2, 1000, 0.0f);
 							break;
 				}
 
@@ -665,7 +665,7 @@ public class Map
 				// オブジェクト生成
 
 				Object_MapObject	obj;
-				obj	=	(Object_MapObject)ObjectMan.getInstance().addObject(ObjectID.MapObject, obj_id, 1000, proc_time);
+				obj	=	(Object_MapObject)ObjectMan.getInstance().addObject(ObjectType.MapObject, obj_id, 1000, proc_time);
 				// No null check, unlike the generator and effect paths; this assumes addObject
 				// always succeeds for map objects.
 				obj.setPos(pos.X, pos.Y);

@@ -25,11 +25,11 @@ public class NumberObject{
 		switch(type){
 		// The offset from each colour's 000 sprite assumes the digit sprites of that colour are
 		// laid out in order from 0 to 9.
-		case Type.Damage_White:		number_sprite_id = (int)SpriteData.Number_White000 + val;break;
-		case Type.Damage_Red:		number_sprite_id = (int)SpriteData.Number_Red000 + val;break;
-		case Type.Damage_Purple:	number_sprite_id = (int)SpriteData.Number_Purple000 + val;break;
-		case Type.Recovery_Green:	number_sprite_id = (int)SpriteData.Number_Green000 + val;break;
-		case Type.Recovery_Blue:	number_sprite_id = (int)SpriteData.Number_Blue000 + val;break;
+		case Type.Damage_White:		number_sprite_id = SpriteDataID.Value_L_White_0 + val;break;
+		case Type.Damage_Red:		number_sprite_id = SpriteDataID.Value_L_Red_0 + val;break;
+		case Type.Damage_Purple:	number_sprite_id = SpriteDataID.Value_L_Purple_0 + val;break;
+		case Type.Recovery_Green:	number_sprite_id = SpriteDataID.Value_L_Green_0 + val;break;
+		case Type.Recovery_Blue:	number_sprite_id = SpriteDataID.Value_L_Blue_0 + val;break;
 		}
 		m_Spr.onInitFromSpriteDataID(number_sprite_id);
 		

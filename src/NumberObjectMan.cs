@@ -108,7 +108,7 @@ public class NumberObjectMan{
 		}
 	}
 	
-	public void addNumber(float x, float y, float z, NumberObject.Type type, int val, float delay, bool bRandomPos){
+	public void addNumber(float x, float y, float z, NumberObject.Type type, int val, float delay = 0.0f, bool bRandomPos = false){
 		int num_keta = 0;
 		int temp = val;
 		// Counts digits; values of 9 or less, including 0 and negative values, count as one digit.

@@ -759,7 +759,7 @@ public class ObjectBase : TelvefenReferenceCounter
 		m_AnimStatePrev = m_AnimState;
 	}
 
-	protected void setAnimState(AnimState state, bool bLoop)
+	protected void setAnimState(AnimState state, bool bLoop = true)
 	{
 		m_AnimState = state;
 		m_bAnimLoop = bLoop;
@@ -1539,8 +1539,8 @@ public class ObjectBase : TelvefenReferenceCounter
 				switch (getObjectType())
 				{
 				case ObjectType.Enemy:
-				case ObjectType.Boss:
-				case ObjectType.EnemyEgg:
+				case ObjectType.Npc:
+				case ObjectType.Generator:
 				{
 					TelvefenSoundMan.playSe(SeID.enemy_destroy_01, m_Pos, 0.75f);
 					break;
@@ -1561,7 +1561,7 @@ public class ObjectBase : TelvefenReferenceCounter
 				eff.setPosOffset(0.0f, 0.0f, m_ObjData.m_BaseHeight);
 				eff.setRideObject(this);
 			}
-			TelvefenSoundMan.playSe(SeID.damage_slow, m_Pos);
+			TelvefenSoundMan.playSe(SeID.damage_slow, m_Pos, 1.0f);
 		}
 		if (dmg_data.isAdditionAbnormalStatusNew(AbnormalStatusType.Poison))
 		{
@@ -1734,7 +1734,7 @@ public class ObjectBase : TelvefenReferenceCounter
 			&& PlayData.isDropItem(8, true)
 			)
 		{
-			oMan.dropItemMap(m_Pos, erase_time, true);
+			oMan.dropItemMap(m_Pos, erase_time, true, 0);
 			bDropItem = true;
 		}
 

@@ -588,12 +588,12 @@ public class ObjectMan
 		return null;
 	}
 
-	public ObjectBase getNearObject(int type, ObjectBase obj, float angle, float distance, uint colChkBit)
+	public ObjectBase getNearObject(int type, ObjectBase obj, float angle, float distance, uint colChkBit = MapCheckBit.Both)
 	{
 		return this.getNearObject(type, -1, obj, angle, distance, colChkBit);
 	}
 
-	public ObjectBase getNearObject(int type1, int type2, ObjectBase obj, float angle, float distance, uint colChkBit)
+	public ObjectBase getNearObject(int type1, int type2, ObjectBase obj, float angle, float distance, uint colChkBit = MapCheckBit.Both)
 	{
 		DBObjectData objectData = obj.getObjectData();
 		return this.getNearObject(type1, type2, obj, obj.getPos(), obj.getDirVector(), angle, distance, FMath.Max((float)objectData.m_ColMapW, (float)objectData.m_ColMapH), colChkBit);
@@ -610,7 +610,7 @@ public class ObjectMan
 	/// stay squared; num3 shrinks to each hit so later objects must be at least as close. Example:
 	/// distance 10 gives a limit of 100.
 	/// </summary>
-	public ObjectBase getNearObject(int type1, int type2, ObjectBase obj, Vector3 pos, Vector3 dir, float angle, float distance, float col_size, uint colChkBit)
+	public ObjectBase getNearObject(int type1, int type2, ObjectBase obj, Vector3 pos, Vector3 dir, float angle, float distance, float col_size, uint colChkBit = MapCheckBit.Both)
 	{
 		Map instance = Map.getInstance();
 		ObjectBase result;
@@ -714,7 +714,7 @@ public class ObjectMan
 		return result;
 	}
 
-	public ObjectArray getNearObjectsAllay(int type, ObjectBase obj, float distance, uint colChkBit)
+	public ObjectArray getNearObjectsAllay(int type, ObjectBase obj, float distance, uint colChkBit = MapCheckBit.Both)
 	{
 		DBObjectData objectData = obj.getObjectData();
 		return this.getNearObjectsAllay(type, -1, obj, obj.getPos(), distance, FMath.Max((float)objectData.m_ColMapW, (float)objectData.m_ColMapH), colChkBit);

@@ -1,11 +1,14 @@
 using System;
 using Sce.PlayStation.Core;
-using Ttt;
 /**
  * @Brief	OEnemy
  */
 public class Object_Enemy : Object_Character
 {
+	// マップチップ1つ分のサイズ
+	private const float Width	= MapDef.CHIP_SIZE * MapDef.BASE_SCALE;
+	private const float Height	= MapDef.CHIP_SIZE * MapDef.BASE_SCALE;
+
 #region	// プロパティ
 
 	/// 攻撃テーブルの数
@@ -307,7 +310,7 @@ public class Object_Enemy : Object_Character
 		// 初期化
 		// *******************************************************
 		// 敵フォースをセット
-		setObjectForce(Force.Enemy);
+		setObjectForce(ObjectForce.ENEMY);
 
 		// 攻撃データセット
 		m_ObjAtkData.m_Attack		= m_ObjData.m_Attack_Main;		/* 攻撃力 */
@@ -963,58 +966,58 @@ public class Object_Enemy : Object_Character
 		case 203:
 		case 204:
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 109;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 111;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 112;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 110;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 109;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 111;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 112;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 110;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 109;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 111;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 112;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 110;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 109;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 111;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 112;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 110;	// (右)
 			break;
 
 		case 200:	// スライムG
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 117;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 119;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 120;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 118;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 117;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 119;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 120;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 118;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 121;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 123;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 122;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 124;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 121;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 123;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 122;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 124;	// (右)
 			break;
 
 		case 201:	// スライムR
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 125;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 127;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 128;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 126;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 125;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 127;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 128;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 126;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 129;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 131;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 130;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 132;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 129;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 131;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 130;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 132;	// (右)
 			break;
 
 		case 202:	// スライムB
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 133;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 135;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 136;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 134;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 133;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 135;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 136;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 134;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 137;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 139;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 138;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 140;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 137;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 139;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 138;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 140;	// (右)
 			break;
 
 		// ***************
@@ -1023,16 +1026,16 @@ public class Object_Enemy : Object_Character
 		case 205:
 		case 206:
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 141;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 143;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 144;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 142;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 141;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 143;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 144;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 142;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 141;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 143;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 144;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 142;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 141;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 143;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 144;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 142;	// (右)
 			break;
 		
 		// ***************
@@ -1040,58 +1043,58 @@ public class Object_Enemy : Object_Character
 		// ***************
 		case 207:	// コボルト１
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 149;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 151;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 152;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 150;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 149;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 151;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 152;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 150;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 153;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 155;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 154;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 156;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 153;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 155;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 154;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 156;	// (右)
 			break;
 
 		case 208:	// コボルト２
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 157;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 159;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 160;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 158;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 157;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 159;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 160;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 158;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 161;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 163;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 162;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 164;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 161;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 163;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 162;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 164;	// (右)
 			break;
 
 		case 209:	// コボルト３
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 165;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 167;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 168;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 166;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 165;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 167;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 168;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 166;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 169;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 171;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 170;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 172;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 169;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 171;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 170;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 172;	// (右)
 			break;
 			
 		case 210:	// コボルト４
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 173;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 175;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 176;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 174;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 173;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 175;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 176;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 174;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 177;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 179;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 178;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 180;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 177;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 179;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 178;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 180;	// (右)
 			break;
 
 		// ******************
@@ -1099,143 +1102,143 @@ public class Object_Enemy : Object_Character
 		// ******************
 		case 211:	// ゴーレム１
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 181;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 183;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 184;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 182;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 181;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 183;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 184;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 182;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 185;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 187;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 188;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 186;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 185;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 187;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 188;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 186;	// (右)
 
 			// 落下
-			data_2.m_AnimID[(int)Dir.Down]	= 189;	// (下)
-			data_2.m_AnimID[(int)Dir.Up]	= 191;	// (上)
-			data_2.m_AnimID[(int)Dir.Left]	= 192;	// (左)
-			data_2.m_AnimID[(int)Dir.Right]	= 190;	// (右)
+			data_2.m_AnimID[(int)CharaDir.Down]	= 189;	// (下)
+			data_2.m_AnimID[(int)CharaDir.Up]	= 191;	// (上)
+			data_2.m_AnimID[(int)CharaDir.Left]	= 192;	// (左)
+			data_2.m_AnimID[(int)CharaDir.Right]	= 190;	// (右)
 			break;
 
 		case 212:	// ゴーレム２
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 193;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 195;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 196;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 194;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 193;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 195;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 196;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 194;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 197;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 199;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 200;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 198;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 197;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 199;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 200;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 198;	// (右)
 
 			// 落下
-			data_2.m_AnimID[(int)Dir.Down]	= 201;	// (下)
-			data_2.m_AnimID[(int)Dir.Up]	= 203;	// (上)
-			data_2.m_AnimID[(int)Dir.Left]	= 204;	// (左)
-			data_2.m_AnimID[(int)Dir.Right]	= 202;	// (右)
+			data_2.m_AnimID[(int)CharaDir.Down]	= 201;	// (下)
+			data_2.m_AnimID[(int)CharaDir.Up]	= 203;	// (上)
+			data_2.m_AnimID[(int)CharaDir.Left]	= 204;	// (左)
+			data_2.m_AnimID[(int)CharaDir.Right]	= 202;	// (右)
 			break;
 
 		case 213:	// ゴーレム３
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 205;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 207;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 208;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 206;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 205;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 207;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 208;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 206;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 209;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 211;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 212;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 210;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 209;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 211;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 212;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 210;	// (右)
 
 			// 落下
-			data_2.m_AnimID[(int)Dir.Down]	= 213;	// (下)
-			data_2.m_AnimID[(int)Dir.Up]	= 215;	// (上)
-			data_2.m_AnimID[(int)Dir.Left]	= 216;	// (左)
-			data_2.m_AnimID[(int)Dir.Right]	= 214;	// (右)
+			data_2.m_AnimID[(int)CharaDir.Down]	= 213;	// (下)
+			data_2.m_AnimID[(int)CharaDir.Up]	= 215;	// (上)
+			data_2.m_AnimID[(int)CharaDir.Left]	= 216;	// (左)
+			data_2.m_AnimID[(int)CharaDir.Right]	= 214;	// (右)
 			break;
 
 		case 214:	// ゴーレム４
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 217;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 219;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 220;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 218;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 217;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 219;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 220;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 218;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 221;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 223;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 224;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 222;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 221;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 223;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 224;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 222;	// (右)
 
 			// 落下
-			data_2.m_AnimID[(int)Dir.Down]	= 225;	// (下)
-			data_2.m_AnimID[(int)Dir.Up]	= 227;	// (上)
-			data_2.m_AnimID[(int)Dir.Left]	= 228;	// (左)
-			data_2.m_AnimID[(int)Dir.Right]	= 226;	// (右)
+			data_2.m_AnimID[(int)CharaDir.Down]	= 225;	// (下)
+			data_2.m_AnimID[(int)CharaDir.Up]	= 227;	// (上)
+			data_2.m_AnimID[(int)CharaDir.Left]	= 228;	// (左)
+			data_2.m_AnimID[(int)CharaDir.Right]	= 226;	// (右)
 			break;
 
 		case 215:	// グレーゴーレム
 		case 216:	// キング
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 229;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 231;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 232;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 230;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 229;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 231;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 232;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 230;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 233;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 235;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 236;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 234;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 233;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 235;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 236;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 234;	// (右)
 
 			// 落下
-			data_2.m_AnimID[(int)Dir.Down]	= 237;	// (下)
-			data_2.m_AnimID[(int)Dir.Up]	= 239;	// (上)
-			data_2.m_AnimID[(int)Dir.Left]	= 240;	// (左)
-			data_2.m_AnimID[(int)Dir.Right]	= 238;	// (右)
+			data_2.m_AnimID[(int)CharaDir.Down]	= 237;	// (下)
+			data_2.m_AnimID[(int)CharaDir.Up]	= 239;	// (上)
+			data_2.m_AnimID[(int)CharaDir.Left]	= 240;	// (左)
+			data_2.m_AnimID[(int)CharaDir.Right]	= 238;	// (右)
 			break;
 
 		case 217:	// ナイトゴーレム
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 205;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 207;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 208;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 206;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 205;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 207;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 208;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 206;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 209;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 211;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 212;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 210;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 209;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 211;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 212;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 210;	// (右)
 
 			// 落下
-			data_2.m_AnimID[(int)Dir.Down]	= 213;	// (下)
-			data_2.m_AnimID[(int)Dir.Up]	= 215;	// (上)
-			data_2.m_AnimID[(int)Dir.Left]	= 216;	// (左)
-			data_2.m_AnimID[(int)Dir.Right]	= 214;	// (右)
+			data_2.m_AnimID[(int)CharaDir.Down]	= 213;	// (下)
+			data_2.m_AnimID[(int)CharaDir.Up]	= 215;	// (上)
+			data_2.m_AnimID[(int)CharaDir.Left]	= 216;	// (左)
+			data_2.m_AnimID[(int)CharaDir.Right]	= 214;	// (右)
 			break;
 
 		case 218:	// ナイトキング
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 217;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 219;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 220;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 218;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 217;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 219;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 220;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 218;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 221;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 223;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 224;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 222;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 221;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 223;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 224;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 222;	// (右)
 
 			// 落下
-			data_2.m_AnimID[(int)Dir.Down]	= 225;	// (下)
-			data_2.m_AnimID[(int)Dir.Up]	= 227;	// (上)
-			data_2.m_AnimID[(int)Dir.Left]	= 228;	// (左)
-			data_2.m_AnimID[(int)Dir.Right]	= 226;	// (右)
+			data_2.m_AnimID[(int)CharaDir.Down]	= 225;	// (下)
+			data_2.m_AnimID[(int)CharaDir.Up]	= 227;	// (上)
+			data_2.m_AnimID[(int)CharaDir.Left]	= 228;	// (左)
+			data_2.m_AnimID[(int)CharaDir.Right]	= 226;	// (右)
 			break;
 
 		// ******************
@@ -1246,16 +1249,16 @@ public class Object_Enemy : Object_Character
 		case 221:	// アークEX
 		case 222:	// ラスボス
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 241;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 243;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 242;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 244;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 241;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 243;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 242;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 244;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 245;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 247;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 246;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 248;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 245;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 247;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 246;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 248;	// (右)
 			break;
 
 		// ***************
@@ -1263,58 +1266,58 @@ public class Object_Enemy : Object_Character
 		// ***************
 		case 258:
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 250;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 250;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 250;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 250;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 250;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 250;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 250;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 250;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 250;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 250;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 250;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 250;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 250;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 250;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 250;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 250;	// (右)
 			break;
 
 		case 259:
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 251;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 251;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 251;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 251;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 251;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 251;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 251;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 251;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 251;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 251;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 251;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 251;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 251;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 251;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 251;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 251;	// (右)
 			break;
 
 		case 260:
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 252;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 252;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 252;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 252;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 252;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 252;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 252;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 252;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 251;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 251;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 251;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 251;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 251;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 251;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 251;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 251;	// (右)
 			break;
 
 		case 261:
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 253;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 253;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 253;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 253;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 253;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 253;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 253;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 253;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 253;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 253;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 253;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 253;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 253;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 253;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 253;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 253;	// (右)
 			break;
 
 		// *******************
@@ -1324,16 +1327,16 @@ public class Object_Enemy : Object_Character
 		case 224:
 		case 225:	// 強スライム
 			// 待機
-			data_0.m_AnimID[(int)Dir.Down]	= 109;	// (下)
-			data_0.m_AnimID[(int)Dir.Up]	= 111;	// (上)
-			data_0.m_AnimID[(int)Dir.Left]	= 112;	// (左)
-			data_0.m_AnimID[(int)Dir.Right]	= 110;	// (右)
+			data_0.m_AnimID[(int)CharaDir.Down]	= 109;	// (下)
+			data_0.m_AnimID[(int)CharaDir.Up]	= 111;	// (上)
+			data_0.m_AnimID[(int)CharaDir.Left]	= 112;	// (左)
+			data_0.m_AnimID[(int)CharaDir.Right]	= 110;	// (右)
 
 			// 死亡
-			data_1.m_AnimID[(int)Dir.Down]	= 109;	// (下)
-			data_1.m_AnimID[(int)Dir.Up]	= 111;	// (上)
-			data_1.m_AnimID[(int)Dir.Left]	= 112;	// (左)
-			data_1.m_AnimID[(int)Dir.Right]	= 110;	// (右)
+			data_1.m_AnimID[(int)CharaDir.Down]	= 109;	// (下)
+			data_1.m_AnimID[(int)CharaDir.Up]	= 111;	// (上)
+			data_1.m_AnimID[(int)CharaDir.Left]	= 112;	// (左)
+			data_1.m_AnimID[(int)CharaDir.Right]	= 110;	// (右)
 			break;
 
 	}
@@ -2222,7 +2225,7 @@ public class Object_Enemy : Object_Character
 			// If a wall or object blocks the line to the target, the target is dropped, so enemies
 			// do not chase through scenery.
 			Vector3	atkpos1	= TelvefenWork.Vector3.work1;
-			if (Map.getInstance().checkThroughCollision(out atkpos1, m_Pos, m_Target.getPos(), 1.0f, (uint)(Map.ColType.wall|Map.ColType.@object)))
+			if (Map.getInstance().checkThroughCollision(out atkpos1, m_Pos, m_Target.getPos(), 1.0f, (uint)(MapCheckBit.Both|MapCheckBit.Ground)))
 			{
 				// ターゲットは見つからなかったことにする
 				setTarget(null);
@@ -2475,7 +2478,7 @@ public class Object_Enemy : Object_Character
 										int	slime_num_limit	= (int)PlayData.getDifficultyType() == (int)DifficultyType.Normal ? 8 : 10;
 
 										ObjectMan	om		= ObjectMan.getInstance();
-										if (om.getObjectNum(Force.Enemy) < slime_num_limit)
+										if (om.getObjectNum(ObjectType.Enemy) < slime_num_limit)
 										{
 											// 最初は全員(１つ)
 											if (m_ObjectID != 205)
@@ -4795,7 +4798,7 @@ public class Object_Enemy : Object_Character
 					{
 						// 周囲のリザードマン達に伝令を送る
 						ObjectMan	om	= ObjectMan.getInstance();
-						ObjectArray	oa	= om.getNearObjectsAllay(Force.Enemy, (ObjectBase)this, rng);
+						ObjectArray	oa	= om.getNearObjectsAllay(ObjectType.Enemy, (ObjectBase)this, rng);
 
 						for(int i = 0; i < oa.getNum(); i++)
 						{
@@ -5869,7 +5872,7 @@ public class Object_Enemy : Object_Character
 					cpos.Y		= m_Pos.Y + (ahc.Y * atk_rng);
 					cpos.Z		= 0;
 					// The wave stops at the first wall; otherwise it runs the full 1000 units.
-					if (Map.getInstance().checkThroughCollision(out pos, bpos, cpos, 1.0f, (uint)Map.ColType.all))
+					if (Map.getInstance().checkThroughCollision(out pos, bpos, cpos, 1.0f, (uint)(MapCheckBit.Both|MapCheckBit.Ground)))
 					{
 						// 間に壁があった場合は、計算結果で求まった座標
 						pos.X	= pos.X;
@@ -6105,7 +6108,7 @@ public class Object_Enemy : Object_Character
 	void procForceLink()
 	{
 		// Every enemy receives the event. Only those without a target react to it.
-		ObjectMan.getInstance().sendEvent((int)Force.Enemy, ObjectEventID.ForceLink, this);
+		ObjectMan.getInstance().sendEvent((int)ObjectType.Enemy, ObjectEventID.ForceLink, this);
 	}
 	
 	/**
@@ -6154,7 +6157,7 @@ public class Object_Enemy : Object_Character
 		ObjectMan	om	= ObjectMan.getInstance();
 
 		// 近くに判定のあるオブジェクトを探す
-		ObjectBase ob	= om.getNearObject(Force.Player, (ObjectBase)this, m_LogicSearchAngle, m_LogicSearchDistance);
+		ObjectBase ob	= om.getNearObject(ObjectType.Player, (ObjectBase)this, m_LogicSearchAngle, m_LogicSearchDistance);
 
 		// ターゲットオブジェクトセット
 		if (ob != null)
@@ -6245,7 +6248,7 @@ public class Object_Enemy : Object_Character
 			// 敵コモン（デーモンの炎エフェクト）
 			case RefObjID.Effect_EnemyCommon:
 				ob	= getReferenceObject(ro_id);
-				ob.end();
+				ob.end(EndType.None);
 				break;
 
 			default:
@@ -6453,8 +6456,8 @@ public class Object_Enemy : Object_Character
 			cpos.Z	= 0;
 
 			// 生成
-			Object_Enemy	oe	= (Object_Enemy)ObjectMan.getInstance().addObject(Force.Enemy, id, 1000, delay);
-			oe.setObjectForce(Force.Enemy);
+			Object_Enemy	oe	= (Object_Enemy)ObjectMan.getInstance().addObject(ObjectType.Enemy, id, 1000, delay);
+			oe.setObjectForce(ObjectForce.ENEMY);
 			oe.setObjectSubType(ObjectSubType.Crystal);
 			oe.setPos(cpos);
 

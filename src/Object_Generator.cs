@@ -12,7 +12,7 @@ public class Object_Generator : Object_Character{
 	}
 	
 	public Object_Generator()
-	:base((int)Object_Character.Type.Object){
+	:base((int)ObjectType.Generator){
 		m_GenObjData = new GenerateObjectData[16];
 		for(int key = 0 ; key < m_GenObjData.Length ; key++){
 			m_GenObjData[key] = new GenerateObjectData();
@@ -141,7 +141,7 @@ public class Object_Generator : Object_Character{
 			}
 		}
 
-		setObjectForce((int)ForceID.Enemy);
+		setObjectForce(ObjectForce.ENEMY);
 		
 		m_ObjAtkData.m_Attack = m_ObjData.m_Attack_Main;
 		m_ObjAtkData.setBlowParam(10.0f, 4.0f, 0.0f);
@@ -250,12 +250,12 @@ public class Object_Generator : Object_Character{
 		case 256:
 		case 257:
 		
-			AnimSet.Data data = m_AnimSet.m_Data[(int)AnimID.Default];
+			AnimSet.Data data = m_AnimSet.m_Data[(int)AnimState.Wait];
 			
-			data.m_AnimID[(int)AnimDirID.Left] = (short)DBParam.AnimData.GeneratorCrystalFloat;
-			data.m_AnimID[(int)AnimDirID.Right] = (short)DBParam.AnimData.GeneratorCrystalFloat;
-			data.m_AnimID[(int)AnimDirID.Up] = (short)DBParam.AnimData.GeneratorCrystalFloat;
-			data.m_AnimID[(int)AnimDirID.Down] = (short)DBParam.AnimData.GeneratorCrystalFloat;
+			data.m_AnimID[(int)CharaDir.Left] = (short)DBAnimID.GeneratorCrystalFloat;
+			data.m_AnimID[(int)CharaDir.Right] = (short)DBAnimID.GeneratorCrystalFloat;
+			data.m_AnimID[(int)CharaDir.Up] = (short)DBAnimID.GeneratorCrystalFloat;
+			data.m_AnimID[(int)CharaDir.Down] = (short)DBAnimID.GeneratorCrystalFloat;
 			
 			break;
 		
@@ -316,7 +316,7 @@ public class Object_Generator : Object_Character{
 			m_GenerateTimer -= update_time;
 			if(m_GenerateTimer <= 0.0f){
 				//ê∂ê¨ëŒè€îªíË
-				int gen_num = om.getObjectNumFromObjectSubID((int)ObjectBase.ObjectType.Object, getSerialNo());
+				int gen_num = om.getObjectNumFromObjectSubID((int)ObjectType.Enemy, getSerialNo());
 				if(m_bGenerateWait == true){
 					// After hitting the cap, spawning waits until the child count drops below the
 					// cap again, checking once a second, then starts a normal random interval.
@@ -358,7 +358,7 @@ public class Object_Generator : Object_Character{
 							pos.X += m_Pos.X;
 							pos.Y += m_Pos.Y;
 							
-							ObjectBase obj = om.addObject((int)ObjectBase.ObjectType.Object, (int)gen_obj_id, 1000, 0.0f);
+							ObjectBase obj = om.addObject((int)ObjectType.Enemy, (int)gen_obj_id, 1000, 0.0f);
 							if(obj != null){
 								obj.setPos(pos.X, pos.Y);
 								obj.setSubID(getSerialNo());

@@ -92,7 +92,7 @@ public class Object_MapObject : ObjectBase
 			case DBObjectID.Crystal_Small_Green:
 			case DBObjectID.Tree01:
 			case DBObjectID.Tree02: {
-				obj_man.dropItemSimple(m_Pos, SpriteDataID.effect_item_mp_small, ItemID.Invalid, 0);
+				obj_man.dropItemSimple(m_Pos, SpriteAnimID.Layout_DropItem_ItemCharm_Orange, ItemID.Invalid, 0, false);
 			}	break;
 			case DBObjectID.Tree03:
 			case DBObjectID.Tree04:

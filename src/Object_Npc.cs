@@ -7,8 +7,21 @@ using Sce.PlayStation.Core.Graphics;
 /// </summary>
 public class Object_Npc : Object_Character
 {
+    /// <summary>
+    /// Animation IDs of NPC 1; the left-facing ones share the horizontal animation.
+    /// </summary>
+    private enum AnimID_Npc1
+    {
+        INT_Move_Down = 10,
+        INT_Move_Up,
+        INT_Move_Horizontal,
+        INT_Special_Down = 14,
+        INT_Special_Up,
+        INT_Special_Horizontal,
+    }
+
     public Object_Npc()
-        : base(ObjectControllerBase.DrawType.Character)
+        : base(ObjectType.Npc)
     {
     }
     
@@ -23,7 +36,7 @@ public class Object_Npc : Object_Character
         // of state.
         m_State = Object_Character.State.Invalid;
 
-        setObjectForce((int)ObjectForceID.DIVINE);
+        setObjectForce(ObjectForce.NONE);
 
         /// 初期状態
         changeState(State.Appear);
@@ -118,21 +131,21 @@ public class Object_Npc : Object_Character
     /// </summary>
     protected override void setAnimSet()
     {
-        AnimSet.Data anim_set_move = m_AnimSet.m_Data[(int)AnimSet.State.Move];
-        AnimSet.Data anim_set_special = m_AnimSet.m_Data[(int)AnimSet.State.Special];
+        AnimSet.Data anim_set_move = m_AnimSet.m_Data[(int)AnimState.Walk];
+        AnimSet.Data anim_set_special = m_AnimSet.m_Data[(int)AnimState.Attack];
         switch(m_ObjectID)
         {
-        case (int)ObjectID.Npc_1:
-            anim_set_move.m_AnimID[(int)Object_Character.Dir.Right] = (int)AnimID_Npc1.INT_Move_Horizontal;
+        case DBObjectID.Npc_1:
+            anim_set_move.m_AnimID[(int)CharaDir.Right] = (int)AnimID_Npc1.INT_Move_Horizontal;
             // The left-facing animations use plain numbers where the other directions use enum
             // values.
-            anim_set_move.m_AnimID[(int)Object_Character.Dir.Left] = 12;
-            anim_set_move.m_AnimID[(int)Object_Character.Dir.Up] = (int)AnimID_Npc1.INT_Move_Up;
-            anim_set_move.m_AnimID[(int)Object_Character.Dir.Down] = (int)AnimID_Npc1.INT_Move_Down;
-            anim_set_special.m_AnimID[(int)Object_Character.Dir.Right] = (int)AnimID_Npc1.INT_Special_Horizontal;
-            anim_set_special.m_AnimID[(int)Object_Character.Dir.Left] = 16;
-            anim_set_special.m_AnimID[(int)Object_Character.Dir.Up] = (int)AnimID_Npc1.INT_Special_Up;
-            anim_set_special.m_AnimID[(int)Object_Character.Dir.Down] = (int)AnimID_Npc1.INT_Special_Down;
+            anim_set_move.m_AnimID[(int)CharaDir.Left] = 12;
+            anim_set_move.m_AnimID[(int)CharaDir.Up] = (int)AnimID_Npc1.INT_Move_Up;
+            anim_set_move.m_AnimID[(int)CharaDir.Down] = (int)AnimID_Npc1.INT_Move_Down;
+            anim_set_special.m_AnimID[(int)CharaDir.Right] = (int)AnimID_Npc1.INT_Special_Horizontal;
+            anim_set_special.m_AnimID[(int)CharaDir.Left] = 16;
+            anim_set_special.m_AnimID[(int)CharaDir.Up] = (int)AnimID_Npc1.INT_Special_Up;
+            anim_set_special.m_AnimID[(int)CharaDir.Down] = (int)AnimID_Npc1.INT_Special_Down;
             break;
         }
     }

@@ -685,7 +685,7 @@ public class Object_Player : Object_Character
 			Vector3 pos;
 			Map.getInstance().getPlayerStartPos(out pos);
 			setPos(pos);
-			setCharaDir(CharaDir.Down, bForce: true);
+			setCharaDir(CharaDir.Down, bSetOpt: true);
 			Camera.getInstance().resetPos();
 			changeMode(Mode.Game);
 			break;
@@ -722,7 +722,7 @@ public class Object_Player : Object_Character
 			setScale(1f);
 			setAlpha(1f);
 			setVisible(bVisible: true);
-			setCharaDir(CharaDir.Down, bForce: true);
+			setCharaDir(CharaDir.Down, bSetOpt: true);
 			break;
 		case ObjectEventID.ChangeAnimState:
 		{
@@ -1630,7 +1630,7 @@ public class Object_Player : Object_Character
 			// increment.
 			if (!bFirst && chargeLevel != chargeLevel2)
 			{
-				EffectID obj_id = EffectID.ChargeLv_1 + (int)chargeLevel;
+				EffectID obj_id = EffectID.Charge_Lv1 + (int)chargeLevel;
 				referenceObject = ObjectMan.getInstance().addEffect(obj_id, 1000, 0f);
 				if (referenceObject != null)
 				{
@@ -1861,10 +1861,10 @@ public class Object_Player : Object_Character
 					ObjectArray objectArrayFromObjectSubType = instance.getObjectArrayFromObjectSubType(5, object_subType);
 					for (int i = 0; i < objectArrayFromObjectSubType.getNum(); i++)
 					{
-						objectArrayFromObjectSubType.getObject(i).end();
+						objectArrayFromObjectSubType.getObject(i).end(EndType.None);
 					}
 				}
-				Object_Bullet object_Bullet = createBullet_Simple(obj_id, m_Pos.X + randX, m_Pos.Y + randY, m_Pos.Z + m_ObjData.m_BaseHeight, object_subType, angle);
+				Object_Bullet object_Bullet = createBullet_Simple(obj_id, m_Pos.X + randX, m_Pos.Y + randY, m_Pos.Z + m_ObjData.m_BaseHeight, object_subType, angle, 0f);
 				object_Bullet.setAttackValue(playerStatusData.getAttack(), skillRate, playerStatusData.m_DamageRandomRate);
 				if (m_Target != null)
 				{
@@ -1872,7 +1872,7 @@ public class Object_Player : Object_Character
 				}
 				// Without a target, straight shots get a target point half their travel distance
 				// ahead in the facing direction.
-				if (m_Target == null && (skillIDFromActionType == SkillID.Normal || skillIDFromActionType == SkillID.MagicRay_Lv2 || skillIDFromActionType == SkillID.MagicRay_Lv3))
+				if (m_Target == null && (skillIDFromActionType == SkillID.MagicRay_Lv1 || skillIDFromActionType == SkillID.MagicRay_Lv2 || skillIDFromActionType == SkillID.MagicRay_Lv3))
 				{
 					Vector2 dirVec = TelvefenWork.Vector2.work1;
 					Vector3 targetPos = TelvefenWork.Vector3.work1;
@@ -1944,7 +1944,7 @@ public class Object_Player : Object_Character
 		goalPos.Z = 0f;
 		// The wall line stops at the first map collision, so walls never spawn past a blocking
 		// tile.
-		if (Map.getInstance().checkThroughCollision(out hitPos, startPos, goalPos))
+		if (Map.getInstance().checkThroughCollision(out hitPos, startPos, goalPos, 1.0f, MapCheckBit.Both|MapCheckBit.Ground))
 		{
 			endPos.X = hitPos.X;
 			endPos.Y = hitPos.Y;
@@ -2181,7 +2181,7 @@ public class Object_Player : Object_Character
 					if (satelliteData.m_WaitTime < 0f)
 					{
 						PlayerStatusData playerStatusData = PlayData.getPlayerStatusData();
-						Object_Bullet object_Bullet = createBullet_Simple(skillData.m_ObjectID, pos.X, pos.Y, pos.Z, ObjectSubType.Invalid, satelliteData.m_Angle);
+						Object_Bullet object_Bullet = createBullet_Simple(skillData.m_ObjectID, pos.X, pos.Y, pos.Z, ObjectSubType.Invalid, satelliteData.m_Angle, 0f);
 						object_Bullet.setAttackValue(playerStatusData.getAttack(), satelliteData.m_SkillRate, playerStatusData.m_DamageRandomRate);
 						satelliteData.m_WaitTime = 0f;
 						bEnd = true;

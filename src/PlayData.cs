@@ -1018,7 +1018,7 @@ public class PlayData
 		return true;
 	}
 
-	public static bool isUsableSkillFromActionType( ActionType act_type, bool bCheckMp )
+	public static bool isUsableSkillFromActionType( ActionType act_type, bool bCheckMp = true )
 	{
 		ActionGrade act_grade = getActionGradeFromActionType( act_type );
 		return ( act_grade != ActionGrade.Invalid && isUsableSkillFromActionGrade( act_grade, bCheckMp ) );

@@ -421,7 +421,7 @@ public class SaveData
 		// switched to EnableBoot and clearVer120 runs; this happens only on a successful load.
 		if(	(res == Result.Success)&&
 			PlayData.isClearedStage(StageID.EX1, DifficultyType.Hard)&&
-			(PlayData.getEventVariable(EventVariableID.SP1Begin)==EventVariableValue.Off))
+			(PlayData.getEventVariable(EventVariableID.SP1Begin)==EventVariableValue.None))
 		{
 			PlayData.setEventVariable(EventVariableID.SP1Begin, EventVariableValue.EnableBoot);
 			PlayData.clearVer120();

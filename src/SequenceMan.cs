@@ -85,8 +85,8 @@ public class SequenceMan : TelvefenTask
 		m_ScriptEngine.onExit();
 
 		TelvefenSoundMan.unloadAll();
-		TelvefenSpriteMan.deleteSpriteListFromResCtg(ResCategoryID.System);
-		TelvefenTextureMan.deleteTextureFromResCtg(ResCategoryID.System);
+		TelvefenSpriteMan.deleteSpriteListFromResCtg(AppDef.RES_CTG_SYSTEM);
+		TelvefenTextureMan.deleteTextureFromResCtg(AppDef.RES_CTG_SYSTEM);
 
 		base.onExit();
 	}
@@ -107,7 +107,7 @@ public class SequenceMan : TelvefenTask
 		{
 		case 0:
 			//システム常駐テクスチャ
-			TelvefenTextureMan.createTextureFromFileName(ResCategoryID.System,
+			TelvefenTextureMan.createTextureFromFileName(AppDef.RES_CTG_SYSTEM,
 				resDir+"system.png", TextureFilterMode.Disabled);
 			m_LoadPhase = 100;
 			break;
@@ -118,19 +118,19 @@ public class SequenceMan : TelvefenTask
 			if(TelvefenTextureMan.isReadyAll() == false)break;
 
 			//システム常駐表示物
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_ScreenFilter_Low, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"system.png"), 4);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_ScreenFilter_All, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"system.png"), 4);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_SystemPause, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"system.png"), 8);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_NowLoading, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"system.png"), 8);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_SystemAlert_Bg, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"system.png"), 2);
 
@@ -155,15 +155,15 @@ public class SequenceMan : TelvefenTask
 		case 200:
 			//メインテクスチャ
 			string interfaceTex = resDir+"interface_01_"+ConfigData.getLanguageID()+".png";
-			TelvefenTextureMan.createTextureFromFileName(ResCategoryID.System,
+			TelvefenTextureMan.createTextureFromFileName(AppDef.RES_CTG_SYSTEM,
 				resDir+"font_22_01.png", TextureFilterMode.Disabled);
-			TelvefenTextureMan.createTextureFromFileName(ResCategoryID.System,
+			TelvefenTextureMan.createTextureFromFileName(AppDef.RES_CTG_SYSTEM,
 				interfaceTex, TextureFilterMode.Disabled);
-			TelvefenTextureMan.createTextureFromFileName(ResCategoryID.System,
+			TelvefenTextureMan.createTextureFromFileName(AppDef.RES_CTG_SYSTEM,
 				resDir+"shadow_001.png", TextureFilterMode.Disabled);
-			TelvefenTextureMan.createTextureFromFileName(ResCategoryID.System,
+			TelvefenTextureMan.createTextureFromFileName(AppDef.RES_CTG_SYSTEM,
 				resDir+"object_001.png", TextureFilterMode.Disabled);
-			TelvefenTextureMan.createTextureFromFileName(ResCategoryID.System,
+			TelvefenTextureMan.createTextureFromFileName(AppDef.RES_CTG_SYSTEM,
 				resDir+"object_001_add.png", TextureFilterMode.Disabled);
 			m_LoadPhase = 300;
 			break;
@@ -176,92 +176,92 @@ public class SequenceMan : TelvefenTask
 			//メイン背景表示物
 			string interfaceTexRead = resDir+"interface_01_"+ConfigData.getLanguageID()+".png";
 
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_ObjectBg, TelvefenSpriteList.Type.Normal,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001.png"), 64);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_Shadow, TelvefenSpriteList.Type.Normal,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"shadow_001.png"), 512);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_ObjectLow, TelvefenSpriteList.Type.Normal,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001.png"), 256);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_ObjectLowAdd, TelvefenSpriteList.Type.Add,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001_add.png"), 256);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_Object, TelvefenSpriteList.Type.Normal,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001.png"), 758);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_ObjectAdd, TelvefenSpriteList.Type.Add,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001_add.png"), 768);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_ObjectHigh, TelvefenSpriteList.Type.Normal,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001.png"), 256);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_ObjectHighAdd, TelvefenSpriteList.Type.Add,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001_add.png"), 256);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_ObjectHigh2, TelvefenSpriteList.Type.Normal,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001.png"), 64);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_ObjectHigh2Add, TelvefenSpriteList.Type.Add,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001_add.png"), 64);
 
 			//メイン背景フォント
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_Interface_1, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 512);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_Font24_1, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"font_22_01.png"), 1024);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_Interface_2, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 192);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_Font24_2, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"font_22_01.png"), 384);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_Interface_3, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 1280);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.Main_Font24_3, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"font_22_01.png"), 128);
 
 			//システム用表示物
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_Interface_Low_1, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 192);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_Interface_Low_2, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 32);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_Interface_Low_3, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 8);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_Font24_Low, TelvefenSpriteList.Type.Normal,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"font_22_01.png"), 256);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_Interface_High_1, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 128);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_Font24_High_1, TelvefenSpriteList.Type.Normal,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"font_22_01.png"), 256);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_ObjectAdd_High_2, TelvefenSpriteList.Type.ColorAdd,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"object_001_add.png"), 96);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_Interface_High_2, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 54);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_Font24_High_2, TelvefenSpriteList.Type.Normal,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"font_22_01.png"), 256);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_SystemAlert_Spr_1, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 16);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_SystemAlert_Font24, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(resDir+"font_22_01.png"), 256);
-			TelvefenSpriteMan.createSpriteList(ResCategoryID.System,
+			TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_SYSTEM,
 				SpriteListID.System_SystemAlert_Spr_2, TelvefenSpriteList.Type.Color,
 				TelvefenTextureMan.getTexHandleFromFileName(interfaceTexRead), 8);
 

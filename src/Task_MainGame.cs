@@ -215,10 +215,10 @@ public class Task_MainGame :TaskBase
 
 		TelvefenSoundMan.stopAll(0.0f);
 		TelvefenSoundMan.unloadBgmAll();
-		TelvefenSpriteMan.deleteSpriteListFromResCtg((int)ResCtgID.Task_MainGame);
-		TelvefenSpriteMan.deleteSpriteListFromResCtg((int)ResCtgID.Task_MainGame_Stage);
-		TelvefenTextureMan.deleteTextureFromResCtg((int)ResCtgID.Task_MainGame);
-		TelvefenTextureMan.deleteTextureFromResCtg((int)ResCtgID.Task_MainGame_Stage);
+		TelvefenSpriteMan.deleteSpriteListFromResCtg(AppDef.RES_CTG_MAIN);
+		TelvefenSpriteMan.deleteSpriteListFromResCtg(AppDef.RES_CTG_EX);
+		TelvefenTextureMan.deleteTextureFromResCtg(AppDef.RES_CTG_MAIN);
+		TelvefenTextureMan.deleteTextureFromResCtg(AppDef.RES_CTG_EX);
 
 		base.onExit();
 	}
@@ -247,7 +247,7 @@ public class Task_MainGame :TaskBase
 					// The texture request only starts here. The sprite list that needs its handle
 					// is built in phase 100, once textures and BGM report ready.
 					TelvefenTextureMan.createTextureFromFileName(
-						(int)ResCtgID.Task_MainGame,
+						AppDef.RES_CTG_MAIN,
 						"/Application/res/drawable/" + mapDatabase.m_FileNameGraphic + ".png",
 						Sce.PlayStation.Core.Graphics.TextureFilterMode.Disabled
 					);
@@ -301,7 +301,7 @@ public class Task_MainGame :TaskBase
 					MapID mapID = PlayData.getMapID();
 					DBMapData mapDatabase = DBParam.getMapData(mapID);
 					TelvefenSpriteMan.createSpriteList(
-						(int)ResCtgID.Task_MainGame,
+						AppDef.RES_CTG_MAIN,
 						SpriteListID.Sub_Map_Base,
 						TelvefenSpriteList.Type.NoAlpha,
 						TelvefenTextureMan.getTexHandleFromFileName("/Application/res/drawable/" + mapDatabase.m_FileNameGraphic + ".png"),
@@ -321,15 +321,15 @@ public class Task_MainGame :TaskBase
 				// Pool sizes cap how many objects of each type can exist at once; exactly one
 				// player slot is reserved.
 				m_ObjMan.createStockList((int)ObjectType.Player, 1);
-				m_ObjMan.createStockList((int)ObjectType.Boss, 2);
+				m_ObjMan.createStockList((int)ObjectType.Npc, 2);
 				m_ObjMan.createStockList((int)ObjectType.Effect, 128);
-				m_ObjMan.createStockList((int)ObjectType.DropItem, 128);
+				m_ObjMan.createStockList((int)ObjectType.Item, 128);
 				m_ObjMan.createStockList((int)ObjectType.Enemy, 128);
 				m_ObjMan.createStockList((int)ObjectType.MapObject, 160);
 				m_ObjMan.createStockList((int)ObjectType.Generator, 16);
-				m_ObjMan.createStockList((int)ObjectType.MapEventPoint, 64);
-				ObjectBase objBase = m_ObjMan.addObject((int)ObjectType.Player, 0, 1000);
-				objBase.setSubID((int)PlayerType.Boy);
+				m_ObjMan.createStockList((int)ObjectType.Bullet, 64);
+				ObjectBase objBase = m_ObjMan.addObject((int)ObjectType.Player, 0, 1000, 0.0f);
+				objBase.setSubID((int)PlayerID.P1);
 				// One update so the new player is registered before the camera and
 				// ObjectMan.getInstance().getPlayer() refer to it.
 				m_ObjMan.onUpdate();
@@ -345,7 +345,7 @@ public class Task_MainGame :TaskBase
 				m_NumObjMan.onInit();
 
 				m_DispObj_NextIcon = new DispObject();
-				m_DispObj_NextIcon.onInit_Sprite(SpriteListID.Main_Interface_1, (int)Main_Interface_1.NextTarget, 0.0f, 0.0f);
+				m_DispObj_NextIcon.onInit_Sprite(SpriteListID.Main_Interface_1, SpriteDataID.NextIcon, 0.0f, 0.0f);
 
 				m_Guidance = new Guidance();
 				m_Guidance.onInit();
@@ -387,7 +387,7 @@ public class Task_MainGame :TaskBase
 			case 0:
 				// Sprites from the previous map are released before a new map is built in the same
 				// category.
-				TelvefenSpriteMan.deleteSpriteListFromResCtg((int)ResCtgID.Task_MainGame_Stage);
+				TelvefenSpriteMan.deleteSpriteListFromResCtg(AppDef.RES_CTG_EX);
 				m_LoadPhase = 100;
 				break;
 
@@ -788,7 +788,7 @@ public class Task_MainGame :TaskBase
 	{
 		// Touch mode uses larger circles, offset farther from the screen edges, than pad mode.
 		bool b_TouchPanelOperate = ConfigData.m_OperateType == OperateType.TouchPanel;
-		TouchPanelOperateType touchOperateType = ConfigData.m_TouchOperateType;
+		TouchOperateType touchOperateType = ConfigData.m_TouchOperateType;
 		Vector2 resolution = TelvefenSystem.getResolution(ResolutionType.Application);
 
 		if(b_TouchPanelOperate)
@@ -969,7 +969,7 @@ public class Task_MainGame :TaskBase
 			{
 				//player
 				Object_Player player = ObjectMan.getInstance().getPlayer();
-				if((int)player.getMode() == (int)Object_Player.Mode.Normal)
+				if((int)player.getMode() == (int)Object_Player.Mode.Game)
 				{
 					if(bootEvent())
 					{
@@ -1089,7 +1089,7 @@ public class Task_MainGame :TaskBase
 
 				Object_Player player = objMan.getPlayer();
 				// Event points are ignored during Event mode and on map SP3P4.
-				if( ( (int)player.getMode() == (int)Object_Player.Mode.Normal )
+				if( ( (int)player.getMode() == (int)Object_Player.Mode.Game )
 				&&	( PlayData.getMapID() != MapID.SP3P4 ) )
 				{
 					//イベント判定
@@ -1264,7 +1264,7 @@ public class Task_MainGame :TaskBase
 		{
 			//player
 			Object_Player player = ObjectMan.getInstance().getPlayer();
-			if((int)player.getMode() == (int)Object_Player.Mode.Normal)
+			if((int)player.getMode() == (int)Object_Player.Mode.Game)
 			{
 				ScreenFilter.getInstance().startFadeIn_Time(ScreenFilter.Type.Low, 0.2f);
 
@@ -1385,11 +1385,11 @@ public class Task_MainGame :TaskBase
 
 				// Picks one of the consecutive TextIDs that start at StageClear_Base.
 				int type = TelvefenUtility.RAND_BS(0, 2);
-				string text = DBParam.getText((TextID)((int)TextID.StageClear_Base + type));
+				string text = DBParam.getText((TextID)((int)TextID.StageClearWord_1 + type));
 				messageWindow.setText(text);
 				messageWindow.setPos(message_X, message_Y);
 				messageWindow.setSize(message_Width, message_Height);
-				messageWindow.setFace((int)ResID.Main_Talk_Face_Boy);
+				messageWindow.setFace(SpriteDataID.MsgWnd_Face_Emil_Normal);
 				messageWindow.setCenteringW(false);
 				messageWindow.setTextSpeed(0.03f);
 				// The window closes on its own after the wait times (0.5 s before, 5 s after), so
@@ -1494,7 +1494,7 @@ public class Task_MainGame :TaskBase
 		{
 			//player
 			Object_Player player = ObjectMan.getInstance().getPlayer();
-			if((int)player.getMode() == (int)Object_Player.Mode.Normal)
+			if((int)player.getMode() == (int)Object_Player.Mode.Game)
 			{
 				// The fade and the music stop start only after the player's game-over sequence
 				// returns to Normal mode.
@@ -1753,10 +1753,10 @@ public class Task_MainGame :TaskBase
 					// if the previous stage is cleared on Hard, and Hard is not already playable.
 					// Example: clearing stage 3 on Normal with stage 2 cleared on Hard unlocks
 					// Hard for stage 3.
-					StageID hardModeUnlockBeginStageID = (StageID)TelvefenUtility.LIMIT_I((int)stageID - 1, (int)StageID.Min, (int)StageID.Max);
+					StageID hardModeUnlockBeginStageID = (StageID)TelvefenUtility.LIMIT_I((int)stageID - 1, (int)StageID.S1A1, (int)StageID.SP3);
 
-					if( (((int)stageID == (int)StageID.Min)
-						|| (((int)stageID > (int)StageID.Min) && (PlayData.isClearedStage(hardModeUnlockBeginStageID, DifficultyType.Hard))) )
+					if( (((int)stageID == (int)StageID.S1A1)
+						|| (((int)stageID > (int)StageID.S1A1) && (PlayData.isClearedStage(hardModeUnlockBeginStageID, DifficultyType.Hard))) )
 						&&	(!PlayData.isPlayableDifficultyType(stageID, DifficultyType.Hard))
 					)
 					{
@@ -1770,7 +1770,7 @@ public class Task_MainGame :TaskBase
 					// A Hard clear unlocks Hard on the next stage if that stage is already cleared
 					// on Normal. At StageID.Max the clamp yields the same stage, and the first
 					// condition blocks it.
-					StageID hardModeUnlockBeginStageID = (StageID)TelvefenUtility.LIMIT_I((int)stageID + 1, (int)StageID.Min, (int)StageID.Max);
+					StageID hardModeUnlockBeginStageID = (StageID)TelvefenUtility.LIMIT_I((int)stageID + 1, (int)StageID.S1A1, (int)StageID.SP3);
 
 					if( ((int)stageID < (int)hardModeUnlockBeginStageID)
 					&&	(PlayData.isClearedStage(hardModeUnlockBeginStageID, DifficultyType.Normal))

@@ -186,7 +186,7 @@ public class Task_MainMenu : TaskBase
 				// BGM is already playing, so music carried over from the previous screen keeps
 				// playing.
 				int index = TelvefenUtility.RAND_BS(0, 4);
-				TelvefenSoundMan.loadBgm((BgmID)(BgmID.Menu_1 + index));
+				TelvefenSoundMan.loadBgm((BgmID)(BgmID.town_1 + index));
 			}
 			m_LoadPhase = 100;
 			break;
@@ -497,7 +497,7 @@ public class Task_MainMenu : TaskBase
 			if (!TelvefenSoundMan.isPlayingBgmAll()) {
 				// Starts BGM only if nothing is already playing, so carried-over music is not
 				// restarted.
-				TelvefenSoundMan.playBgm(0);
+				TelvefenSoundMan.playBgm(0, 1.0f, true);
 			}
 			break;
 		}

@@ -1283,12 +1283,12 @@ public class Task_Setup : TaskBase
 		else if ( TelvefenVirtualPad.isOnRepeat( BtnID.Up ) )
 		{
 			// 上
-			bCvrCursor = m_ItemList.moveCursor( 2 );
+			bCvrCursor = m_ItemList.moveCursor( 2, false );
 		}
 		else if ( TelvefenVirtualPad.isOnRepeat( BtnID.Down ) )
 		{
 			// 下
-			bCvrCursor = m_ItemList.moveCursor( 3 );
+			bCvrCursor = m_ItemList.moveCursor( 3, false );
 		}
 
 		// 更新
@@ -1505,7 +1505,7 @@ public class Task_Setup : TaskBase
 			if ( m_bRequestSave )
 			{
 				SaveData.Result saveResult = SaveData.save();
-				if ( saveResult != SaveData.Result.SUCCESS )
+				if ( saveResult != SaveData.Result.Success )
 				{
 					// ファイル関係のエラーなら
 					m_ParentTask.startSystemAlert( DBParam.getText(TextID.SaveError_), saveResult );

@@ -608,7 +608,7 @@ public class Task_StageSelect : TaskBase {
 			
 			CursorID cursor_new;
 			if(TelvefenTouch.isOn() || TelvefenTouch.isRelease()) {
-				if(m_UiMan.getState() == TelvefenUiMan.State.Normal) {
+				if(m_UiMan.getState() == TelvefenUiMan.State.Idle) {
 					cursor_new = CursorID.Invalid;
 					if(TelvefenVirtualPad.isRelease(BtnID.Common_01)) {
 						cursor_new = CursorID.List1;
@@ -645,11 +645,11 @@ public class Task_StageSelect : TaskBase {
 				}
 				// ・上
 				else if(TelvefenVirtualPad.isOnRepeat(BtnID.Up)) {
-					b_cursorChange = m_UiMan.startAction_MoveCursor(TelvefenUiMan.Direction.Up, false);
+					b_cursorChange = m_UiMan.startAction_MoveCursor(AppDef.DIR_TYPE_UP, false);
 				}
 				// ・下
 				else if(TelvefenVirtualPad.isOnRepeat(BtnID.Down)) {
-					b_cursorChange = m_UiMan.startAction_MoveCursor(TelvefenUiMan.Direction.Down, false);
+					b_cursorChange = m_UiMan.startAction_MoveCursor(AppDef.DIR_TYPE_DOWN, false);
 				}
 			}
 			
@@ -751,7 +751,7 @@ public class Task_StageSelect : TaskBase {
 				
 				// タッチ
 				if(TelvefenTouch.isOn() || TelvefenTouch.isRelease()) {
-					if(m_UiMan.getState() == TelvefenUiMan.State.Normal) {
+					if(m_UiMan.getState() == TelvefenUiMan.State.Idle) {
 						if(TelvefenVirtualPad.isRelease(BtnID.Common_04))		{
 							cursor_new = CursorID.Normal;
 							b_decide = true;

@@ -180,10 +180,10 @@ public class Task_Title : TaskBase
 		exitSprite();
 
 		//スプライトリストを解放
-		TelvefenSpriteMan.deleteSpriteListFromResCtg(TelvefenResCtg.ResId.Sequence);
+		TelvefenSpriteMan.deleteSpriteListFromResCtg(AppDef.RES_CTG_MAIN);
 
 		//テクスチャを解放
-		TelvefenTextureMan.deleteTextureFromResCtg(TelvefenResCtg.ResId.Sequence);
+		TelvefenTextureMan.deleteTextureFromResCtg(AppDef.RES_CTG_MAIN);
 
 		base.onExit();
 	}
@@ -206,7 +206,7 @@ public class Task_Title : TaskBase
 				//テクスチャを作成する
 				{
 					string name = "/Application/res/drawable/logo_title_" + ConfigData.getLanguageID().ToString() + ".png";
-					TelvefenTextureMan.createTextureFromFileName(TelvefenResCtg.ResId.Sequence, name, TextureFilterMode.Linear);
+					TelvefenTextureMan.createTextureFromFileName(AppDef.RES_CTG_MAIN, name, TextureFilterMode.Linear);
 				}
 				m_LoadPhase = 100;
 				break;
@@ -219,7 +219,7 @@ public class Task_Title : TaskBase
 				//スプライトリストを作る
 				{
 					string name = "/Application/res/drawable/logo_title_" + ConfigData.getLanguageID().ToString() + ".png";
-					TelvefenSpriteMan.createSpriteList(TelvefenResCtg.ResId.Sequence, SpriteListID.Main_Title, TelvefenSpriteList.Type.Normal, TelvefenTextureMan.getTexHandleFromFileName(name), 8);
+					TelvefenSpriteMan.createSpriteList(AppDef.RES_CTG_MAIN, SpriteListID.Main_Title, TelvefenSpriteList.Type.Normal, TelvefenTextureMan.getTexHandleFromFileName(name), 8);
 				}
 				m_LoadPhase = 200;
 				break;

@@ -4,6 +4,12 @@ using Sce.PlayStation.Core;
 // からくら大陸nativeで使う固定定数値の定義
 //---------------------------------------------------
 // システム・ゲームで汎用的に使えるobject
+class TelvefenConstant
+{
+	public const float F_0 = 0.0f;
+	public const float F_1 = 1.0f;
+}
+
 class TelvefenDef
 {
 	//////////////////////

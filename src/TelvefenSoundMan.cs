@@ -163,7 +163,7 @@ public class TelvefenSoundMan
 
 
 
-	public static void stopAll( float fade_time )
+	public static void stopAll( float fade_time = 0.0f )
 	{
 		stopSeAll( fade_time );
 		stopBgmAll( fade_time );
@@ -240,7 +240,7 @@ public class TelvefenSoundMan
 
 
 	// 位置は使うかどうかは指定するがこの場で指定するわけではないので、使用しない場合も引数は用意しておく
-	public static void playSe( SeID se_id , float volume )
+	public static void playSe( SeID se_id , float volume = 1.0f )
 	{
 		DBSeData se_data = DBParam.getSeData( se_id );
 		m_List_Se[( int )( se_data.m_Category )].playFromFileName( se_data.m_FileName , ( volume * se_data.m_Volume ) , false ); // when SE no loop

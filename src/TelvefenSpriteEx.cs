@@ -403,7 +403,7 @@ public class TelvefenSpriteExAnimKey
 	public TelvefenSpriteExAnimKey()
 		{
 		m_Type	= SpriteAnimType.Invalid;
-		m_Itpls	= new TelvefenInterpolatePlural( TypeID.Vector3 );
+		m_Itpls	= new TelvefenInterpolatePlural( TelvefenInterpolatePlural.TypeID.Vector3 );
 		}
 	
 	/// <summary>

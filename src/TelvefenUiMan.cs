@@ -110,8 +110,8 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
         m_State = State.Idle;
 
         switch (m_Type) {
-            case Type.Horizon: m_SlideAxis = (int)TouchFunc.AXIS.X; break;
-            case Type.Vertical: m_SlideAxis = (int)TouchFunc.AXIS.Y; break;
+            case Type.Horizon: m_SlideAxis = TelvefenTouchData.SLIDE_AXIS_H; break;
+            case Type.Vertical: m_SlideAxis = TelvefenTouchData.SLIDE_AXIS_V; break;
         }
 
         m_SpObj = null;
@@ -283,10 +283,10 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
                             // A negative velocity moves items toward lower offsets, which shows
                             // later items, so it maps to Right and Down.
                             if (m_FlickMoveVec < 0) {
-                                startAdjustOffset((int)Defs.DIR.Right);
+                                startAdjustOffset(AppDef.DIR_TYPE_RIGHT);
                             }
                             else if (m_FlickMoveVec > 0) {
-                                startAdjustOffset((int)Defs.DIR.Left);
+                                startAdjustOffset(AppDef.DIR_TYPE_LEFT);
                             }
                             else {
                                 startAdjustOffset(-1);
@@ -294,10 +294,10 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
                             break;
                         case Type.Vertical:
                             if (m_FlickMoveVec < 0) {
-                                startAdjustOffset((int)Defs.DIR.Down);
+                                startAdjustOffset(AppDef.DIR_TYPE_DOWN);
                             }
                             else if (m_FlickMoveVec > 0) {
-                                startAdjustOffset((int)Defs.DIR.Up);
+                                startAdjustOffset(AppDef.DIR_TYPE_UP);
                             }
                             else {
                                 startAdjustOffset(-1);
@@ -451,14 +451,14 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
         switch (m_Type) {
             case Type.Horizon:
                 switch (dir_type) {
-                    case (int)Defs.DIR.Left:  dir_num = -1; break;
-                    case (int)Defs.DIR.Right: dir_num = 1; break;
+                    case AppDef.DIR_TYPE_LEFT:  dir_num = -1; break;
+                    case AppDef.DIR_TYPE_RIGHT: dir_num = 1; break;
                 }
                 break;
             case Type.Vertical:
                 switch (dir_type) {
-                    case (int)Defs.DIR.Up:   dir_num = -1; break;
-                    case (int)Defs.DIR.Down: dir_num = 1; break;
+                    case AppDef.DIR_TYPE_UP:   dir_num = -1; break;
+                    case AppDef.DIR_TYPE_DOWN: dir_num = 1; break;
                 }
                 break;
         }
@@ -935,8 +935,8 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
         float tmp = -(m_CursorOffset * m_Interval);
 
         switch (dir_type) {
-            case (int)Defs.DIR.Up:
-            case (int)Defs.DIR.Left:
+            case AppDef.DIR_TYPE_UP:
+            case AppDef.DIR_TYPE_LEFT:
 
                 // After a flick toward the start, if the nearest snap point is still behind the
                 // current offset, snap one page further in that direction instead. This keeps a
@@ -946,8 +946,8 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
                 }
 
                 break;
-            case (int)Defs.DIR.Down:
-            case (int)Defs.DIR.Right:
+            case AppDef.DIR_TYPE_DOWN:
+            case AppDef.DIR_TYPE_RIGHT:
 
                 // This mirrors the rule above for flicks toward the end, bounded by
                 // m_CursorOffsetMax.

@@ -263,7 +263,7 @@ public class UIItemList
 			}
 
 			int num = PlayData.getItemKindNum(ItemType.STONE);
-			ItemData[] item_array = PlayData.getItemList(ItemType.STONE);
+			ItemList item_array = PlayData.getItemList(ItemType.STONE);
 			for (int i = 0; i < num; i++) {
 				// Item i goes into pool slot i + 1 when the Unequip row took slot 0, so stone
 				// objects are shifted by one but keep ObjectID i. The pool of 101 then holds at
@@ -604,7 +604,7 @@ public class UIItemList
 			int num = PlayData.getItemKindNum(ItemType.STONE);
 
 			// 装備アイテムリスト
-			ItemData[] item_array = PlayData.getItemList(ItemType.STONE);
+			ItemList item_array = PlayData.getItemList(ItemType.STONE);
 
 			for (int i = 0; i < num; i++) {
 				// オブジェクトを取得

@@ -344,6 +344,12 @@ public enum ElementType
 	/// <summary>雷</summary>
 	Thunder,
 
+	/// <summary>毒</summary>
+	Poison,
+
+	/// <summary>火傷</summary>
+	Burn,
+
 	/// <summary>総数</summary>
 	Num
 }

@@ -444,7 +444,7 @@ public class Task_Config : TaskBase
 				// setting changed in this visit.
 				if(this.m_bRequestSave){
 					SaveData.Result result = SaveData.saveCommon();
-					if(result != SaveData.Result.Succeeded){
+					if(result != SaveData.Result.Success){
 						// A failed save raises a system alert but the screen still moves on to the
 						// title in the next phase.
 						this.m_ParentTask.startSystemAlert( DBParam.getText(TextID.SaveError_), result);

@@ -147,11 +147,11 @@ public class Task_Gallery : TaskBase
 		exitSprite();
 		// Sprite lists are deleted before their textures, since the lists reference those
 		// textures.
-		TelvefenSpriteMan.deleteSpriteListFromResCtg(Define.ResCtg.Lyt);
-		TelvefenSpriteMan.deleteSpriteListFromResCtg(Define.ResCtg.Lyt_Ex);		
+		TelvefenSpriteMan.deleteSpriteListFromResCtg(AppDef.RES_CTG_MAIN);
+		TelvefenSpriteMan.deleteSpriteListFromResCtg(AppDef.RES_CTG_EX);		
 
-		TelvefenTextureMan.deleteTextureFromResCtg(Define.ResCtg.Lyt);
-		TelvefenTextureMan.deleteTextureFromResCtg(Define.ResCtg.Lyt_Ex);
+		TelvefenTextureMan.deleteTextureFromResCtg(AppDef.RES_CTG_MAIN);
+		TelvefenTextureMan.deleteTextureFromResCtg(AppDef.RES_CTG_EX);
 
 		// The gallery BGM is stopped and unloaded on exit so it does not carry into the next
 		// sequence.
@@ -175,7 +175,7 @@ public class Task_Gallery : TaskBase
 			switch (m_LoadPhase)
 			{
 			case 0:
-				TelvefenTextureMan.createTextureFromFileName(Define.ResCtg.Lyt, "/Application/res/drawable/gallery_thumbnail_01.png", TextureFilterMode.Linear);
+				TelvefenTextureMan.createTextureFromFileName(AppDef.RES_CTG_MAIN, "/Application/res/drawable/gallery_thumbnail_01.png", TextureFilterMode.Linear);
 
 				TelvefenSoundMan.loadBgm(BgmID.credit);
 
@@ -185,7 +185,7 @@ public class Task_Gallery : TaskBase
 			case 100:
 				if (TelvefenTextureMan.isReadyAll() && TelvefenSoundMan.isReadyBgm())
 				{
-					TelvefenSpriteMan.createSpriteList(	Define.ResCtg.Lyt,
+					TelvefenSpriteMan.createSpriteList(	AppDef.RES_CTG_MAIN,
 													SpriteListID.Main_Title,
 													TelvefenSpriteList.Type.Normal,
 													TelvefenTextureMan.getTexHandleFromFileName("/Application/res/drawable/gallery_thumbnail_01.png"),
@@ -241,8 +241,8 @@ public class Task_Gallery : TaskBase
 				// The previous detail picture and its texture are released before loading the
 				// next, so only one full-size image is resident in Lyt_Ex at a time.
 				m_DispObjEx.onExit();
-				TelvefenSpriteMan.deleteSpriteListFromResCtg(Define.ResCtg.Lyt_Ex);		
-				TelvefenTextureMan.deleteTextureFromResCtg(Define.ResCtg.Lyt_Ex);
+				TelvefenSpriteMan.deleteSpriteListFromResCtg(AppDef.RES_CTG_EX);		
+				TelvefenTextureMan.deleteTextureFromResCtg(AppDef.RES_CTG_EX);
 
 				// Every CursorID needs a file here; if the cursor were Invalid or a new entry,
 				// m_TexFileName would keep the last picture's path.
@@ -270,7 +270,7 @@ public class Task_Gallery : TaskBase
 				}
 				// The texture is keyed by file name, and the same name is used to look up its
 				// handle once isReadyAll reports it loaded.
-				TelvefenTextureMan.createTextureFromFileName(Define.ResCtg.Lyt_Ex, m_TexFileName, TextureFilterMode.Linear);
+				TelvefenTextureMan.createTextureFromFileName(AppDef.RES_CTG_EX, m_TexFileName, TextureFilterMode.Linear);
 				
 				m_LoadPhase = 100;
 				break;
@@ -278,7 +278,7 @@ public class Task_Gallery : TaskBase
 			case 100:
 				if (TelvefenTextureMan.isReadyAll())
 				{
-					TelvefenSpriteMan.createSpriteList(	Define.ResCtg.Lyt_Ex,
+					TelvefenSpriteMan.createSpriteList(	AppDef.RES_CTG_EX,
 													SpriteListID.System_Congratulations_2,
 													TelvefenSpriteList.Type.Normal,
 													TelvefenTextureMan.getTexHandleFromFileName(m_TexFileName),
