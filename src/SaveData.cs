@@ -747,6 +747,12 @@ public class SaveData
 	/** ItemData専用*/
 	private static void setData_ItemData(ItemData item_data)
 	{
+		// A list's empty slots (null past its item count) are written as cleared items.
+		if(item_data == null)
+		{
+			item_data = m_ItemDataWork;
+			item_data.clear();
+		}
 		setDataS16( (short)item_data.getItemID() );
 		setDataU16( item_data.getCombineValue() );
 	}

@@ -1,5 +1,6 @@
 // Stand-in for the PlayStation Mobile runtime (Sce.PlayStation.Core.Graphics): a graphics device
-// that draws nothing. Textures know their size (read from the PNG header); nothing is rendered.
+// that draws nothing. Textures know their size (read from the PNG header) and print the name of
+// the file they load; nothing is rendered.
 // Only the members that src/ calls.
 using System;
 using System.IO;
@@ -95,6 +96,7 @@ namespace Sce.PlayStation.Core.Graphics
 			}
 			Width = readBigEndian( head, 16 );
 			Height = readBigEndian( head, 20 );
+			Console.WriteLine( "[Texture] " + filename );
 		}
 
 		public Texture2D( int width, int height, bool mipmap, PixelFormat format )

@@ -61,11 +61,20 @@ namespace Sce.PlayStation.Core.Input
 		private static int m_Wait, m_TouchFrames, m_TouchID, m_StickFrames;
 		private static float m_TouchX, m_TouchY;
 
-		/// <summary>Reads lines from the reader on a background thread.</summary>
+		/// <summary>
+		/// Starts over with the lines of reader, read on a background thread; with no reader, only
+		/// the lines given to add() are played and the input never ends.
+		/// </summary>
 		public static void start( TextReader reader )
 		{
 			var lines = new BlockingCollection<string>();
 			m_Lines = lines;
+			m_Held.Clear();
+			m_Wait = m_TouchFrames = m_StickFrames = 0;
+			m_Pad = new GamePadData();
+			if( reader == null ) {
+				return;
+			}
 			var thread = new Thread( () => {
 				string line;
 				while( ( line = reader.ReadLine() ) != null ) {
@@ -75,6 +84,12 @@ namespace Sce.PlayStation.Core.Input
 			} );
 			thread.IsBackground = true;
 			thread.Start();
+		}
+
+		/// <summary>Queues a line after those already given.</summary>
+		public static void add( string line )
+		{
+			m_Lines.Add( line );
 		}
 
 		public static Event nextFrame()

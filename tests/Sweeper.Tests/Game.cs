@@ -1,0 +1,76 @@
+// Runs the game from its start, frame by frame, as AppMain.Main does (without its sleep), on
+// an empty /Documents, with input queued through the runtime stand-in.
+using System;
+using System.IO;
+using Sce.PlayStation.Core.Environment;
+using Sce.PlayStation.Core.Input;
+using Sweeper;
+
+static class Game
+{
+	public static SequenceMan Sequence { get; private set; }
+
+	/// <summary>Starts the game over; the save files stay unless clearDocuments.</summary>
+	public static void start( bool clearDocuments = true )
+	{
+		if( clearDocuments ) {
+			foreach( var f in Directory.GetFiles( "/Documents" ) ) {
+				File.Delete( f );
+			}
+		}
+		TelvefenTaskMan.clear();
+		InputScript.start( null );
+		AppMain.onInit();
+		Sequence = findSequenceMan();
+	}
+
+	public static SequenceID sequenceID { get { return Sequence.getSequenceID(); } }
+
+	/// <summary>Plays one line of input (README: Input), then runs frames until it is taken.</summary>
+	public static void input( string line )
+	{
+		InputScript.add( line );
+		frames( 1 );
+	}
+
+	public static void frames( int n )
+	{
+		for( int i = 0; i < n; i++ ) {
+			SystemEvents.CheckEvents();
+			AppMain.onUpdate();
+			TelvefenSystem.changeRenderBufferIndex_Update();
+			TelvefenTaskMan.onLoad();
+			AppMain.onRender();
+			TelvefenSystem.changeRenderBufferIndex_Render();
+		}
+	}
+
+	/// <summary>Runs frames until cond holds; fails after max frames.</summary>
+	public static void until( Func<bool> cond, int max = 1200 )
+	{
+		for( int i = 0; i < max; i++ ) {
+			if( cond() ) {
+				return;
+			}
+			frames( 1 );
+		}
+		throw new TimeoutException( "still at " + sequenceID + " after " + max + " frames" );
+	}
+
+	public static void until( SequenceID id, int max = 1200 )
+	{
+		until( () => sequenceID == id && Sequence.isReady(), max );
+	}
+
+	private static SequenceMan findSequenceMan()
+	{
+		var f = typeof( TelvefenTaskMan ).GetField( "m_ListNew", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static );
+		var list = (TelvefenTaskList)f.GetValue( null );
+		for( var t = list.begin(); t != list.end(); t = t.m_Next ) {
+			if( t is SequenceMan ) {
+				return (SequenceMan)t;
+			}
+		}
+		throw new InvalidOperationException( "no SequenceMan" );
+	}
+}
