@@ -146,6 +146,7 @@ public class Task_MainGame :TaskBase
 
 		// loadStart must come first so the loading display is visible while onLoad works through
 		// the Common and Stage phases.
+		m_LoadType = LoadType.Common;
 		loadStart();
 		changeState(State.Loading);
 	}
