@@ -10,6 +10,9 @@ static class Game
 {
 	public static SequenceMan Sequence { get; private set; }
 
+	/// <summary>What the game and the stand-in printed since the start.</summary>
+	public static StringWriter Output { get; private set; }
+
 	/// <summary>Starts the game over; the save files stay unless clearDocuments.</summary>
 	public static void start( bool clearDocuments = true )
 	{
@@ -18,10 +21,36 @@ static class Game
 				File.Delete( f );
 			}
 		}
-		TelvefenTaskMan.clear();
+		// the last game's tasks are dropped, as when the process ends
+		taskList( "m_List" ).clear();
+		taskList( "m_ListNew" ).clear();
+		Output = new StringWriter();
+		Console.SetOut( Output );
 		InputScript.start( null );
 		AppMain.onInit();
 		Sequence = findSequenceMan();
+	}
+
+	/// <summary>Starts the game and goes on to the title screen's menu of save files.</summary>
+	public static void toFileMenu( bool clearDocuments = true )
+	{
+		start( clearDocuments );
+		until( SequenceID.Title );
+		frames( 90 );
+		input( "Start" );
+		frames( 90 );
+	}
+
+	/// <summary>Writes save file 1 through the game's own save code, as a game whose prologue is done.</summary>
+	public static void writeStartedFile()
+	{
+		PlayData.setupNewGame();
+		PlayData.setNewGameFlag( false );
+		PlayData.setEventVariable( EventVariableID.Prologue, EventVariableValue.Booted );
+		GameData.setSaveDataIndex( 0 );
+		GameData.setSaveDataInfoFromPlayData();
+		SaveData.saveCommon();
+		SaveData.saveFile( true );
 	}
 
 	public static SequenceID sequenceID { get { return Sequence.getSequenceID(); } }
@@ -62,10 +91,15 @@ static class Game
 		until( () => sequenceID == id && Sequence.isReady(), max );
 	}
 
+	private static TelvefenTaskList taskList( string name )
+	{
+		var f = typeof( TelvefenTaskMan ).GetField( name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static );
+		return (TelvefenTaskList)f.GetValue( null );
+	}
+
 	private static SequenceMan findSequenceMan()
 	{
-		var f = typeof( TelvefenTaskMan ).GetField( "m_ListNew", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static );
-		var list = (TelvefenTaskList)f.GetValue( null );
+		var list = taskList( "m_ListNew" );
 		for( var t = list.begin(); t != list.end(); t = t.m_Next ) {
 			if( t is SequenceMan ) {
 				return (SequenceMan)t;
