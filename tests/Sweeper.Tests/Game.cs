@@ -41,6 +41,17 @@ static class Game
 		frames( 90 );
 	}
 
+	/// <summary>Opens save file 1, written as a game whose prologue is done, at the main menu.</summary>
+	public static void toMainMenu()
+	{
+		start();
+		writeStartedFile();
+		toFileMenu( false );
+		input( "Enter" );
+		until( SequenceID.MainMenu );
+		frames( 30 );
+	}
+
 	/// <summary>Writes save file 1 through the game's own save code, as a game whose prologue is done.</summary>
 	public static void writeStartedFile()
 	{
