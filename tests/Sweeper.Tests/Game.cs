@@ -6,7 +6,7 @@ using Sce.PlayStation.Core.Environment;
 using Sce.PlayStation.Core.Input;
 using Sweeper;
 
-static class Game
+static partial class Game
 {
 	public static SequenceMan Sequence { get; private set; }
 
