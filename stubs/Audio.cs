@@ -5,8 +5,8 @@ using System;
 
 namespace Sce.PlayStation.Core.Audio
 {
-	public enum SoundStatus { Stopped, Playing, Paused }
-	public enum BgmStatus { Stopped, Playing, Paused }
+	public enum SoundStatus { Stopped, Playing }
+	public enum BgmStatus { Stopped, Playing }
 
 	public class AudioSystemException : Exception
 	{

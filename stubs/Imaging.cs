@@ -3,7 +3,7 @@
 namespace Sce.PlayStation.Core.Imaging
 {
 	public enum FontAlias { System }
-	public enum FontStyle { Regular, Bold, Italic }
+	public enum FontStyle { Regular }
 	public enum ImageMode { Rgba }
 
 	public struct ImageRect
