@@ -44,14 +44,16 @@ public class TitleTests
 		Assert.False( PlayData.isNewGame() );
 	}
 
-	[Fact]
-	public void DeletingAFileResetsIt()
+	[Theory]
+	[InlineData( "Triangle" )]
+	[InlineData( "touch 480 88 80" )]
+	public void DeletingAFileResetsIt( string how )
 	{
 		Game.start();
 		Game.writeStartedFile();
 		Game.toFileMenu( false );
-		Game.input( "Triangle" );
-		Game.frames( 60 );
+		Game.input( how );
+		Game.frames( 140 );
 		Game.input( "Left" );
 		Game.input( "Enter" );
 		Game.frames( 120 );
