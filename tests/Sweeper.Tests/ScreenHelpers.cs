@@ -1,0 +1,96 @@
+// Helpers of the tests of the screens past the main menu.
+using System;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+static partial class Game
+{
+	/// <summary>Opens save file 1 at the main menu, written as a started game and then changed by change.</summary>
+	public static void toMainMenu( Action change )
+	{
+		start();
+		writeStartedFile();
+		change();
+		GameData.setSaveDataInfoFromPlayData();
+		SaveData.saveCommon();
+		SaveData.saveFile( true );
+		toFileMenu( false );
+		input( "Enter" );
+		until( SequenceID.MainMenu );
+		frames( 30 );
+	}
+
+	/// <summary>From the main menu, goes down to its entry n and opens that screen.</summary>
+	public static void open( int n, SequenceID screen )
+	{
+		for( int i = 0; i < n; i++ ) {
+			input( "Down" );
+			frames( 2 );
+		}
+		input( "Enter" );
+		until( screen );
+		frames( 30 );
+	}
+
+	/// <summary>Plays the lines, each followed by some frames.</summary>
+	public static void press( params string[] lines )
+	{
+		foreach( var l in lines ) {
+			input( l );
+			frames( 20 );
+		}
+	}
+
+	/// <summary>Asks for the next screen and ends the current one, as Task_MainGame does on a script's result.</summary>
+	public static void leaveTo( SequenceID next, int param )
+	{
+		Sequence.setNextSequence( next, param );
+		var f = typeof( SequenceMan ).GetField( "m_Task", BindingFlags.NonPublic | BindingFlags.Instance );
+		( (TelvefenTask)f.GetValue( Sequence ) ).end();
+	}
+
+	/// <summary>Once the game's save thread is done, loads save file 1 again as the title screen does.</summary>
+	public static void reload()
+	{
+		// SaveData.save queues the write, whose busy flag is raised only once it has begun
+		while( ThreadPool.PendingWorkItemCount > 0 ) {
+			Thread.Sleep( 1 );
+		}
+		Thread.Sleep( 20 );
+		SaveData.wait();
+		GameData.setSaveDataIndex( 0 );
+		Assert.Equal( SaveData.Result.Success, SaveData.loadFile() );
+	}
+
+	public static ItemData item( ItemID id )
+	{
+		var d = new ItemData();
+		d.setItemID( id );
+		return d;
+	}
+
+	/// <summary>The text of the message window; null when it is closed.</summary>
+	public static string message()
+	{
+		var w = MessageWindow.getInstance();
+		if( w.isEnd() ) {
+			return null;
+		}
+		var f = typeof( MessageWindow ).GetField( "m_Font", BindingFlags.NonPublic | BindingFlags.Instance );
+		return ( (TelvefenFontObject[])f.GetValue( w ) )[0].getText();
+	}
+
+	/// <summary>Whether the gallery shows a picture: it draws one only while the screen behind is dimmed.</summary>
+	public static bool picture()
+	{
+		return ScreenFilter.getInstance().getAlpha( ScreenFilter.Type.Low ) >= 0.5f;
+	}
+
+	/// <summary>How often text was printed since the start.</summary>
+	public static int count( string text )
+	{
+		return Regex.Matches( Output.ToString(), Regex.Escape( text ) ).Count;
+	}
+}
