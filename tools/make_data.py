@@ -239,7 +239,7 @@ def obj(i):
     # flags: slow, paralysis, poison, disp, shadow, rotate, break (= can take damage, see
     # ObjectBase.isValidColision_Damage), map collision, ground collision
     if i == 0:                      # player
-        o.update(force=1, hp=(200, 200), speed=(2.5, 2.5), col=(16, 16, 16, 12), shadow=24, height=16,
+        o.update(force=1, hp=(200, 200), speed=(4.0, 4.0), col=(16, 16, 16, 12), shadow=24, height=16,
                  flags=[1, 1, 1, 1, 1, 0, 1, 1, 1])
     elif i < 20:                    # npcs and other characters (DBObjectID.Npc_1 = 1)
         o.update(type=7, hp=(100, 100), speed=(1.5, 1.5), col=(16, 16, 16, 12), shadow=24, height=16,
@@ -248,18 +248,18 @@ def obj(i):
         s_ = next((k for k in range(36) if skill_obj(k) <= i < skill_obj(k) + (4 if k >= 33 else 1)), None)
         wall = 74 <= i <= 76        # ice walls: skill object + 30 (Object_Player createBullet_IceWall)
         elem = 2 if wall else s_ // 9 if s_ is not None else 0     # ElementType of the skill
-        o.update(type=1, force=1 if i < 77 else 2, elem=elem, life=3.0 if wall else 1.0,
-                 atk=(10, 0, 15, 0), atk_on=1, speed=(0.0, 0.0) if wall else (6.0, 6.0), col=(16, 16, 8, 8),
+        o.update(type=1, force=1 if i < 77 else 2, elem=elem, life=3.0 if wall else 1.5,
+                 atk=(10, 0, 15, 0), atk_on=1, speed=(0.0, 0.0) if wall else (8.0, 8.0) if i < 77 else (5.0, 5.0), col=(16, 16, 8, 8),
                  shift=16, shadow=8, height=16, flags=[0, 0, 0, 1, 1, 1, 0, 0 if wall else 1, 0])
     elif i < 199:                   # dropped items, coins, mana
         o.update(type=2, life=10.0, col=(16, 16, 8, 8), shadow=12, flags=[0, 0, 0, 1, 1, 0, 0, 1, 1])
     elif i < 226:                   # enemies (219-222 demon bosses)
         boss = i >= 219
-        o.update(type=3, force=2, hp=(300, 450) if boss else (30, 45), atk=(10, 0, 15, 0), atk_on=1, interval=2.0,
+        o.update(type=3, force=2, hp=(300, 450) if boss else (15, 25), atk=(10, 0, 15, 0), atk_on=1, interval=2.0,
                  speed=(1.0, 1.2), drop=(20, -1, 0, 30, -1, 0), col=(24, 24, 20, 16), shadow=24, height=12,
                  flags=[1, 1, 1, 1, 1, 0, 1, 1, 1])
     elif i < 262:                   # generators 226-257, crystals 258-261
-        o.update(type=4, force=2, weight=255, hp=(50, 80), atk=(5, 0, 8, 0), atk_on=1, drop=(30, -1, 0, 40, -1, 0),
+        o.update(type=4, force=2, weight=255, hp=(20, 30), atk=(5, 0, 8, 0), atk_on=1, drop=(30, -1, 0, 40, -1, 0),
                  col=(32, 32, 24, 24), shadow=32, height=16, flags=[0, 0, 0, 1, 1, 0, 1, 1, 1])
     elif i < 274:                   # map objects 262-273 (273 lava)
         o.update(type=5, weight=255, hp=(10, 10), col=(24, 24, 0, 0), shadow=0 if i == 273 else 24,
@@ -300,7 +300,7 @@ def map_file(name, events):
               (2, layer1), (2, walls), (2, []), (2, []), (2, []), (2, []),
               (2, grid(lambda x, y: 0)), (2, grid(lambda x, y: 1 if edge(x, y) else 0)),
               (2, grid(lambda x, y: events.get((x, y), 0)))])
-map_file('map_stage', {(4, 8): 55, (25, 8): 56, (15, 4): 59})   # PlayerStart, PlayerEnd (goal), Enemy1
+map_file('map_stage', {(4, 8): 55, (27, 14): 56, (15, 4): 59})   # PlayerStart, PlayerEnd (goal, in a corner), Enemy1
 map_file('map_home', {(4, 8): 55, (25, 8): 56})
 
 # ---------------------------------------------------------------- shop (26)
