@@ -255,7 +255,7 @@ def obj(i):
         o.update(type=2, life=10.0, col=(16, 16, 8, 8), shadow=12, flags=[0, 0, 0, 1, 1, 0, 0, 1, 1])
     elif i < 226:                   # enemies (219-222 demon bosses)
         boss = i >= 219
-        o.update(type=3, force=2, hp=(300, 450) if boss else (15, 25), atk=(10, 0, 15, 0), atk_on=1, interval=2.0,
+        o.update(type=3, force=2, hp=(300, 450) if boss else (15, 25), atk=(20, 0, 30, 0), atk_on=1, interval=2.0,
                  speed=(1.0, 1.2), drop=(20, -1, 0, 30, -1, 0), col=(24, 24, 20, 16), shadow=24, height=12,
                  flags=[1, 1, 1, 1, 1, 0, 1, 1, 1])
     elif i < 262:                   # generators 226-257, crystals 258-261
@@ -300,7 +300,7 @@ def map_file(name, events):
               (2, layer1), (2, walls), (2, []), (2, []), (2, []), (2, []),
               (2, grid(lambda x, y: 0)), (2, grid(lambda x, y: 1 if edge(x, y) else 0)),
               (2, grid(lambda x, y: events.get((x, y), 0)))])
-map_file('map_stage', {(4, 8): 55, (27, 14): 56, (15, 4): 59})   # PlayerStart, PlayerEnd (goal, in a corner), Enemy1
+map_file('map_stage', {(4, 8): 55, (27, 14): 56, (15, 3): 59})   # PlayerStart, PlayerEnd (goal, in a corner), Enemy1
 map_file('map_home', {(4, 8): 55, (25, 8): 56})
 
 # ---------------------------------------------------------------- shop (26)
