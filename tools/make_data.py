@@ -237,7 +237,8 @@ def obj(i):
              speed=(0.0, 0.0), drop=(0, -1, 0, 0, -1, 0), col=(0, 0, 0, 0), shift=0, shadow=0, height=0,
              flags=[0, 0, 0, 1, 0, 0, 0, 0, 0])
     # flags: slow, paralysis, poison, disp, shadow, rotate, break (= can take damage, see
-    # ObjectBase.isValidColision_Damage), map collision, ground collision
+    # ObjectBase.isValidColision_Damage), map collision, ground collision.
+    # speed is per 1/30 s: ObjectBase.updateMove scales it by TelvefenSystem.getConvertRate (0.515 at 60 fps)
     if i == 0:                      # player
         o.update(force=1, hp=(200, 200), speed=(4.0, 4.0), col=(16, 16, 16, 12), shadow=24, height=16,
                  flags=[1, 1, 1, 1, 1, 0, 1, 1, 1])
@@ -248,8 +249,9 @@ def obj(i):
         s_ = next((k for k in range(36) if skill_obj(k) <= i < skill_obj(k) + (4 if k >= 33 else 1)), None)
         wall = 74 <= i <= 76        # ice walls: skill object + 30 (Object_Player createBullet_IceWall)
         elem = 2 if wall else s_ // 9 if s_ is not None else 0     # ElementType of the skill
+        speed = 0.0 if wall else 8.0 if i < 77 else 5.0   # a player's shot reaches 370 (the lock-on range 350)
         o.update(type=1, force=1 if i < 77 else 2, elem=elem, life=3.0 if wall else 1.5,
-                 atk=(10, 0, 15, 0), atk_on=1, speed=(0.0, 0.0) if wall else (8.0, 8.0) if i < 77 else (5.0, 5.0), col=(16, 16, 8, 8),
+                 atk=(10, 0, 15, 0), atk_on=1, speed=(speed, speed), col=(16, 16, 8, 8),
                  shift=16, shadow=8, height=16, flags=[0, 0, 0, 1, 1, 1, 0, 0 if wall else 1, 0])
     elif i < 199:                   # dropped items, coins, mana
         o.update(type=2, life=10.0, col=(16, 16, 8, 8), shadow=12, flags=[0, 0, 0, 1, 1, 0, 0, 1, 1])
@@ -300,7 +302,7 @@ def map_file(name, events):
               (2, layer1), (2, walls), (2, []), (2, []), (2, []), (2, []),
               (2, grid(lambda x, y: 0)), (2, grid(lambda x, y: 1 if edge(x, y) else 0)),
               (2, grid(lambda x, y: events.get((x, y), 0)))])
-map_file('map_stage', {(4, 8): 55, (27, 14): 56, (15, 3): 59})   # PlayerStart, PlayerEnd (goal, in a corner), Enemy1
+map_file('map_stage', {(4, 8): 55, (27, 14): 56, (15, 3): 59})   # PlayerStart, goal in a corner, Enemy1
 map_file('map_home', {(4, 8): 55, (25, 8): 56})
 
 # ---------------------------------------------------------------- shop (26)

@@ -17,7 +17,8 @@ def enum(f, name):
 
 CMD, RESULT = enum('enum.h.cs', 'ScriptCommand'), enum('appDefine.cs', 'ScriptResult')
 FACE = int(re.search(r'MsgWnd_Face_Emil_Normal = (\d+);', src('SpriteDataID.cs')).group(1))
-ENEMY, BOSS, DISAPPEAR = 2, 1001, enum('enum.h.cs', 'ObjectEventID')['DisappearDemon']   # ObjectType.Enemy, ObjectSubType.Boss
+ENEMY, BOSS = 2, 1001                                   # ObjectType.Enemy, ObjectSubType.Boss
+DISAPPEAR = enum('enum.h.cs', 'ObjectEventID')['DisappearDemon']
 
 def say(*lines):      # open the window on the first line, change to the next on Enter, close
     out = [('MessageWindow_Open', (-1, -1, -1, -1, FACE), 0, lines[0]), ('MessageWindow_Wait',)]
@@ -32,8 +33,9 @@ fade = lambda cmd, t=0.5: [(cmd, (1,), t), ('ScreenFilter_Wait',)]              
 
 SCRIPTS = {
     # boot events on the Home map (Task_MainGame load end), their result picks the next screen
-    'Prologue': fade('ScreenFilter_FadeOut') + say('A dark power stirs in the forest.', 'Monsters pour out of the crystals.',
-                'I will go and stop them!') + fade('ScreenFilter_FadeIn') + result('GoTutorial'),
+    'Prologue': fade('ScreenFilter_FadeOut') + say('A dark power stirs in the forest.',
+                'Monsters pour out of the crystals.', 'I will go and stop them!')
+                + fade('ScreenFilter_FadeIn') + result('GoTutorial'),
     'S2Begin': say('The forest is safe again.', 'Next, the cave.') + result('UnlockS2'),
     'S3Begin': say('The cave is clear.', 'Now the lava fields.') + result('UnlockS3'),
     'S3ClearNormal': say('The demon is gone. Peace returns.') + result('GoCongratulations1'),
@@ -79,7 +81,8 @@ def write(name, rows):
     recs = b''.join(rec(*r) for r in rows)
     out = struct.pack('<4I2I', 0x42444E49, 1, 1, 0, 24, len(rows)) + recs + bytes(strs)
     for lang in ('en', 'jp'):
-        open(os.path.join(ROOT, 'Application/res/raw/database', lang, 'db_event_data_%s.idb' % name), 'wb').write(out)
+        path = os.path.join(ROOT, 'Application/res/raw/database', lang, 'db_event_data_%s.idb' % name)
+        open(path, 'wb').write(out)
 
 assert len(SCRIPTS) == 28
 for name, rows in SCRIPTS.items():

@@ -1,0 +1,258 @@
+// The main game (jobs 13-16): a stage played from the stage select, the pause menu, story events,
+// the tutorial, game over and a player's shot, driven through the game's own input.
+using System;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+static partial class Game
+{
+	/// <summary>The state of the running Task_MainGame.</summary>
+	public static Task_MainGame.State mainGameState
+	{
+		get {
+			var task = typeof( SequenceMan ).GetField( "m_Task", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( Sequence );
+			var state = typeof( Task_MainGame ).GetField( "m_State", BindingFlags.NonPublic | BindingFlags.Instance );
+			return ( task is Task_MainGame ) ? (Task_MainGame.State)state.GetValue( task ) : Task_MainGame.State.Invalid;
+		}
+	}
+
+	/// <summary>The text in the message window.</summary>
+	public static string messageText
+	{
+		get {
+			var font = typeof( MessageWindow ).GetField( "m_Font", BindingFlags.NonPublic | BindingFlags.Instance );
+			return ( (TelvefenFontObject[])font.GetValue( MessageWindow.getInstance() ) )[0].getText();
+		}
+	}
+
+	public static int objects( int type ) { return ObjectMan.getInstance().getObjectNum( type ); }
+
+	public static Object_Player player { get { return ObjectMan.getInstance().getPlayer(); } }
+
+	/// <summary>
+	/// From the main menu of a started file into stage S1A1, Normal, through the stage select, with
+	/// frames of 17 ms as AppMain's loop reports them at 60 a second (objects move by it).
+	/// </summary>
+	public static void toStage()
+	{
+		TelvefenSystem.setFrameTime( 17 );
+		toMainMenu();
+		input( "Enter" );
+		until( SequenceID.StageSelect );
+		frames( 100 );
+		input( "Enter" );
+		frames( 100 );
+		input( "Enter" );
+		until( () => mainGameState == Task_MainGame.State.StartEvent );
+	}
+
+	/// <summary>Waits for the stage's opening script (S1A1), closes its line with Enter, and waits for play.</summary>
+	public static void untilPlay()
+	{
+		until( () => MessageWindow.getInstance().isWait() );
+		frames( 60 );
+		input( "Enter" );
+		until( () => mainGameState == Task_MainGame.State.Action, 300 );
+	}
+
+	public static void hold( string buttons, int n )
+	{
+		input( "hold " + buttons + " " + n );
+		frames( n );
+	}
+
+	/// <summary>Presses the first skill (Square) every 20 frames while cond holds.</summary>
+	public static void fireWhile( Func<bool> cond, int max = 60 )
+	{
+		for( int i = 0; cond() && i < max; i++ ) {
+			input( "Square" );
+			frames( 20 );
+		}
+	}
+
+	/// <summary>
+	/// One phase: faces right, shoots until the generator falls (auto lock-on aims the shots), walks
+	/// along the top wall past the coins it dropped, then stands in the goal corner.
+	/// </summary>
+	public static void clearPhase()
+	{
+		hold( "Right", 20 );
+		fireWhile( () => objects( ObjectType.Generator ) > 0 || objects( ObjectType.Enemy ) > 0 );
+		hold( "Up", 120 );
+		hold( "Right", 260 );
+		for( int i = 0; i < 20 && mainGameState == Task_MainGame.State.Action; i++ ) {
+			hold( "Right Down", 60 );
+			frames( 60 );
+		}
+	}
+
+	/// <summary>Presses Enter every 60 frames until cond holds.</summary>
+	public static void enterUntil( Func<bool> cond, int max = 40 )
+	{
+		for( int i = 0; !cond(); i++ ) {
+			if( i == max ) {
+				throw new TimeoutException( "still at " + sequenceID + " " + mainGameState );
+			}
+			input( "Enter" );
+			frames( 60 );
+		}
+	}
+
+	/// <summary>Save file 1, once the game's save thread has written it.</summary>
+	public static byte[] savedFile()
+	{
+		while( SaveData.isBusy() ) {
+			System.Threading.Thread.Sleep( 10 );
+		}
+		return File.ReadAllBytes( "/Documents/file1.bin" );
+	}
+
+	/// <summary>Loads save file 1 again through the game's own load code.</summary>
+	public static void reloadFile()
+	{
+		savedFile();
+		GameData.setSaveDataIndex( 0 );
+		Assert.Equal( SaveData.Result.Success, SaveData.loadFile() );
+	}
+}
+
+public class MainGameTests
+{
+	[Fact]
+	public void AStageIsFoughtClearedAndSaved()
+	{
+		Game.toStage();
+		var before = Game.savedFile();
+		Game.untilPlay();
+		for( int phase = 0; phase < 3; phase++ ) {
+			Game.clearPhase();
+			Game.until( () => Game.mainGameState != Task_MainGame.State.Action, 300 );
+			Game.until( () => Game.mainGameState == Task_MainGame.State.Action || Game.mainGameState == Task_MainGame.State.StageResult, 900 );
+		}
+		Assert.Equal( Task_MainGame.State.StageResult, Game.mainGameState );
+		Game.enterUntil( () => Game.sequenceID == SequenceID.MainMenu );
+
+		Assert.NotEqual( before, Game.savedFile() );
+		Game.reloadFile();
+		Assert.True( PlayData.getMoney() > 300 );
+		Assert.Equal( StageID.S1A2, PlayData.getStageProgress() );
+		Assert.True( PlayData.isClearedStage( StageID.S1A1, DifficultyType.Normal ) );
+	}
+
+	[Theory]
+	[InlineData( false )]
+	[InlineData( true )]
+	public void GameOverByDeathOrTimeGivesRankCAndIsSaved( bool bTimeOut )
+	{
+		Game.toStage();
+		Game.untilPlay();
+		Game.hold( "Right", 20 );
+		if( bTimeOut ) {
+			// nothing is left to hurt the player, who waits until the time is up
+			Game.fireWhile( () => Game.objects( ObjectType.Generator ) > 0 || Game.objects( ObjectType.Enemy ) > 0 );
+		}
+		else {
+			// the player waits by the generator for the monsters it makes
+			Game.hold( "Right Up", 80 );
+		}
+		Game.until( () => Game.mainGameState == Task_MainGame.State.GameOver, 40000 );
+		Assert.Equal( bTimeOut, !Game.player.isDead() );
+		Game.until( () => Game.mainGameState == Task_MainGame.State.FailedResult, 600 );
+		Game.enterUntil( () => Game.sequenceID == SequenceID.MainMenu );
+
+		Game.reloadFile();
+		Assert.Equal( ResultRank.RankC, PlayData.getResultRank( StageID.S1A1, DifficultyType.Normal ) );
+		Assert.Equal( EventVariableValue.Booted, PlayData.getEventVariable( EventVariableID.S1A1P1 ) );
+	}
+
+	[Fact]
+	public void ThePauseMenuResumesAndItsQuitEndsTheRunAndSaves()
+	{
+		Game.toStage();
+		Game.untilPlay();
+		Game.input( "Start" );
+		Game.frames( 30 );
+		var pos = Game.player.getPos().X;
+		Game.hold( "Right", 30 );
+		Assert.Equal( pos, Game.player.getPos().X );
+
+		Game.input( "Start" );
+		Game.frames( 30 );
+		Game.hold( "Right", 30 );
+		Assert.True( Game.player.getPos().X > pos );
+
+		Game.input( "Start" );
+		Game.frames( 30 );
+		Game.input( "Down" );
+		Game.frames( 5 );
+		Game.input( "Enter" );
+		Game.until( SequenceID.MainMenu, 300 );
+		Game.reloadFile();
+		Assert.Equal( EventVariableValue.Booted, PlayData.getEventVariable( EventVariableID.S1A1P1 ) );
+	}
+
+	[Theory]
+	[InlineData( "Enter" )]
+	[InlineData( "Start" )]
+	public void AStoryEventEndsByEnterOrIsSkippedByStart( string button )
+	{
+		Game.toStage();
+		Game.until( () => MessageWindow.getInstance().isWait() );
+		Game.frames( 60 );
+		Game.input( button );
+		Game.until( () => Game.mainGameState == Task_MainGame.State.Action, 120 );
+		Assert.True( MessageWindow.getInstance().isEnd() );
+		Assert.Equal( button == "Start", PlayData.isEventSkip() );
+	}
+
+	[Fact]
+	public void TheMessageWindowShowsTheNextLineOnEnter()
+	{
+		Game.toFileMenu();
+		Game.input( "Enter" );
+		Game.until( () => MessageWindow.getInstance().isWait() );
+		for( int line = 0; line < 2; line++ ) {
+			var text = Game.messageText;
+			Game.frames( 60 );
+			Game.input( "Enter" );
+			Game.frames( 2 );
+			Assert.True( MessageWindow.getInstance().isWait() );
+			Assert.NotEqual( text, Game.messageText );
+		}
+		Game.frames( 60 );
+		Game.input( "Enter" );
+		Game.frames( 2 );
+		Assert.False( MessageWindow.getInstance().isWait() );
+	}
+
+	[Fact]
+	public void TheTutorialFollowsThePrologueAndLeadsToTheFirstStageOnNormal()
+	{
+		Game.toFileMenu();
+		Game.input( "Enter" );
+		Game.enterUntil( () => Game.sequenceID == SequenceID.Tutorial );
+		Game.enterUntil( () => Game.sequenceID == SequenceID.MainGame );
+		Assert.Equal( StageID.S1A1, PlayData.getStageID() );
+		Assert.Equal( MapID.S1A1P1, PlayData.getMapID() );
+		Assert.Equal( DifficultyType.Normal, PlayData.getDifficultyType() );
+		Assert.Equal( EventVariableValue.Booted, PlayData.getEventVariable( EventVariableID.Prologue ) );
+	}
+
+	[Fact]
+	public void APlayerShotHitsTheGeneratorAndEnds()
+	{
+		Game.toStage();
+		Game.untilPlay();
+		Game.hold( "Right", 20 );
+		var generator = ObjectMan.getInstance().getObjectFromIndex( ObjectType.Generator, 0 );
+		float hp = generator.getBaseStatusData().m_Hp;
+		Game.input( "Square" );
+		Game.until( () => ObjectMan.getInstance().getObjectFromIndex( ObjectType.Bullet, 0 ) != null, 30 );
+		var shot = ObjectMan.getInstance().getObjectFromIndex( ObjectType.Bullet, 0 );
+		Assert.NotEqual( shot.getObjectForce(), generator.getObjectForce() );
+		Game.until( () => shot.isEnd(), 120 );
+		Assert.Equal( ObjectBase.EndType.GiveDamage, shot.getEndType() );
+		Assert.True( generator.getBaseStatusData().m_Hp < hp );
+	}
+}
