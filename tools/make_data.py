@@ -275,13 +275,15 @@ s = Strings(); write_idb('db_object_data.idb', 72, [obj(i) for i in range(275)],
 
 # ---------------------------------------------------------------- maps (53) and map files
 W, H = 30, 17
-STAGE_ENEMIES = {1: (199, 200, 201, 202), 2: (207, 208, 209, 210), 3: (211, 212, 213, 214)}
+# stage 1 makes the slimes that hunt on sight (199 stays passive until hit, Object_Enemy.onInit)
+STAGE_ENEMIES = {1: (200, 201, 202), 2: (207, 208, 209, 210), 3: (211, 212, 213, 214)}
 def map_record(n):
     m = re.match(r'S(\d)A(\d)P(\d)|EX1P(\d)|SP(\d)P(\d)', n)
     stage, area, phase = (0, 0, 1) if n == 'Home' else tuple(map(int, m.group(1, 2, 3))) if m.group(1) \
         else (4, 1, int(m.group(4))) if m.group(4) else (4 + int(m.group(5)), 1, int(m.group(6)))
     layers = [0, 1, -1, 0, 0, 0] + [-1, -1, -1, 0, 0, 0] * 3   # Layer_1 floor, Layer_2 walls
-    gen = [v for e in STAGE_ENEMIES.get(stage, (199, 207, 211, 200)) for v in (10, e)] + [0, -1] * 2
+    enemies = STAGE_ENEMIES.get(stage, (199, 207, 211, 200))
+    gen = [v for e in enemies for v in (10, e)] + [0, -1] * (6 - len(enemies))
     rank = min(stage, 9)
     diff = struct.pack('<12h9b3b4b6b8b8b2b', *gen,            # 6 x (rate, enemy object id)
                        70, 20, 10, 50, 30, 20, 30, 40, 30,    # map level rate (globe), rows sum to 100

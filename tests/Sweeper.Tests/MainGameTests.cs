@@ -62,10 +62,31 @@ static partial class Game
 		frames( n );
 	}
 
-	/// <summary>Presses the first skill (Square) every 20 frames while cond holds.</summary>
-	public static void fireWhile( Func<bool> cond, int max = 60 )
+	/// <summary>
+	/// Until no generator or monster is left: turns to the nearest and presses the first skill
+	/// (Square), whose shot the auto lock-on aims.
+	/// </summary>
+	public static void fireAtAll( int max = 100 )
 	{
-		for( int i = 0; cond() && i < max; i++ ) {
+		for( int i = 0; i < max; i++ ) {
+			if( objects( ObjectType.Enemy ) + objects( ObjectType.Generator ) == 0 ) {
+				return;
+			}
+			var pos = player.getPos();
+			float dx = 0, dy = 0;
+			foreach( int type in new[] { ObjectType.Enemy, ObjectType.Generator } ) {
+				ObjectBase o;
+				for( int k = 0; ( o = ObjectMan.getInstance().getObjectFromIndex( type, k ) ) != null; k++ ) {
+					float x = o.getPos().X - pos.X, y = o.getPos().Y - pos.Y;
+					if( ( dx == 0 && dy == 0 ) || x * x + y * y < dx * dx + dy * dy ) {
+						dx = x;
+						dy = y;
+					}
+				}
+			}
+			if( dx != 0 || dy != 0 ) {
+				input( ( Math.Abs( dx ) > Math.Abs( dy ) ) ? ( dx > 0 ? "Right" : "Left" ) : ( dy > 0 ? "Down" : "Up" ) );
+			}
 			input( "Square" );
 			frames( 20 );
 		}
@@ -78,7 +99,7 @@ static partial class Game
 	public static void clearPhase()
 	{
 		hold( "Right", 20 );
-		fireWhile( () => objects( ObjectType.Generator ) > 0 || objects( ObjectType.Enemy ) > 0 );
+		fireAtAll();
 		hold( "Up", 120 );
 		hold( "Right", 260 );
 		for( int i = 0; i < 20 && mainGameState == Task_MainGame.State.Action; i++ ) {
@@ -150,11 +171,20 @@ public class MainGameTests
 		Game.hold( "Right", 20 );
 		if( bTimeOut ) {
 			// nothing is left to hurt the player, who waits until the time is up
-			Game.fireWhile( () => Game.objects( ObjectType.Generator ) > 0 || Game.objects( ObjectType.Enemy ) > 0 );
+			Game.fireAtAll();
 		}
-		else {
-			// the player waits by the generator for the monsters it makes
-			Game.hold( "Right Up", 80 );
+		// or stays by the generator (496, 112), where the monsters it makes appear
+		for( int i = 0; !bTimeOut && i < 1000 && Game.mainGameState == Task_MainGame.State.Action; i++ ) {
+			var pos = Game.player.getPos();
+			if( pos.X < 430 ) {
+				Game.hold( "Right", 10 );
+			}
+			else if( pos.Y > 170 ) {
+				Game.hold( "Up", 10 );
+			}
+			else {
+				Game.frames( 60 );
+			}
 		}
 		Game.until( () => Game.mainGameState == Task_MainGame.State.GameOver, 40000 );
 		Assert.Equal( bTimeOut, !Game.player.isDead() );
