@@ -173,17 +173,19 @@ public class MainGameTests
 			// nothing is left to hurt the player, who waits until the time is up
 			Game.fireAtAll();
 		}
-		// or stays by the generator (496, 112), where the monsters it makes appear
-		for( int i = 0; !bTimeOut && i < 1000 && Game.mainGameState == Task_MainGame.State.Action; i++ ) {
-			var pos = Game.player.getPos();
-			if( pos.X < 430 ) {
-				Game.hold( "Right", 10 );
-			}
-			else if( pos.Y > 170 ) {
-				Game.hold( "Up", 10 );
-			}
-			else {
-				Game.frames( 60 );
+		else {
+			// the player stays by the generator (496, 112), where the monsters it makes appear
+			for( int i = 0; i < 1000 && Game.mainGameState == Task_MainGame.State.Action; i++ ) {
+				var pos = Game.player.getPos();
+				if( pos.X < 430 ) {
+					Game.hold( "Right", 10 );
+				}
+				else if( pos.Y > 170 ) {
+					Game.hold( "Up", 10 );
+				}
+				else {
+					Game.frames( 60 );
+				}
 			}
 		}
 		Game.until( () => Game.mainGameState == Task_MainGame.State.GameOver, 40000 );
