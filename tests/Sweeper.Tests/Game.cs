@@ -73,9 +73,11 @@ static partial class Game
 		frames( 1 );
 	}
 
+	/// <summary>Runs n frames of AppMain's loop, each of 17 ms as the loop measures them at 60 a second.</summary>
 	public static void frames( int n )
 	{
 		for( int i = 0; i < n; i++ ) {
+			TelvefenSystem.setFrameTime( 17 );
 			SystemEvents.CheckEvents();
 			AppMain.onUpdate();
 			TelvefenSystem.changeRenderBufferIndex_Update();

@@ -17,26 +17,13 @@ static partial class Game
 		}
 	}
 
-	/// <summary>The text in the message window.</summary>
-	public static string messageText
-	{
-		get {
-			var font = typeof( MessageWindow ).GetField( "m_Font", BindingFlags.NonPublic | BindingFlags.Instance );
-			return ( (TelvefenFontObject[])font.GetValue( MessageWindow.getInstance() ) )[0].getText();
-		}
-	}
-
 	public static int objects( int type ) { return ObjectMan.getInstance().getObjectNum( type ); }
 
 	public static Object_Player player { get { return ObjectMan.getInstance().getPlayer(); } }
 
-	/// <summary>
-	/// From the main menu of a started file into stage S1A1, Normal, through the stage select, with
-	/// frames of 17 ms as AppMain's loop reports them at 60 a second (objects move by it).
-	/// </summary>
+	/// <summary>From the main menu of a started file into stage S1A1, Normal, through the stage select.</summary>
 	public static void toStage()
 	{
-		TelvefenSystem.setFrameTime( 17 );
 		toMainMenu();
 		input( "Enter" );
 		until( SequenceID.StageSelect );
@@ -119,23 +106,6 @@ static partial class Game
 			frames( 60 );
 		}
 	}
-
-	/// <summary>Save file 1, once the game's save thread has written it.</summary>
-	public static byte[] savedFile()
-	{
-		while( SaveData.isBusy() ) {
-			System.Threading.Thread.Sleep( 10 );
-		}
-		return File.ReadAllBytes( "/Documents/file1.bin" );
-	}
-
-	/// <summary>Loads save file 1 again through the game's own load code.</summary>
-	public static void reloadFile()
-	{
-		savedFile();
-		GameData.setSaveDataIndex( 0 );
-		Assert.Equal( SaveData.Result.Success, SaveData.loadFile() );
-	}
 }
 
 public class MainGameTests
@@ -155,7 +125,7 @@ public class MainGameTests
 		Game.enterUntil( () => Game.sequenceID == SequenceID.MainMenu );
 
 		Assert.NotEqual( before, Game.savedFile() );
-		Game.reloadFile();
+		Game.reload();
 		Assert.True( PlayData.getMoney() > 300 );
 		Assert.Equal( StageID.S1A2, PlayData.getStageProgress() );
 		Assert.True( PlayData.isClearedStage( StageID.S1A1, DifficultyType.Normal ) );
@@ -193,7 +163,7 @@ public class MainGameTests
 		Game.until( () => Game.mainGameState == Task_MainGame.State.FailedResult, 600 );
 		Game.enterUntil( () => Game.sequenceID == SequenceID.MainMenu );
 
-		Game.reloadFile();
+		Game.reload();
 		Assert.Equal( ResultRank.RankC, PlayData.getResultRank( StageID.S1A1, DifficultyType.Normal ) );
 		Assert.Equal( EventVariableValue.Booted, PlayData.getEventVariable( EventVariableID.S1A1P1 ) );
 	}
@@ -220,7 +190,7 @@ public class MainGameTests
 		Game.frames( 5 );
 		Game.input( "Enter" );
 		Game.until( SequenceID.MainMenu, 300 );
-		Game.reloadFile();
+		Game.reload();
 		Assert.Equal( EventVariableValue.Booted, PlayData.getEventVariable( EventVariableID.S1A1P1 ) );
 	}
 
@@ -245,12 +215,12 @@ public class MainGameTests
 		Game.input( "Enter" );
 		Game.until( () => MessageWindow.getInstance().isWait() );
 		for( int line = 0; line < 2; line++ ) {
-			var text = Game.messageText;
+			var text = Game.message();
 			Game.frames( 60 );
 			Game.input( "Enter" );
 			Game.frames( 2 );
 			Assert.True( MessageWindow.getInstance().isWait() );
-			Assert.NotEqual( text, Game.messageText );
+			Assert.NotEqual( text, Game.message() );
 		}
 		Game.frames( 60 );
 		Game.input( "Enter" );

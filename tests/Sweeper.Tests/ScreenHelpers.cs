@@ -51,15 +51,24 @@ static partial class Game
 		( (TelvefenTask)f.GetValue( Sequence ) ).end();
 	}
 
-	/// <summary>Once the game's save thread is done, loads save file 1 again as the title screen does.</summary>
-	public static void reload()
+	/// <summary>Save file 1, once the game's save thread has written it.</summary>
+	public static byte[] savedFile()
 	{
 		// SaveData.save queues the write, whose busy flag is raised only once it has begun
 		while( ThreadPool.PendingWorkItemCount > 0 ) {
 			Thread.Sleep( 1 );
 		}
 		Thread.Sleep( 20 );
-		SaveData.wait();
+		while( SaveData.isBusy() ) {
+			Thread.Sleep( 1 );
+		}
+		return System.IO.File.ReadAllBytes( "/Documents/file1.bin" );
+	}
+
+	/// <summary>Once the game's save thread is done, loads save file 1 again as the title screen does.</summary>
+	public static void reload()
+	{
+		savedFile();
 		GameData.setSaveDataIndex( 0 );
 		Assert.Equal( SaveData.Result.Success, SaveData.loadFile() );
 	}
