@@ -41,23 +41,32 @@ static partial class Game
 		frames( 90 );
 	}
 
-	/// <summary>Opens save file 1, written as a game whose prologue is done, at the main menu.</summary>
-	public static void toMainMenu()
+	/// <summary>
+	/// Opens save file 1, written as a game whose prologue is done and then changed by change, at
+	/// the main menu.
+	/// </summary>
+	public static void toMainMenu( Action change = null )
 	{
 		start();
-		writeStartedFile();
+		writeStartedFile( change );
 		toFileMenu( false );
 		input( "Enter" );
 		until( SequenceID.MainMenu );
 		frames( 30 );
 	}
 
-	/// <summary>Writes save file 1 through the game's own save code, as a game whose prologue is done.</summary>
-	public static void writeStartedFile()
+	/// <summary>
+	/// Writes save file 1 through the game's own save code, as a game whose prologue is done and
+	/// then changed by change.
+	/// </summary>
+	public static void writeStartedFile( Action change = null )
 	{
 		PlayData.setupNewGame();
 		PlayData.setNewGameFlag( false );
 		PlayData.setEventVariable( EventVariableID.Prologue, EventVariableValue.Booted );
+		if( change != null ) {
+			change();
+		}
 		GameData.setSaveDataIndex( 0 );
 		GameData.setSaveDataInfoFromPlayData();
 		SaveData.saveCommon();

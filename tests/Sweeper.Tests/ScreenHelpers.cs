@@ -7,21 +7,6 @@ using Xunit;
 
 static partial class Game
 {
-	/// <summary>Opens save file 1 at the main menu, written as a started game and then changed by change.</summary>
-	public static void toMainMenu( Action change )
-	{
-		start();
-		writeStartedFile();
-		change();
-		GameData.setSaveDataInfoFromPlayData();
-		SaveData.saveCommon();
-		SaveData.saveFile( true );
-		toFileMenu( false );
-		input( "Enter" );
-		until( SequenceID.MainMenu );
-		frames( 30 );
-	}
-
 	/// <summary>From the main menu, goes down to its entry n and opens that screen.</summary>
 	public static void open( int n, SequenceID screen )
 	{
