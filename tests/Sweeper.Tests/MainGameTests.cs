@@ -11,7 +11,6 @@ static partial class Game
 	public static Task_MainGame.State mainGameState
 	{
 		get {
-			var task = typeof( SequenceMan ).GetField( "m_Task", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( Sequence );
 			var state = typeof( Task_MainGame ).GetField( "m_State", BindingFlags.NonPublic | BindingFlags.Instance );
 			return ( task is Task_MainGame ) ? (Task_MainGame.State)state.GetValue( task ) : Task_MainGame.State.Invalid;
 		}

@@ -32,8 +32,13 @@ static partial class Game
 	public static void leaveTo( SequenceID next, int param )
 	{
 		Sequence.setNextSequence( next, param );
-		var f = typeof( SequenceMan ).GetField( "m_Task", BindingFlags.NonPublic | BindingFlags.Instance );
-		( (TelvefenTask)f.GetValue( Sequence ) ).end();
+		task.end();
+	}
+
+	/// <summary>The screen task that SequenceMan runs now.</summary>
+	public static TelvefenTask task
+	{
+		get { return (TelvefenTask)typeof( SequenceMan ).GetField( "m_Task", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( Sequence ); }
 	}
 
 	/// <summary>Save file 1, once the game's save thread has written it.</summary>
