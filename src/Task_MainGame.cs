@@ -1690,13 +1690,13 @@ public class Task_MainGame :TaskBase
 				switch(stageID)
 				{
 				case StageID.S1A4:
-					if(PlayData.getEventVariable(EventVariableID.S2Begin) == EventVariableValue.Invalid)
+					if(PlayData.getEventVariable(EventVariableID.S2Begin) == EventVariableValue.None)
 					{
 						PlayData.setEventVariable(EventVariableID.S2Begin, EventVariableValue.EnableBoot);
 					}
 					break;
 				case StageID.S2A4:
-					if(PlayData.getEventVariable(EventVariableID.S3Begin) == EventVariableValue.Invalid)
+					if(PlayData.getEventVariable(EventVariableID.S3Begin) == EventVariableValue.None)
 					{
 						PlayData.setEventVariable(EventVariableID.S3Begin, EventVariableValue.EnableBoot);
 					}
@@ -1706,14 +1706,14 @@ public class Task_MainGame :TaskBase
 					{
 					case DifficultyType.Normal:
 						PlayData.setEventVariable(EventVariableID.S3ClearNormal, EventVariableValue.EnableBoot);
-						if(PlayData.getEventVariable(EventVariableID.S3ClearNormal) == EventVariableValue.Invalid)
+						if(PlayData.getEventVariable(EventVariableID.S3ClearNormal) == EventVariableValue.None)
 						{
 							PlayData.setEventVariable(EventVariableID.S3ClearNormal, EventVariableValue.EnableBoot);
 						}
 						break;
 
 					case DifficultyType.Hard:
-						if(PlayData.getEventVariable(EventVariableID.EX1P1) == EventVariableValue.Invalid)
+						if(PlayData.getEventVariable(EventVariableID.EX1P1) == EventVariableValue.None)
 						{
 							PlayData.setEventVariable(EventVariableID.EX1P1, EventVariableValue.EnableBoot);
 						}
@@ -1728,7 +1728,7 @@ public class Task_MainGame :TaskBase
 						break;
 					case DifficultyType.Hard:
 						if(	PlayData.getClearS3A4HardFlag()
-						||	( PlayData.getEventVariable(EventVariableID.EX1ClearHard) == EventVariableValue.Invalid )
+						||	( PlayData.getEventVariable(EventVariableID.EX1ClearHard) == EventVariableValue.None )
 						)
 						{
 							PlayData.setEventVariable(EventVariableID.EX1ClearHard, EventVariableValue.EnableBoot);
@@ -1798,7 +1798,7 @@ public class Task_MainGame :TaskBase
 					switch(difficultyType)
 					{
 					case DifficultyType.Normal:
-						if(PlayData.getEventVariable(EventVariableID.S3A4_4a) == EventVariableValue.Invalid)
+						if(PlayData.getEventVariable(EventVariableID.S3A4_4a) == EventVariableValue.None)
 						{
 							ScriptEngine scriptEngine = ScriptEngine.getInstance();
 							scriptEngine.load("db_event_data_S3A4_4a.idb");
@@ -1824,7 +1824,7 @@ public class Task_MainGame :TaskBase
 					switch(difficultyType)
 					{
 					case DifficultyType.Normal:
-						if(PlayData.getEventVariable(EventVariableID.SP3P4_4a) == EventVariableValue.Invalid)
+						if(PlayData.getEventVariable(EventVariableID.SP3P4_4a) == EventVariableValue.None)
 						{
 							ScriptEngine scriptEngine = ScriptEngine.getInstance();
 							scriptEngine.load("db_event_data_SP3P4_4a.idb");
@@ -1837,7 +1837,7 @@ public class Task_MainGame :TaskBase
 						break;
 
 					case DifficultyType.Hard:
-						if(PlayData.getEventVariable(EventVariableID.SP3P4_4b) == EventVariableValue.Invalid)
+						if(PlayData.getEventVariable(EventVariableID.SP3P4_4b) == EventVariableValue.None)
 						{
 							ScriptEngine scriptEngine = ScriptEngine.getInstance();
 							scriptEngine.load("db_event_data_SP3P4_4b.idb");

@@ -20,13 +20,20 @@ static partial class Game
 
 	public static Object_Player player { get { return ObjectMan.getInstance().getPlayer(); } }
 
-	/// <summary>From the main menu of a started file into stage S1A1, Normal, through the stage select.</summary>
-	public static void toStage()
+	/// <summary>
+	/// From the main menu of a started file, whose progress is stage, into that stage on Normal,
+	/// through the stage select.
+	/// </summary>
+	public static void toStage( StageID stage = StageID.S1A1 )
 	{
-		toMainMenu();
+		toMainMenu( () => PlayData.setStageProgress( stage ) );
 		input( "Enter" );
 		until( SequenceID.StageSelect );
 		frames( 100 );
+		for( int i = 0; i < (int)stage; i++ ) {
+			input( "Down" );
+			frames( 5 );
+		}
 		input( "Enter" );
 		frames( 100 );
 		input( "Enter" );
@@ -128,6 +135,24 @@ public class MainGameTests
 		Assert.True( PlayData.getMoney() > 300 );
 		Assert.Equal( StageID.S1A2, PlayData.getStageProgress() );
 		Assert.True( PlayData.isClearedStage( StageID.S1A1, DifficultyType.Normal ) );
+	}
+
+	[Fact]
+	public void AChapterEndClearPlaysTheNextChaptersStory()
+	{
+		Game.toStage( StageID.S1A4 );
+		for( int phase = 0; phase < 3; phase++ ) {
+			// the last phase opens with the S1A4 script
+			Game.enterUntil( () => Game.mainGameState == Task_MainGame.State.Action );
+			Game.clearPhase();
+			Game.until( () => Game.mainGameState != Task_MainGame.State.Action, 300 );
+		}
+		Game.enterUntil( () => Game.sequenceID == SequenceID.MainMenu );
+
+		Game.reload();
+		Assert.Equal( StageID.S2A1, PlayData.getStageProgress() );
+		Assert.Equal( EventVariableValue.Booted, PlayData.getEventVariable( EventVariableID.S2Begin ) );
+		Assert.Equal( EventVariableValue.EnableBoot, PlayData.getEventVariable( EventVariableID.S2A1P1 ) );
 	}
 
 	[Theory]
