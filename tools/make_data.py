@@ -3,7 +3,7 @@
   res/raw/database/db_{font_data_16,se_data,bgm_data,object_data,item_data,skill_data,
       sprite_data,anim_data,map_data,shop_data}.idb
   res/raw/database/{en,jp}/db_{font_data_22,text,item_text,sp_status_data,skill_text}.idb
-  res/raw/database/map/{map_stage,map_home}.idb  (30 x 17 chips)
+  res/raw/database/map/{map_stage,map_home}.idb  (30 x 17 chips), map_arena.idb  (48 x 44 chips)
   blank one-colour PNGs in res/drawable/ and res/system/ for every picture the game loads.
 Enum names are read from src/ so that every index the code looks up has a record.
 Run from anywhere: python3 tools/make_data.py   (standard library only)."""
@@ -276,6 +276,8 @@ s = Strings(); write_idb('db_object_data.idb', 72, [obj(i) for i in range(275)],
 # ---------------------------------------------------------------- maps (53) and map files
 W, H = 30, 17
 # stage 1 makes the slimes that hunt on sight (199 stays passive until hit, Object_Enemy.onInit)
+# the demons' maps (their start scripts add them): Object_Enemy's fixed arena round chip (23, 25)
+ARENA_MAPS = ('S3A4P3', 'SP3P4')
 STAGE_ENEMIES = {1: (200, 201, 202), 2: (207, 208, 209, 210), 3: (211, 212, 213, 214)}
 def map_record(n):
     m = re.match(r'S(\d)A(\d)P(\d)|EX1P(\d)|SP(\d)P(\d)', n)
@@ -292,11 +294,12 @@ def map_record(n):
                        30, rank, 0, 0, 0, 0, 0, 0,            # orb x4,
                        30, rank, 0, 0, 0, 0, 0, 0,            # stone x4
                        5, 5) * 2                              # SP drop rates; Normal and Hard alike
-    return struct.pack('<2h5Bx3B24b3x', s('map_tiles'), s('map_home' if n == 'Home' else 'map_stage'),
+    name = 'map_home' if n == 'Home' else 'map_arena' if n in ARENA_MAPS else 'map_stage'
+    return struct.pack('<2h5Bx3B24b3x', s('map_tiles'), s(name),
                        stage, area, phase, 180, 60, 0, 0, 0, *layers) + diff
 s = Strings(); write_idb('db_map_data.idb', 168, [map_record(n) for n in MAPS], s)
 
-def map_file(name, events):
+def map_file(name, events, W=W, H=H):
     edge = lambda x, y: min(x, y, W - 1 - x, H - 1 - y) < 2   # walls two chips thick round the edge
     grid = lambda f: [struct.pack('<h', f(x, y)) for y in range(H) for x in range(W)]
     layer1, walls = grid(lambda x, y: 1), grid(lambda x, y: 2 if edge(x, y) else 0)   # tile 0 floor, tile 1 wall
@@ -306,6 +309,7 @@ def map_file(name, events):
               (2, grid(lambda x, y: events.get((x, y), 0)))])
 map_file('map_stage', {(4, 8): 55, (27, 14): 56, (15, 3): 59})   # PlayerStart, goal in a corner, Enemy1
 map_file('map_home', {(4, 8): 55, (25, 8): 56})
+map_file('map_arena', {(23, 38): 55, (45, 41): 56}, 48, 44)   # PlayerStart below the demons, goal in a corner
 
 # ---------------------------------------------------------------- shop (26)
 def shop(i):  # lineup 2k opens with stage k: orb, bracelet, two stones, a consumable; 2k+1: grimoires

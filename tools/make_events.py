@@ -26,7 +26,7 @@ def say(*lines):      # open the window on the first line, change to the next on
         out += [('MessageWindow_ChangeText', (0, 0, 0, 0, FACE), 0, t), ('MessageWindow_Wait',)]
     return out + [('MessageWindow_Close',), ('MessageWindow_Wait',)]
 result = lambda r: [('SetResult', (RESULT[r],))]
-boss = lambda obj: [('Object_AddEnemy', (480, 272, obj, BOSS, -1))]                # at the map's middle
+boss = lambda obj: [('Object_AddEnemy', (736, 800, obj, BOSS, -1))]                # at the arena's centre
 gone = [('Object_SendEvent', (ENEMY, BOSS, 0, DISAPPEAR, 0))]                       # the fallen demon fades
 pause = lambda on: [('GamePause', (1 if on else 0,))]
 fade = lambda cmd, t=0.5: [(cmd, (1,), t), ('ScreenFilter_Wait',)]                  # the whole screen
