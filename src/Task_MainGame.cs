@@ -1713,6 +1713,7 @@ public class Task_MainGame :TaskBase
 						break;
 
 					case DifficultyType.Hard:
+						PlayData.setClearS3A4HardFlag(true);
 						if(PlayData.getEventVariable(EventVariableID.EX1P1) == EventVariableValue.None)
 						{
 							PlayData.setEventVariable(EventVariableID.EX1P1, EventVariableValue.EnableBoot);

@@ -21,12 +21,17 @@ static partial class Game
 	public static Object_Player player { get { return ObjectMan.getInstance().getPlayer(); } }
 
 	/// <summary>
-	/// From the main menu of a started file, whose progress is stage, into that stage on Normal,
-	/// through the stage select.
+	/// From the main menu of a started file, whose progress is stage and which change then
+	/// changes, into that stage on Normal (or Hard), through the stage select.
 	/// </summary>
-	public static void toStage( StageID stage = StageID.S1A1 )
+	public static void toStage( StageID stage = StageID.S1A1, bool hard = false, Action change = null )
 	{
-		toMainMenu( () => PlayData.setStageProgress( stage ) );
+		toMainMenu( () => {
+			PlayData.setStageProgress( stage );
+			if( change != null ) {
+				change();
+			}
+		} );
 		input( "Enter" );
 		until( SequenceID.StageSelect );
 		frames( 100 );
@@ -36,6 +41,9 @@ static partial class Game
 		}
 		input( "Enter" );
 		frames( 100 );
+		if( hard ) {
+			press( "R" );
+		}
 		input( "Enter" );
 		until( () => mainGameState == Task_MainGame.State.StartEvent );
 	}
@@ -153,6 +161,55 @@ public class MainGameTests
 		Assert.Equal( StageID.S2A1, PlayData.getStageProgress() );
 		Assert.Equal( EventVariableValue.Booted, PlayData.getEventVariable( EventVariableID.S2Begin ) );
 		Assert.Equal( EventVariableValue.EnableBoot, PlayData.getEventVariable( EventVariableID.S2A1P1 ) );
+	}
+
+	[Fact]
+	public void ClearingS3A4OnHardAgainPlaysEX1sIntroAgain()
+	{
+		// a file that has cleared S3A4 and EX1 on Hard, and so has seen EX1's intro
+		Game.toStage( StageID.S3A4, true, () => {
+			PlayData.setStageProgress( StageID.EX1 );
+			PlayData.setResultRank( StageID.S3A4, DifficultyType.Normal, ResultRank.RankB );
+			foreach( var stage in new[] { StageID.S3A3, StageID.S3A4, StageID.EX1 } ) {
+				PlayData.setResultRank( stage, DifficultyType.Hard, ResultRank.RankB );
+			}
+			foreach( var seen in new[] { EventVariableID.EX1P1, EventVariableID.SP1Begin } ) {
+				PlayData.setEventVariable( seen, EventVariableValue.Booted );
+			}
+		} );
+		Assert.Equal( DifficultyType.Hard, PlayData.getDifficultyType() );
+		for( int phase = 0; phase < 2; phase++ ) {
+			Game.enterUntil( () => Game.mainGameState == Task_MainGame.State.Action );
+			Game.clearPhase();
+			Game.until( () => Game.mainGameState != Task_MainGame.State.Action, 300 );
+		}
+		// the arena: each demon falls to one shot, Enter closes the lines its fall brings, then
+		// the player walks to the goal corner
+		Game.enterUntil( () => Game.mainGameState == Task_MainGame.State.Action );
+		for( int i = 0; i < 200 && Game.mainGameState == Task_MainGame.State.Action; i++ ) {
+			ObjectBase o;
+			for( int k = 0; ( o = ObjectMan.getInstance().getObjectFromIndex( ObjectType.Enemy, k ) ) != null; k++ ) {
+				o.getBaseStatusData().m_Hp = 1;
+			}
+			if( Game.message() != null ) {
+				Game.press( "Enter" );
+			}
+			else if( Game.objects( ObjectType.Enemy ) > 0 ) {
+				Game.fireAtAll( 1 );
+			}
+			else {
+				Game.hold( "Right Down", 60 );
+				Game.frames( 90 );
+			}
+		}
+		Assert.True( Game.mainGameState == Task_MainGame.State.StageClearEvent || Game.mainGameState == Task_MainGame.State.StageResult );
+
+		// the stage result and S3A4's Hard ending lead into EX1, whose first map plays its intro
+		Game.enterUntil( () => PlayData.getStageID() == StageID.EX1 && Game.mainGameState == Task_MainGame.State.StartEvent );
+		Game.until( () => Game.message() != null || Game.mainGameState == Task_MainGame.State.Action, 600 );
+		Assert.Equal( MapID.EX1P1, PlayData.getMapID() );
+		Assert.Equal( Task_MainGame.State.StartEvent, Game.mainGameState );
+		Assert.NotNull( Game.message() );
 	}
 
 	[Theory]
