@@ -109,6 +109,16 @@ static partial class Game
 		}
 	}
 
+	/// <summary>Clears n phases, each once Enter has closed any line that opens it.</summary>
+	public static void clearPhases( int n )
+	{
+		for( int phase = 0; phase < n; phase++ ) {
+			enterUntil( () => mainGameState == Task_MainGame.State.Action );
+			clearPhase();
+			until( () => mainGameState != Task_MainGame.State.Action, 300 );
+		}
+	}
+
 	/// <summary>Presses Enter every 60 frames until cond holds.</summary>
 	public static void enterUntil( Func<bool> cond, int max = 40 )
 	{
@@ -149,12 +159,7 @@ public class MainGameTests
 	public void AChapterEndClearPlaysTheNextChaptersStory()
 	{
 		Game.toStage( StageID.S1A4 );
-		for( int phase = 0; phase < 3; phase++ ) {
-			// the last phase opens with the S1A4 script
-			Game.enterUntil( () => Game.mainGameState == Task_MainGame.State.Action );
-			Game.clearPhase();
-			Game.until( () => Game.mainGameState != Task_MainGame.State.Action, 300 );
-		}
+		Game.clearPhases( 3 );	// the last phase opens with the S1A4 script
 		Game.enterUntil( () => Game.sequenceID == SequenceID.MainMenu );
 
 		Game.reload();
@@ -178,11 +183,7 @@ public class MainGameTests
 			}
 		} );
 		Assert.Equal( DifficultyType.Hard, PlayData.getDifficultyType() );
-		for( int phase = 0; phase < 2; phase++ ) {
-			Game.enterUntil( () => Game.mainGameState == Task_MainGame.State.Action );
-			Game.clearPhase();
-			Game.until( () => Game.mainGameState != Task_MainGame.State.Action, 300 );
-		}
+		Game.clearPhases( 2 );
 		// the arena: each demon falls to one shot, Enter closes the lines its fall brings, then
 		// the player walks to the goal corner
 		Game.enterUntil( () => Game.mainGameState == Task_MainGame.State.Action );
