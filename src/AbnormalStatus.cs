@@ -186,7 +186,7 @@ public class AbnormalStatus : IDisposable
 		}
 		{
 			data.m_ValueInt		= 0;
-			data.m_ValueFloat	= 0.0f;
+			data.m_ValueFloat	= (bAlreadyValid && (type == AbnormalStatusType.Poison || type == AbnormalStatusType.Burn)) ? data.m_ValueFloat : 0.0f;
 			data.m_ValueInterval= 0.0f;
 			data.m_bFlag		= false;
 			data.m_Timer		= time;
