@@ -151,6 +151,7 @@ public class Animation{
 	public void changeAnim(int anim_id){
 		m_AnimData = DBParam.getAnimData(anim_id);
 		m_AnimDataID = anim_id;
+		m_bEnd = false;
 		m_LocalFrameF = 0.0f;
 		m_LocalFrame = 0;
 		m_FrameOffset = 0;
@@ -292,7 +293,9 @@ public class Animation{
 			m_Spr.setFromDBSpriteData(sd);
 		}
 		// A sprite data ID of -1 hides the sprite without releasing it.
-		m_Spr.setVisible((sd_id == -1) ? false : true);
+		if(m_Spr != null){
+			m_Spr.setVisible((sd_id == -1) ? false : true);
+		}
 		m_SpriteDataID = sd_id;
 	}
 	
