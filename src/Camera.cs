@@ -221,7 +221,7 @@ public class Camera
 	public bool
 	isEndShake()
 	{
-		return m_bShake;
+		return !m_bShake;
 	}
 
 	//
