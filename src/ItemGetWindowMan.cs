@@ -185,13 +185,14 @@ public class ItemGetWindowMan
 			{
 				if( m_List_Render[i].isEnd() )
 				{
-					// Shifts later entries left over the ended one. The index is not rechecked, so
-					// an ended entry moved into slot i is left until the next pass.
+					// Shifts later entries left over the ended one. The index is rechecked, so
+					// an ended entry moved into slot i is removed in the same pass.
 					for( int j=i; j<n-1; j++ )
 					{
 						m_List_Render[j] = m_List_Render[j+1];
 					}
 					m_List_Render[n-1] = null;
+					i--;
 				}
 			}
 		}
