@@ -314,7 +314,7 @@ public class Map
 						{
 							DBMapData.LayerData	data	=	m_DBMapData.m_LayerData[i];
 							// 自動スクロール
-							if(data.m_ScrollValueX != 0 && data.m_ScrollValueY != 0)
+							if(data.m_ScrollValueX != 0 || data.m_ScrollValueY != 0)
 							{
 								m_LayerGroup[i].setScrollParam(data.m_ScrollValueX, data.m_ScrollValueY);
 							}
