@@ -1884,6 +1884,10 @@ public class ObjectBase : TelvefenReferenceCounter
 		if (oMan != null)
 		{
 			obj = (Object_Bullet)oMan.addObject(ObjectType.Bullet, obj_id, 1000, delay);
+			if (obj == null)
+			{
+				return null;
+			}
 			obj.setPos(x, y, z);
 			obj.setObjectForce(getObjectForce());
 			obj.setObjectSubType(sub_type);

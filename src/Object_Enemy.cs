@@ -5239,7 +5239,10 @@ public class Object_Enemy : Object_Character
 					{
 						ob	= createBullet_Simple(obj_id, m_Pos.X, m_Pos.Y, m_Pos.Z, ObjectSubType.Invalid, getAttackAngle(0)+angle, delay);
 
-						ob.setTarget(getTarget());
+						if (ob != null)
+						{
+							ob.setTarget(getTarget());
+						}
 					}
 				}
 				break;

@@ -1865,6 +1865,10 @@ public class Object_Player : Object_Character
 					}
 				}
 				Object_Bullet object_Bullet = createBullet_Simple(obj_id, m_Pos.X + randX, m_Pos.Y + randY, m_Pos.Z + m_ObjData.m_BaseHeight, object_subType, angle, 0f);
+				if (object_Bullet == null)
+				{
+					break;
+				}
 				object_Bullet.setAttackValue(playerStatusData.getAttack(), skillRate, playerStatusData.m_DamageRandomRate);
 				if (m_Target != null)
 				{
@@ -1980,7 +1984,10 @@ public class Object_Player : Object_Character
 			int randX = TelvefenUtility.RAND_MM(-sd.m_RandomPosX, sd.m_RandomPosX);
 			int randY = TelvefenUtility.RAND_MM(-sd.m_RandomPosY, sd.m_RandomPosY);
 			Object_Bullet object_Bullet = createBullet_Simple(obj_id, curPos.X + randX, curPos.Y + randY, 0f, ObjectSubType.Invalid, 0f, delay);
-			object_Bullet.setAttackValue(psd.getAttack() + attack_Sub, skill_rate, psd.m_DamageRandomRate);
+			if (object_Bullet != null)
+			{
+				object_Bullet.setAttackValue(psd.getAttack() + attack_Sub, skill_rate, psd.m_DamageRandomRate);
+			}
 			curPos.X += stepVec.X;
 			curPos.Y += stepVec.Y;
 			delay += delayAdd;
@@ -2004,7 +2011,10 @@ public class Object_Player : Object_Character
 		for (int i = 0; i < count; i++)
 		{
 			Object_Bullet object_Bullet = createBullet_Simple(obj_id, m_Pos.X + offsetX, m_Pos.Y + offsetY, m_Pos.Z + m_ObjData.m_BaseHeight, ObjectSubType.Invalid, 0f, time);
-			object_Bullet.setAttackValue(psd.getAttack(), skill_rate, psd.m_DamageRandomRate);
+			if (object_Bullet != null)
+			{
+				object_Bullet.setAttackValue(psd.getAttack(), skill_rate, psd.m_DamageRandomRate);
+			}
 			// Each strike advances by 0.65 of the width and 0.85 of the height and wraps back by
 			// two spans, scattering strikes within ±range around the player. The strikes are
 			// spaced 0.2 seconds apart.
@@ -2182,7 +2192,10 @@ public class Object_Player : Object_Character
 					{
 						PlayerStatusData playerStatusData = PlayData.getPlayerStatusData();
 						Object_Bullet object_Bullet = createBullet_Simple(skillData.m_ObjectID, pos.X, pos.Y, pos.Z, ObjectSubType.Invalid, satelliteData.m_Angle, 0f);
-						object_Bullet.setAttackValue(playerStatusData.getAttack(), satelliteData.m_SkillRate, playerStatusData.m_DamageRandomRate);
+						if (object_Bullet != null)
+						{
+							object_Bullet.setAttackValue(playerStatusData.getAttack(), satelliteData.m_SkillRate, playerStatusData.m_DamageRandomRate);
+						}
 						satelliteData.m_WaitTime = 0f;
 						bEnd = true;
 					}
