@@ -29,6 +29,7 @@ public class Object_Generator : Object_Character{
 			m_GenObjData[key].m_RandomValue = 0;
 		}
 		m_GenObjDataNum = 0;
+		m_TotalRandomValue = 0;
 		m_GenerateTimer = 0.0f;
 		m_bGenerateWait = false;
 		
@@ -278,7 +279,7 @@ public class Object_Generator : Object_Character{
 	//ìoò^å„ÅAInitñàÇ…ÉNÉäÉAÇ∑ÇÈÇ±Ç∆ÅI
 	public void addGenerateObjectID(int obj_id, int rnd_val){
 		// At most 16 entries fit; there is no bounds check. m_TotalRandomValue is only added to
-		// here, so it carries over between onInit calls unless cleared elsewhere.
+		// here and is cleared again in onInit.
 		m_GenObjData[m_GenObjDataNum].m_ObjectID = obj_id;
 		m_GenObjData[m_GenObjDataNum].m_RandomValue = rnd_val;
 		m_GenObjDataNum++;
