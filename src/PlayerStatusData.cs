@@ -836,7 +836,7 @@ PlayerStatusData : BaseStatusData
 			// gives a rate of 0.6 and adds 6.
 			float rate = 1.0f - ( m_Hp / 100.0f );
 			float add_attack = m_AdrenalineRushAttack * rate;
-			add_attack = TelvefenUtility.LOOP_F( add_attack, 1.0f, m_AdrenalineRushAttack );
+			add_attack = TelvefenUtility.LIMIT_F( add_attack, 1.0f, m_AdrenalineRushAttack );
 			result += add_attack;
 		}
 
