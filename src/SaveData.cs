@@ -100,6 +100,7 @@ public class SaveData
 	/** プレイデータからセーブ */
 	static public Result save()
 	{
+		wait();
 		clear();
 		
 		//プレイデータから【共通セーブデータ】を更新
@@ -602,6 +603,7 @@ public class SaveData
 	/** セーブデータ書き込み開始 */
 	private static void startSaveFile()
 	{
+		m_bBusy = true;
 		ThreadPool.QueueUserWorkItem(m_WaitCallback);
 	}
 	/// <summary>
@@ -610,8 +612,8 @@ public class SaveData
 	/// </summary>
 	private static void procThread_SaveFile(object obj)
 	{
-		// The busy flag is set inside the worker, not when the work is queued, so isBusy can still
-		// return false for a short time after startSaveFile returns.
+		// The busy flag is also set when the work is queued, so isBusy already returns true once
+		// startSaveFile returns.
 		m_bBusy = true;
 		m_Result = Result.Invalid;
 		

@@ -44,11 +44,7 @@ static partial class Game
 	/// <summary>Save file 1, once the game's save thread has written it.</summary>
 	public static byte[] savedFile()
 	{
-		// SaveData.save queues the write, whose busy flag is raised only once it has begun
-		while( ThreadPool.PendingWorkItemCount > 0 ) {
-			Thread.Sleep( 1 );
-		}
-		Thread.Sleep( 20 );
+		// SaveData.save raises the busy flag as it queues the write
 		while( SaveData.isBusy() ) {
 			Thread.Sleep( 1 );
 		}
