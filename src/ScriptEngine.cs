@@ -787,6 +787,10 @@ public class ScriptEngine
 						bNext = true;
 					}
 				}
+				else
+				{
+					bNext = true;
+				}
 				break;
 			}
 			case ScriptCommand.Object_AddNpc:
