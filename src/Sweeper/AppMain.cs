@@ -94,8 +94,8 @@ public static class AppMain
 
 			//  スリープ処理
 			var	time = m_Stopwatch.ElapsedMilliseconds;
-			// m_PrevTime holds the pre-sleep time of the previous frame, so this interval covers
-			// all work since then, including the last sleep.
+			// m_PrevTime holds the post-sleep time of the previous frame, so this interval covers
+			// the work done since then.
 			var	intervalTime	= time - m_PrevTime;
 
 			// Worked example: with 12 ms of work, 17 - 12 = 5 ms is slept, giving roughly 60
@@ -146,9 +146,9 @@ public static class AppMain
 				TelvefenSystem.setMainTimeParam( m_NowFps, m_NowMs, m_FpsAvg, m_MsAvg );
 			}
 
-			// Stores the pre-sleep time, not timeFps, so the next interval includes this frame's
+			// Stores the post-sleep time, so the next interval does not include this frame's
 			// sleep.
-			m_PrevTime = time;
+			m_PrevTime = timeFps;
 
 			//  フレーム終了タイム
 			m_FrameTimeEnd = m_Stopwatch.ElapsedMilliseconds;
