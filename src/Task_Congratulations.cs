@@ -120,7 +120,7 @@ public class Task_Congratulations : TaskBase
 
             case 100:
                 //テクスチャの読込が終わったら次ヘ
-                if (TelvefenTextureMan.isReadyAll() == false && TelvefenSoundMan.isReadyBgm() == false)
+                if (TelvefenTextureMan.isReadyAll() == false || TelvefenSoundMan.isReadyBgm() == false)
                     break;
 
                 //テクスチャが読み終わったらスプライトも用意しておく
