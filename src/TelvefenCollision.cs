@@ -390,8 +390,7 @@ public class TelvefenCollision
 
 						// This holds the dot product of two unit vectors.
 						float	angle = v1.Dot( v2 );
-						if ( angle > -(float)(System.Math.PI/2.0f) &&
-							 angle < +(float)(System.Math.PI/2.0f) ) {
+						if ( angle > 0.0f ) {
 							 rColPos.X = x;
 							 rColPos.Y = y;
 						}else{
