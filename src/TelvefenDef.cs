@@ -26,7 +26,7 @@ class TelvefenDef
 	public const float FLOAT_MAX = 3.4028235E+38f;
 
 	// 小数領域
-	public const float FLOAT_MIN = 3.4028235E+38f;
+	public const float FLOAT_MIN = -3.4028235E+38f;
 
 	//////////////////////
 	// 無効な数値
