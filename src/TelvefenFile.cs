@@ -162,11 +162,10 @@ public class TelvefenFile
     {
         try
         {
-            // Reads m_Size characters, but m_Size is set only in binary modes and is 0 after a
-            // text open, so this reads nothing unless the size was set elsewhere.
-            int ret = m_StreamReader.Read(dst, 0, (int)m_Size);
+            // Reads enough characters to fill the whole buffer.
+            int ret = m_StreamReader.Read(dst, 0, dst.Length);
             
-            if(ret == m_Size) {
+            if(ret == dst.Length) {
                 m_LastResult = Result.Success;
             } else {
                 m_LastResult = Result.Failed;
