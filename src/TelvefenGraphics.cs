@@ -65,7 +65,7 @@ public class TelvefenGraphics
 
 			// グローバルパラメータ
 			shd.SetUniformBinding( 0, "uMtxProj" );
-			if( id == ShaderProgramID.Sprite_App_TrsRgba || id == ShaderProgramID.Sprite_App_TrsTex || id == ShaderProgramID.Sprite_App_TrsTexA ){
+			if( id == ShaderProgramID.Sprite_App_TrsRgba || id == ShaderProgramID.Sprite_App_TrsTex || id == ShaderProgramID.Sprite_App_TrsTexA || id == ShaderProgramID.Sprite_App_TrsTexRgba ){
 				shd.SetUniformBinding( 1, "uMtxWorld" );
 			}
 			// Only Dev_Tex and Dev_TexA get the device projection. Every other shader, including
