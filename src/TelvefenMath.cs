@@ -95,10 +95,10 @@ public class TelvefenMath
 		{
 			float rad = float.MaxValue;
 			// This is the dot product only. acos returns the angle only if both inputs are unit
-			// length. Perpendicular vectors give float.MaxValue instead of π/2.
+			// length. Perpendicular vectors give π/2.
 			float cos = v1.X * v2.X + v1.Y * v2.Y;
 			
-			if(cos != 0)
+			if(!float.IsNaN(cos))
 				rad = (float)System.Math.Acos(cos);
 			return rad;
 		}
@@ -109,9 +109,9 @@ public class TelvefenMath
 			float cos = v1.X * v2.X + v1.Y * v2.Y;
 			float sin = v1.X * v2.Y - v1.Y * v2.X;
 			
-			// A zero sine or cosine returns float.MaxValue, so parallel, opposite and
-			// perpendicular vectors have no angle result.
-			if((cos != 0)&&(sin != 0))
+			// Only a zero vector, where sine and cosine are both zero, returns
+			// float.MaxValue.
+			if((cos != 0)||(sin != 0))
 				rad = (float)System.Math.Atan2(sin, cos);
 			
 			return rad;
@@ -247,7 +247,7 @@ public class TelvefenMath
 			// Uses X and Y only, like the 2D version. Z does not take part.
 			float cos = v1.X * v2.X + v1.Y * v2.Y;
 			
-			if(cos != 0)
+			if(!float.IsNaN(cos))
 				rad = (float)System.Math.Acos(cos);
 			return rad;
 		}
@@ -258,7 +258,7 @@ public class TelvefenMath
 			float cos = v1.X * v2.X + v1.Y * v2.Y;
 			float sin = v1.X * v2.Y - v1.Y * v2.X;
 			
-			if((cos != 0)&&(sin != 0))
+			if((cos != 0)||(sin != 0))
 				rad = (float)System.Math.Atan2(sin, cos);
 			
 			return rad;
