@@ -37,12 +37,11 @@ public class TelvefenPolygonObject
 	}
 	
 	/// <summary>
-	/// pos is raw floats, x/y/z per vertex, but only the first num_vtx floats are copied, not
-	/// num_vtx * 3.
+	/// pos is raw floats, x/y/z per vertex, so num_vtx * 3 floats are copied.
 	/// </summary>
 	public void setLine2DData_Pos(float[] pos, int num_vtx)
 	{
-		for ( int i = 0 ; i < num_vtx ; i ++ )
+		for ( int i = 0 ; i < num_vtx * 3 ; i ++ )
 		{
 			m_Buf_Vtx[i] = pos[i];
 		}
