@@ -82,10 +82,13 @@ public class TelvefenScriptEngineBase
 		{
 			m_CmdData[ i ].clear();
 		}
-		// Clearing the count lets add calls fill the table again from slot 0. initScript does not
-		// reset m_bEnd, m_WaitTimer or m_bInitEach.
+		// Clearing the count lets add calls fill the table again from slot 0. initScript also
+		// resets m_bEnd, m_WaitTimer and m_bInitEach.
 		m_CmdDataNum	= 0;
 		m_CmdDataIndex	= 0;
+		m_bEnd			= false;
+		m_WaitTimer		= 0;
+		m_bInitEach		= false;
 
 		// 変数初期化
 		for( int i = 0; i < m_ValueInt.Length; i++ )
@@ -123,6 +126,12 @@ public class TelvefenScriptEngineBase
 		// and jumps loop without any wait never leaves this loop.
 		while( m_bContinue )
 		{
+			if( !m_bInitEach )
+			{
+				initCommand();
+				m_bInitEach = true;
+			}
+
 			// コマンド読み込み
 			cd = m_CmdData[ m_CmdDataIndex ];
 
@@ -428,6 +437,7 @@ public class TelvefenScriptEngineBase
 				// 各コマンドの初期処理
 				initCommand();
 				m_bResetParam = false;
+				m_bInitEach = true;
 			}
 		}
 	}
