@@ -42,7 +42,7 @@ public class TelvefenSePlayer : TelvefenSoundPlayer
 		private const float DISTANCE_MIN_SQR = ( DISTANCE_MIN * DISTANCE_MIN );
 		private const float DISTANCE_MAX_SQR = ( DISTANCE_MAX * DISTANCE_MAX );
 		// DISTANCE_DELTA_SQRは割り算するのでInuConstantでは参照しない
-		private const float DISTANCE_DELTA_SQR = ( DISTANCE_DELTA * DISTANCE_DELTA );	// 展開に抑える
+		private const float DISTANCE_DELTA_SQR = ( DISTANCE_MAX_SQR - DISTANCE_MIN_SQR );	// 展開に抑える
 
 		private const float VOLUME_POS_MIN = 0.1f;
 		private const float VOLUME_POS_DELTA = ( TelvefenConstant.F_1 - VOLUME_POS_MIN );	// 展開に抑える
