@@ -174,6 +174,13 @@ public class TelvefenSpline2D : TelvefenLineBase2D
 	//座標取得
 	public override void getCtrlPointFromIndex( ref Vector2 rCP, int idx )
 	{
+		//制御点が１点しかないとき
+		if( m_UseCtrlPointNum == 1 ){
+            rCP.X = m_Data_X.getValueFromIndex( 0 );
+            rCP.Y = m_Data_Y.getValueFromIndex( 0 );
+			return;
+		}
+
 		// Reads the cached sample, so it reflects the state of the last calc().
 		rCP.X = m_InterpolateData[idx].m_PointArray.vec[0].X;
 		rCP.Y = m_InterpolateData[idx].m_PointArray.vec[0].Y;
@@ -183,8 +190,8 @@ public class TelvefenSpline2D : TelvefenLineBase2D
 	{
 		//制御点が１点しかないとき
 		if( m_UseCtrlPointNum == 1 ){
-            rCP.X = m_InterpolateData[0].m_PointArray.vec[0].X;
-            rCP.Y = m_InterpolateData[0].m_PointArray.vec[0].Y;
+            rCP.X = m_Data_X.getValueFromIndex( 0 );
+            rCP.Y = m_Data_Y.getValueFromIndex( 0 );
 			return;
 		}
 
