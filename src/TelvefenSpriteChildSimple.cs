@@ -77,6 +77,7 @@ public class TelvefenSpriteChildSimple : TelvefenSpriteChildBase
 					}
 					else
 					{
+						m_ChipNoF = (m_ChipNum.X * m_ChipNum.Y) - 1;
 						endAnim();
 					}
 				}
@@ -464,9 +465,9 @@ public class TelvefenSpriteChildSimple : TelvefenSpriteChildBase
 
 	public void setCenterOffset()
 	{
-		// Half of the scaled size, without m_ScaleBase. A 64 wide sprite at scale 2 gives 64.
-		m_CenterOffset.X = m_Size.X * m_Scale.X * 0.5f;
-		m_CenterOffset.Y = m_Size.Y * m_Scale.Y * 0.5f;
+		// Half of the unscaled size; onRender applies the scale. A 64 wide sprite gives 32.
+		m_CenterOffset.X = m_Size.X * 0.5f;
+		m_CenterOffset.Y = m_Size.Y * 0.5f;
 	}
 
 	public void setCenterOffset( Vector2 pos )
