@@ -709,6 +709,7 @@ class TelvefenTouchData
     {
         m_TouchID = src.m_TouchID;
         m_bUpdate = src.m_bUpdate;
+        m_bCancel = src.m_bCancel;
         m_Pos.X = src.m_Pos.X;
         m_Pos.Y = src.m_Pos.Y;
         m_PosBegin.X = src.m_PosBegin.X;
