@@ -257,6 +257,7 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
                         startAdjustOffset(-1);
                     }
 
+                    m_bCheckedValidArea = false;
                     m_State = State.Idle;
                 }
             }
