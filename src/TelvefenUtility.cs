@@ -129,14 +129,20 @@ public class TelvefenUtility {
 	// int型乱数生成	val_base〜(val_base + val_size)間の乱数を返す
 	public static int RAND_BS( int val_base, int val_size ) {
 		float rate = getRandRate();
-		// val_base + val_size is returned only when the rate is exactly 1.0.
+		// A rate of exactly 1.0 is possible and is returned as the last value below
+		// val_base + val_size.
+		if ( rate >= 1.0f && val_size > 0 ) {
+			return val_base + val_size - 1;
+		}
 		return ( val_base + (int)( val_size * rate ) );
 	}
 	// int型乱数生成	min〜max間の乱数を返す
 	public static int RAND_MM( int min, int max ) {
 		float rate = getRandRate();
-		// The +1 makes max reachable; because a rate of exactly 1.0 is possible, max + 1 can also
-		// be returned, rarely.
+		// The +1 makes max reachable; a rate of exactly 1.0 is possible and is returned as max.
+		if ( rate >= 1.0f ) {
+			return max;
+		}
 		return ( min + (int)( ( max - min + 1 ) * rate ) );
 	}
 
