@@ -63,6 +63,25 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void TwoSavesInARowEachKeepTheirOwnFile()
+	{
+		Game.start();
+		Game.until( SequenceID.Title );
+		foreach( int file in new[] { 0, 1 } ) {
+			PlayData.setupNewGame();
+			PlayData.setNewGameFlag( false );
+			PlayData.setMoney( 100 + file );
+			GameData.setSaveDataIndex( file );
+			SaveData.save();
+		}
+		foreach( int file in new[] { 0, 1 } ) {
+			GameData.setSaveDataIndex( file );
+			Assert.Equal( SaveData.Result.Success, SaveData.loadFile() );
+			Assert.Equal( 100 + file, PlayData.getMoney() );
+		}
+	}
+
+	[Fact]
 	public void ANewFileCannotBeDeleted()
 	{
 		Game.toFileMenu();
