@@ -324,6 +324,68 @@ public class MainGameTests
 	}
 
 	[Fact]
+	public void AShotWhileEveryBulletIsInUseIsNotFired()
+	{
+		Game.toStage();
+		Game.untilPlay();
+		Game.hold( "Right", 20 );
+		// the stock of bullets is empty, as when many shots are on the screen at once
+		var lists = (Array)typeof( ObjectMan ).GetField( "m_ObjListData", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( ObjectMan.getInstance() );
+		var bullets = lists.GetValue( ObjectType.Bullet );
+		( (ObjectList)bullets.GetType().GetField( "m_List_Stock" ).GetValue( bullets ) ).clear();
+		float mp = PlayData.getPlayerStatusData().m_Mp;
+		Game.input( "Square" );
+		Game.frames( 5 );
+		Assert.Null( ObjectMan.getInstance().getObjectFromIndex( ObjectType.Bullet, 0 ) );
+		Assert.Equal( mp, PlayData.getPlayerStatusData().m_Mp );
+	}
+
+	[Fact]
+	public void APoisonHitAgainKeepsTheTimeToTheNextTick()
+	{
+		Game.toStage();
+		Game.untilPlay();
+		var status = Game.player.getAbnormalStatus();
+		status.start( AbnormalStatusType.Poison, 10f, 5f );
+		Game.frames( 30 );
+		float hp = Game.player.getBaseStatusData().m_Hp;
+		status.start( AbnormalStatusType.Poison, 10f, 5f );
+		Game.frames( 30 );
+		Assert.Equal( hp, Game.player.getBaseStatusData().m_Hp );
+		Game.frames( 70 );	// two seconds after the first hit
+		Assert.True( Game.player.getBaseStatusData().m_Hp < hp );
+	}
+
+	[Fact]
+	public void TwoNoticesOpenedTogetherEndTogether()
+	{
+		Game.toStage();
+		Game.untilPlay();
+		var notices = ItemGetWindowMan.getInstance();
+		notices.open( "a" );
+		notices.open( "b" );
+		Game.until( () => notices.isEnd(), 600 );
+		notices.open( "c" );	// an item taken on the frame they end
+		Game.frames( 1 );
+		var shown = (ItemGetWindow[])typeof( ItemGetWindowMan ).GetField( "m_List_Render", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( notices );
+		Assert.NotNull( shown[0] );
+		Assert.Null( shown[1] );
+	}
+
+	[Fact]
+	public void TheAdrenalineRushBonusGrowsAsHpFallsBelowAHundred()
+	{
+		Game.toMainMenu();
+		var status = PlayData.getPlayerStatusData();
+		status.m_Hp = 100;
+		float attack = status.getAttack();
+		status.m_AdrenalineRushAttack = 10;
+		Assert.Equal( attack + 1, status.getAttack() );	// at least 1
+		status.m_Hp = 40;
+		Assert.Equal( attack + 6, status.getAttack() );
+	}
+
+	[Fact]
 	public void APlayerShotHitsTheGeneratorAndEnds()
 	{
 		Game.toStage();
