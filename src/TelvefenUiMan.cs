@@ -72,7 +72,7 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
     TelvefenFade m_Fade_MoveOffset = new TelvefenFade();      //オフセット移動
 
     float m_FlickMoveVec;       //フリック中のフリック速度ベクトル値
-    float m_FlickMoveVecMin;    //フリック中のフリック速度の上限値
+    float m_FlickMoveVecMax;    //フリック中のフリック速度の上限値
     float m_FlickMoveDecayRate; //フリック後の減衰値
     float m_FlickMoveEndValue;  //フリック終了値
 
@@ -243,14 +243,13 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
                     }
 
                     // A release speed of at most 1 is treated as no flick and snaps at once.
-                    // Larger speeds are clamped to ±m_FlickMoveVecMin, so despite its name that
-                    // field acts as the top speed.
+                    // Larger speeds are clamped to ±m_FlickMoveVecMax, the top speed.
                     if (FMath.Abs(vec_val) > 1) {   //超えた場合
                         if (vec_val > 0) {
-                            m_FlickMoveVec = System.Math.Min(vec_val, m_FlickMoveVecMin);
+                            m_FlickMoveVec = System.Math.Min(vec_val, m_FlickMoveVecMax);
                         }
                         else if (vec_val < 0) {
-                            m_FlickMoveVec = System.Math.Max(vec_val, -m_FlickMoveVecMin);
+                            m_FlickMoveVec = System.Math.Max(vec_val, -m_FlickMoveVecMax);
                         }
                     }
                     else {
@@ -821,9 +820,9 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
     /// <summary>
     /// フリック時のふるまいのパラメータ
     /// </summary>
-    public void setFlickParam(float decay_rate, float vec_min, float end_val) {
+    public void setFlickParam(float decay_rate, float vec_max, float end_val) {
 
-        m_FlickMoveVecMin = vec_min;
+        m_FlickMoveVecMax = vec_max;
         m_FlickMoveDecayRate = decay_rate;
         m_FlickMoveEndValue = end_val;
     }
