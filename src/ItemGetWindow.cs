@@ -112,15 +112,15 @@ public class ItemGetWindow
 
 		if( m_Itpl_Alpha.getValue() < 0.0f ){ return; }
 
-		// Despite the name, this is a vertical offset added to Y, pushing older notices down.
-		float xpos  = m_Itpl_Move.getValue();
+		// Pushes older notices down.
+		float offset_y = m_Itpl_Move.getValue();
 		float alpha = m_Itpl_Alpha.getValue();
 
-		m_Panel.setPos	 ( m_Pos.X, m_Pos.Y + xpos );
+		m_Panel.setPos	 ( m_Pos.X, m_Pos.Y + offset_y );
 		m_Panel.setAlpha ( alpha );
 		m_Panel.onRender();
 
-		m_Font.setPos	( m_Pos.X + 6.0f, m_Pos.Y + xpos + 5.0f );
+		m_Font.setPos	( m_Pos.X + 6.0f, m_Pos.Y + offset_y + 5.0f );
 		m_Font.setAlpha	( alpha );
 		m_Font.onRender	( -1 );
 	}
