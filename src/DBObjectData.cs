@@ -125,8 +125,7 @@ public class DBObjectData
         // The nine 1-byte flags below are read as sbyte, and any nonzero value counts as true.
         sbyte u08_c_slow            = TelvefenUtility.BytesToS8( bytes, offset );offset+=1;
         sbyte u08_c_paralysis       = TelvefenUtility.BytesToS8( bytes, offset );offset+=1;
-        // This byte feeds m_bEnablePoison.
-        sbyte u08_c_stone           = TelvefenUtility.BytesToS8( bytes, offset );offset+=1;
+        sbyte u08_c_poison          = TelvefenUtility.BytesToS8( bytes, offset );offset+=1;
         sbyte u08_disp              = TelvefenUtility.BytesToS8( bytes, offset );offset+=1;
         sbyte u08_disp_shadow       = TelvefenUtility.BytesToS8( bytes, offset );offset+=1;
         sbyte u08_enable_rotate     = TelvefenUtility.BytesToS8( bytes, offset );offset+=1;
@@ -145,7 +144,7 @@ public class DBObjectData
         diff_h.m_DropItemID = (ItemID)m_h_drop_item;
         m_bEnableSlow = (u08_c_slow!=0);
         m_bEnableParalysis = (u08_c_paralysis!=0);
-        m_bEnablePoison = (u08_c_stone!=0);
+        m_bEnablePoison = (u08_c_poison!=0);
         
         m_bDisp = (u08_disp!=0);
         m_bDispShadow = (u08_disp_shadow!=0);
