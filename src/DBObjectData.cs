@@ -104,10 +104,10 @@ public class DBObjectData
         // The drop fields are interleaved per difficulty: money, item and rate for Normal, then
         // the same three for Hard.
         diff_n.m_DropMoney          = TelvefenUtility.BytesToS16( bytes, offset );offset+=2;
-        short m_n_drop_item         = TelvefenUtility.BytesToS16( bytes, offset );offset+=2;
+        short n_drop_item           = TelvefenUtility.BytesToS16( bytes, offset );offset+=2;
         diff_n.m_DropItemRate       = TelvefenUtility.BytesToS16( bytes, offset );offset+=2;
         diff_h.m_DropMoney          = TelvefenUtility.BytesToS16( bytes, offset );offset+=2;
-        short m_h_drop_item         = TelvefenUtility.BytesToS16( bytes, offset );offset+=2;
+        short h_drop_item           = TelvefenUtility.BytesToS16( bytes, offset );offset+=2;
         diff_h.m_DropItemRate       = TelvefenUtility.BytesToS16( bytes, offset );offset+=2;
         
         m_ColCharaW                 = TelvefenUtility.BytesToU8( bytes, offset );offset+=1;
@@ -140,8 +140,8 @@ public class DBObjectData
         m_bAttackEnable = (enable_attack != 0);
 
         m_bAttackEnable = (enable_attack != 0);
-        diff_n.m_DropItemID = (ItemID)m_n_drop_item;
-        diff_h.m_DropItemID = (ItemID)m_h_drop_item;
+        diff_n.m_DropItemID = (ItemID)n_drop_item;
+        diff_h.m_DropItemID = (ItemID)h_drop_item;
         m_bEnableSlow = (u08_c_slow!=0);
         m_bEnableParalysis = (u08_c_paralysis!=0);
         m_bEnablePoison = (u08_c_poison!=0);
