@@ -196,8 +196,8 @@ public class UiObject_Common : TelvefenUiObjectBase
 		switch ( m_Type ) {
 			case Type.Have_Globe:
 			case Type.Sell_Globe:
-				ItemList itemlist_glove = PlayData.getItemList( ItemType.GLOBE );
-				m_ItemData.copy( itemlist_glove.getItemDataFromIndex( m_ObjectID ) );
+				ItemList itemlist_globe = PlayData.getItemList( ItemType.GLOBE );
+				m_ItemData.copy( itemlist_globe.getItemDataFromIndex( m_ObjectID ) );
 				itemdata = m_ItemData;
 				break;
 			case Type.Have_Stone:
