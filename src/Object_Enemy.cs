@@ -6015,11 +6015,11 @@ public class Object_Enemy : Object_Character
 					// The outer ring is 8 waves of 2 strikes (10 of 3 on Hard). After it, 4 (5 on
 					// Hard) strikes chase the player.
 					int	loopMax	= bND ? 8 : 10;
-					int	oax		= bND ? 2 : 3;
+					int	strike_num	= bND ? 2 : 3;
 					float	rng_delay	= 0;
 					for(int i = 0; i < loopMax; i++)
 					{
-						for(int k = 0; k < oax; k++)
+						for(int k = 0; k < strike_num; k++)
 						{
 							InitVecQuat.X	= 0;
 							InitVecQuat.Y	= -1;
