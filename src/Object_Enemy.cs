@@ -5837,18 +5837,18 @@ public class Object_Enemy : Object_Character
 					float	atk_rng		= 1000.0f;
 
 					Vector3	pos		= TelvefenWork.Vector3.work1;
-					Vector2	ahc		= TelvefenWork.Vector2.work1;
+					Vector2	base_vec	= TelvefenWork.Vector2.work1;
 					Vector3	bpos	= TelvefenWork.Vector3.work2;
 					Vector3	cpos	= TelvefenWork.Vector3.work3;
 
 					// 投擲ベクトル決定
-					ahc.X		= 1;	// 基準ベクトル
-					ahc.Y		= 0;	// 基準ベクトル
-					TelvefenMath.Vector2.rotate(ref ahc, TelvefenUtility.DegToRad(getAttackAngle(0)));
+					base_vec.X	= 1;	// 基準ベクトル
+					base_vec.Y	= 0;	// 基準ベクトル
+					TelvefenMath.Vector2.rotate(ref base_vec, TelvefenUtility.DegToRad(getAttackAngle(0)));
 				
 					// 基準座標生成
-					bpos.X		= m_Pos.X + (ahc.X * rotate);
-					bpos.Y		= m_Pos.Y + (ahc.Y * rotate);
+					bpos.X		= m_Pos.X + (base_vec.X * rotate);
+					bpos.Y		= m_Pos.Y + (base_vec.Y * rotate);
 					bpos.Z		= 0;
 
 					// 目標座標生成
@@ -5867,12 +5867,12 @@ public class Object_Enemy : Object_Character
 					}
 					ang	+= TelvefenUtility.RAND_F_MM(-rad_rng,rad_rng);
 
-					ahc.X		= 1;	// 基準ベクトル
-					ahc.Y		= 0;	// 基準ベクトル
-					TelvefenMath.Vector2.rotate(ref ahc, TelvefenUtility.DegToRad(angle+ang));
+					base_vec.X	= 1;	// 基準ベクトル
+					base_vec.Y	= 0;	// 基準ベクトル
+					TelvefenMath.Vector2.rotate(ref base_vec, TelvefenUtility.DegToRad(angle+ang));
 				
-					cpos.X		= m_Pos.X + (ahc.X * atk_rng);
-					cpos.Y		= m_Pos.Y + (ahc.Y * atk_rng);
+					cpos.X		= m_Pos.X + (base_vec.X * atk_rng);
+					cpos.Y		= m_Pos.Y + (base_vec.Y * atk_rng);
 					cpos.Z		= 0;
 					// The wave stops at the first wall; otherwise it runs the full 1000 units.
 					if (Map.getInstance().checkThroughCollision(out pos, bpos, cpos, 1.0f, (uint)(MapCheckBit.Both|MapCheckBit.Ground)))
