@@ -97,9 +97,9 @@ public class TelvefenVirtualPad
 			btn_data = m_BtnData[i];
 
 			// InputState RELEASE 除去
-			if( (btn_data.m_InputState & (int)TelvefenInput.INPUT_STATE_RELEASE) != 0 )
+			if( (btn_data.m_InputState & TelvefenInput.INPUT_STATE_RELEASE) != 0 )
 			{
-				btn_data.m_InputState = (int)TelvefenInput.INPUT_STATE_NONE;
+				btn_data.m_InputState = TelvefenInput.INPUT_STATE_NONE;
 			}
 		}
 
@@ -110,15 +110,15 @@ public class TelvefenVirtualPad
 			btn_data = m_BtnData[i];
 
 			// InputState RELEASE 除去
-			if ((btn_data.m_InputState & (int)TelvefenInput.INPUT_STATE_RELEASE) != 0)
+			if ((btn_data.m_InputState & TelvefenInput.INPUT_STATE_RELEASE) != 0)
 			{
-				btn_data.m_InputState = (int)TelvefenInput.INPUT_STATE_NONE;
+				btn_data.m_InputState = TelvefenInput.INPUT_STATE_NONE;
 			}
 
 			// 連続入力検出フラグ強制落とし
-			if ((btn_data.m_InputState & (int)TelvefenInput.INPUT_STATE_TRIGGER) != 0)
+			if ((btn_data.m_InputState & TelvefenInput.INPUT_STATE_TRIGGER) != 0)
 			{
-				btn_data.m_InputState &= ~(int)TelvefenInput.INPUT_STATE_TRIGGER;
+				btn_data.m_InputState &= ~TelvefenInput.INPUT_STATE_TRIGGER;
 			}
 		}
 
@@ -144,14 +144,14 @@ public class TelvefenVirtualPad
 			if((gmd.ButtonsDown & (psm_btn_id)) != (GamePadButtons)0)
 			{
 				// トリガー入力と、押下中入力
-				btn_data.m_InputState = (int)TelvefenInput.INPUT_STATE_TRIGGER | (int)TelvefenInput.INPUT_STATE_ON;
+				btn_data.m_InputState = TelvefenInput.INPUT_STATE_TRIGGER | TelvefenInput.INPUT_STATE_ON;
 			}
 
 			// リリースチェック（上げたボタンを移ったボタンが、内部で登録していないボタンなら、無視する）
 			if((gmd.ButtonsUp & (psm_btn_id)) != (GamePadButtons)0)
 			{
 				// リリース入力
-				btn_data.m_InputState = (int)TelvefenInput.INPUT_STATE_RELEASE;
+				btn_data.m_InputState = TelvefenInput.INPUT_STATE_RELEASE;
 			}
 
 		}
@@ -235,7 +235,7 @@ public class TelvefenVirtualPad
 				btnData = m_BtnData[btn_index];
 				// While the slot is enabled and not released, the slot copies the touch's own
 				// state bits, so the gamepad state for the same slot is replaced.
-				if (btnData.m_bValid && ((input_state & (int)TelvefenInput.INPUT_STATE_RELEASE) == 0))
+				if (btnData.m_bValid && ((input_state & TelvefenInput.INPUT_STATE_RELEASE) == 0))
 				{
 					// 情報更新
 					btnData.m_TouchID = touch_id;
@@ -256,11 +256,11 @@ public class TelvefenVirtualPad
 					btnData.m_TouchID = -1;
 					if(is_range)
 					{
-						btnData.m_InputState = (int)(TelvefenInput.INPUT_STATE_RELEASE);
+						btnData.m_InputState = TelvefenInput.INPUT_STATE_RELEASE;
 					}
 					else
 					{
-						btnData.m_InputState = (int)(TelvefenInput.INPUT_STATE_NONE);
+						btnData.m_InputState = TelvefenInput.INPUT_STATE_NONE;
 					}
 				}
 			}
@@ -270,7 +270,7 @@ public class TelvefenVirtualPad
 
 		btnData = m_BtnData[(int)BtnID.Trackpad];
 		// The pad value is only read while a touch is held on the TrackPad slot.
-		if((btnData.m_InputState & (int)TelvefenInput.INPUT_STATE_ON) != 0)
+		if((btnData.m_InputState & TelvefenInput.INPUT_STATE_ON) != 0)
 		{
 			pos = TelvefenTouch.getPosFromTouchID(btnData.m_TouchID);
 			
@@ -355,7 +355,7 @@ public class TelvefenVirtualPad
 
 			// A new press restarts hold and repeat timing and also counts as the first repeat
 			// pulse.
-			if ((btnData.m_InputState & (int)TelvefenInput.INPUT_STATE_TRIGGER) != 0)
+			if ((btnData.m_InputState & TelvefenInput.INPUT_STATE_TRIGGER) != 0)
 			{
 				btnData.m_OnTimer = 0.0f;
 				btnData.m_OnTimerPrev = 0.0f;
@@ -364,7 +364,7 @@ public class TelvefenVirtualPad
 
 				is_repeat = true;
 			}
-			else if ((btnData.m_InputState & (int)TelvefenInput.INPUT_STATE_ON) != 0)
+			else if ((btnData.m_InputState & TelvefenInput.INPUT_STATE_ON) != 0)
 			{
 				// 前回値を記憶
 				btnData.m_OnTimerPrev = btnData.m_OnTimer;
@@ -408,11 +408,11 @@ public class TelvefenVirtualPad
 			// 実行時のみ許可
 			if(is_repeat)
 			{
-				btnData.m_InputState |= (int)TelvefenInput.INPUT_STATE_ONREPEAT;
+				btnData.m_InputState |= TelvefenInput.INPUT_STATE_ONREPEAT;
 			}
 			else
 			{
-				btnData.m_InputState &= ~(int)TelvefenInput.INPUT_STATE_ONREPEAT;
+				btnData.m_InputState &= ~TelvefenInput.INPUT_STATE_ONREPEAT;
 			}
 		}
 
@@ -428,7 +428,7 @@ public class TelvefenVirtualPad
 
 			// 連続入力カウント開始
 			if (btnData.m_ContinuousCount == 0 && // 最初の場合は、ボタンが押されているかどうかチェック
-				(btnData.m_InputState & (int)(TelvefenInput.INPUT_STATE_TRIGGER)) != 0) // 押されているなら、加算
+				(btnData.m_InputState & TelvefenInput.INPUT_STATE_TRIGGER) != 0) // 押されているなら、加算
 			{
 				is_count_inc = true;
 			}
@@ -438,7 +438,7 @@ public class TelvefenVirtualPad
 			if (btnData.m_ContinuousTimer > 0.0f)
 			{
 				// 入力されているときは、入力フラグオン
-				if ((btnData.m_InputState & (int)(TelvefenInput.INPUT_STATE_TRIGGER)) != 0)
+				if ((btnData.m_InputState & TelvefenInput.INPUT_STATE_TRIGGER) != 0)
 				{
 					btnData.m_bContinuousInput = true;
 				}
@@ -493,11 +493,11 @@ public class TelvefenVirtualPad
 			if (btnData.m_ContinuousCount >= CONTINUOUS_COUNT_BEGIN)
 			{
 				// 成功フラグをアプリ側に次送りする
-				btnData.m_InputState |= (int)TelvefenInput.INPUT_STATE_CONTINUOUS;
+				btnData.m_InputState |= TelvefenInput.INPUT_STATE_CONTINUOUS;
 			}
 			else
 			{
-				btnData.m_InputState &= ~(int)TelvefenInput.INPUT_STATE_CONTINUOUS;
+				btnData.m_InputState &= ~TelvefenInput.INPUT_STATE_CONTINUOUS;
 			}
 		}
     }
@@ -608,7 +608,7 @@ public class TelvefenVirtualPad
 		{
 			// 全パラメーター初期化
 			data.m_TouchID = -1;
-			data.m_InputState = (int)TelvefenInput.INPUT_STATE_NONE;
+			data.m_InputState = TelvefenInput.INPUT_STATE_NONE;
 			
 			data.m_bSet = false;
 			data.m_bValid = true;
@@ -877,7 +877,7 @@ public class TelvefenVirtualPad
     public static bool isTrigger(
 		BtnID btn_id)
     {
-		return ((m_BtnData[(int)btn_id].m_InputState & (int)TelvefenInput.INPUT_STATE_TRIGGER) != 0);
+		return ((m_BtnData[(int)btn_id].m_InputState & TelvefenInput.INPUT_STATE_TRIGGER) != 0);
     }
 	
 	
@@ -893,7 +893,7 @@ public class TelvefenVirtualPad
     public static bool isOn(
 		BtnID btn_id)
     {
-		return ((m_BtnData[(int)btn_id].m_InputState & (int)TelvefenInput.INPUT_STATE_ON) != 0);
+		return ((m_BtnData[(int)btn_id].m_InputState & TelvefenInput.INPUT_STATE_ON) != 0);
     }
 	
 	
@@ -909,7 +909,7 @@ public class TelvefenVirtualPad
     public static bool isOnRepeat(
 		BtnID btn_id)
     {
-		return ((m_BtnData[(int)btn_id].m_InputState & (int)TelvefenInput.INPUT_STATE_ONREPEAT) != 0);
+		return ((m_BtnData[(int)btn_id].m_InputState & TelvefenInput.INPUT_STATE_ONREPEAT) != 0);
     }
 
 	
@@ -925,7 +925,7 @@ public class TelvefenVirtualPad
     public static bool isRelease(
 		BtnID btn_id)
     {
-		return ((m_BtnData[(int)btn_id].m_InputState & (int)TelvefenInput.INPUT_STATE_RELEASE) != 0);
+		return ((m_BtnData[(int)btn_id].m_InputState & TelvefenInput.INPUT_STATE_RELEASE) != 0);
     }
 
 	
@@ -941,7 +941,7 @@ public class TelvefenVirtualPad
     public static bool isContinuous(
 		BtnID btn_id)
     {
-		return ((m_BtnData[(int)btn_id].m_InputState & (int)TelvefenInput.INPUT_STATE_CONTINUOUS) != 0);
+		return ((m_BtnData[(int)btn_id].m_InputState & TelvefenInput.INPUT_STATE_CONTINUOUS) != 0);
     }
 
 	
