@@ -236,19 +236,19 @@ public class DBSkillData
 	{
 		// Kept as int and cast to the enum after all reads.
 		int item_id = TelvefenUtility.BytesToS16(bytes, offset);							offset += 2;
-		m_ObjectID      = (short)TelvefenUtility.BytesToS16(bytes, offset);				offset += 2;
-		m_SpriteDataID  = (short)TelvefenUtility.BytesToS16(bytes, offset);				offset += 2;
-		m_Level	        = (byte)TelvefenUtility.BytesToU8(bytes, offset);				offset += 1;
-		m_UseMP			= (byte)TelvefenUtility.BytesToU8(bytes, offset);				offset += 1;
-		int input_type	= (byte)TelvefenUtility.BytesToU8(bytes, offset);				offset += 1;
-		m_RandomPosX	= (byte)TelvefenUtility.BytesToU8(bytes, offset);				offset += 1;
-		m_RandomPosY	= (byte)TelvefenUtility.BytesToU8(bytes, offset);				offset += 1;
-		m_RandomAngle	= (byte)TelvefenUtility.BytesToU8(bytes, offset);				offset += 1;
-		m_Interval		= (float)TelvefenUtility.BytesToF32(bytes, offset);				offset += 4;
-		m_Param[0]		= (sbyte)TelvefenUtility.BytesToS8(bytes, offset);				offset += 1;
-		m_Param[1]		= (sbyte)TelvefenUtility.BytesToS8(bytes, offset);				offset += 1;
-		m_Param[2]		= (sbyte)TelvefenUtility.BytesToS8(bytes, offset);				offset += 1;
-		m_Param[3]		= (sbyte)TelvefenUtility.BytesToS8(bytes, offset);				offset += 1;
+		m_ObjectID      = TelvefenUtility.BytesToS16(bytes, offset);					offset += 2;
+		m_SpriteDataID  = TelvefenUtility.BytesToS16(bytes, offset);					offset += 2;
+		m_Level	        = TelvefenUtility.BytesToU8(bytes, offset);						offset += 1;
+		m_UseMP			= TelvefenUtility.BytesToU8(bytes, offset);						offset += 1;
+		int input_type	= TelvefenUtility.BytesToU8(bytes, offset);						offset += 1;
+		m_RandomPosX	= TelvefenUtility.BytesToU8(bytes, offset);						offset += 1;
+		m_RandomPosY	= TelvefenUtility.BytesToU8(bytes, offset);						offset += 1;
+		m_RandomAngle	= TelvefenUtility.BytesToU8(bytes, offset);						offset += 1;
+		m_Interval		= TelvefenUtility.BytesToF32(bytes, offset);					offset += 4;
+		m_Param[0]		= TelvefenUtility.BytesToS8(bytes, offset);						offset += 1;
+		m_Param[1]		= TelvefenUtility.BytesToS8(bytes, offset);						offset += 1;
+		m_Param[2]		= TelvefenUtility.BytesToS8(bytes, offset);						offset += 1;
+		m_Param[3]		= TelvefenUtility.BytesToS8(bytes, offset);						offset += 1;
 
 		m_ItemID		= (ItemID)item_id;
 		m_InputType		= (InputType)input_type;
