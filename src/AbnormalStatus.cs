@@ -78,7 +78,7 @@ public class AbnormalStatus : IDisposable
 				if(data.m_EffectTimer <= 0.0f) {
 					data.m_EffectTimer = data.m_EffectInterval;
 					{
-						Object_Effect	obj_eff = obj_man.addEffect((EffectID)data.m_EffectID, EffectOrder.Object_Top, 0.0f);
+						Object_Effect	obj_eff = obj_man.addEffect(data.m_EffectID, EffectOrder.Object_Top, 0.0f);
 						if(obj_eff != null) {
 							float				pos_x = 0.0f;
 							float				pos_y = 0.0f;

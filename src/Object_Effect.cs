@@ -15,7 +15,7 @@ public class Object_Effect : ObjectBase
 		base.onInit();
 		// The subtype selects which effect plays.
 		m_EffectID= (EffectID)getSubID();
-		m_Effect.onInit((EffectID)m_EffectID);
+		m_Effect.onInit(m_EffectID);
 	}
 
 	public override void onExit()

@@ -236,7 +236,7 @@ public class Task_MainGame :TaskBase
 		// Common loading runs once per task and ends by switching to Stage loading. changeStage
 		// re-enters at Stage phase 0 for each new map, so the per-map work must stay in the Stage
 		// branch.
-		switch((LoadType)m_LoadType)
+		switch(m_LoadType)
 		{
 		case LoadType.Common:
 			switch(m_LoadPhase)

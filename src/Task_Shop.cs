@@ -1197,17 +1197,17 @@ public class Task_Shop : TaskBase
 		{
 		case CursorID.Globe:
 			dispID = DispObjID.Panel_Globe;
-			listID = (ListID)((bBuy == true) ? ListID.Buy_Globe : ListID.Sell_Globe);
+			listID = (bBuy == true) ? ListID.Buy_Globe : ListID.Sell_Globe;
 			break;
 
 		case CursorID.Stone:
 			dispID = DispObjID.Panel_Stone;
-			listID = (ListID)((bBuy == true) ? ListID.Buy_Stone : ListID.Sell_Stone);
+			listID = (bBuy == true) ? ListID.Buy_Stone : ListID.Sell_Stone;
 			break;
 
 		case CursorID.Expend:
 			dispID = DispObjID.Panel_Expend;
-			listID = (ListID)((bBuy == true) ? ListID.Buy_Expend : ListID.Sell_Expend);
+			listID = (bBuy == true) ? ListID.Buy_Expend : ListID.Sell_Expend;
 			break;
 
 		case CursorID.Grimoire:

@@ -204,7 +204,7 @@ public class Task_StageSelect : TaskBase {
 
 		// The state handlers may call changeState, so the UI and panel updates below always run
 		// against the new state within the same frame.
-		switch((State)m_State) {
+		switch(m_State) {
 			case State.SelectStage:			updateState_SelectStage();		break;
 			case State.SelectDifficulty:	updateState_SelectDifficulty();	break;
 			case State.GoMainGame:			updateState_GoMainGame();		break;
@@ -466,7 +466,7 @@ public class Task_StageSelect : TaskBase {
 	
 	private void changeState(State state) {
 		// 前回のステートから抜ける処理
-		switch((State)m_State) {
+		switch(m_State) {
 			case State.SelectStage:
 				if(state == State.SelectDifficulty) {
 					m_CursorFrame[(int)CursorType.SelectStage].pause(true, 1.0f);
@@ -484,7 +484,7 @@ public class Task_StageSelect : TaskBase {
 		}
 
 		// ステートの切り替え時の処理
-		switch((State)state) {
+		switch(state) {
 			case State.SelectStage:
 				if(m_State == State.SelectDifficulty) {
 					// 難易度選択からの復帰
