@@ -588,7 +588,7 @@ public class Map
 				mapchip_index	=	chip_width * i + j;
 
 				// マップチップタイプテーブルのポインタ取得
-				idx						=	(int)mapchip_index;
+				idx						=	mapchip_index;
 				mapchip_type			=	(MapTileType)(layer.m_MapTileType[idx]);
 
 				// マップチップタイプによって処理を分ける
@@ -705,7 +705,7 @@ public class Map
 						EventPointData	point	=	m_EventPointData[i];
 						float			x	=	point.m_Box.x + point.m_Box.w_half;
 						float			y	=	point.m_Box.y + point.m_Box.h_half;
-						Object_Effect	obj	=	(Object_Effect)obj_man.addEffect(EffectID.WarpPortal_Base, 0, 0.0f);
+						Object_Effect	obj	=	obj_man.addEffect(EffectID.WarpPortal_Base, 0, 0.0f);
 						if(obj != null)
 						{
 							obj.setPos(x, y);

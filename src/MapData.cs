@@ -49,7 +49,7 @@ public class MapData {
 		for( i=0; i<db_num; i++ ){
 			entry_num = df.getRecordNum(i);
 			df.getRecordSize(i);
-			offset    = (int)df.getImageOffset(i);
+			offset    = df.getImageOffset(i);
 			// The header is 12 bytes: a 4-byte float version, then four 16-bit values, width and
 			// height in chips and each chip's pixel size.
 			if( i == 0 ){

@@ -2225,7 +2225,7 @@ public class Object_Enemy : Object_Character
 			// If a wall or object blocks the line to the target, the target is dropped, so enemies
 			// do not chase through scenery.
 			Vector3	atkpos1	= TelvefenWork.Vector3.work1;
-			if (Map.getInstance().checkThroughCollision(out atkpos1, m_Pos, m_Target.getPos(), 1.0f, (uint)(MapCheckBit.Both|MapCheckBit.Ground)))
+			if (Map.getInstance().checkThroughCollision(out atkpos1, m_Pos, m_Target.getPos(), 1.0f, MapCheckBit.Both|MapCheckBit.Ground))
 			{
 				// ターゲットは見つからなかったことにする
 				setTarget(null);
@@ -5875,7 +5875,7 @@ public class Object_Enemy : Object_Character
 					cpos.Y		= m_Pos.Y + (base_vec.Y * atk_rng);
 					cpos.Z		= 0;
 					// The wave stops at the first wall; otherwise it runs the full 1000 units.
-					if (Map.getInstance().checkThroughCollision(out pos, bpos, cpos, 1.0f, (uint)(MapCheckBit.Both|MapCheckBit.Ground)))
+					if (Map.getInstance().checkThroughCollision(out pos, bpos, cpos, 1.0f, MapCheckBit.Both|MapCheckBit.Ground))
 					{
 						// 間に壁があった場合は、計算結果で求まった座標
 						pos.X	= pos.X;

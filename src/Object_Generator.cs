@@ -359,7 +359,7 @@ public class Object_Generator : Object_Character{
 							pos.X += m_Pos.X;
 							pos.Y += m_Pos.Y;
 							
-							ObjectBase obj = om.addObject((int)ObjectType.Enemy, (int)gen_obj_id, 1000, 0.0f);
+							ObjectBase obj = om.addObject((int)ObjectType.Enemy, gen_obj_id, 1000, 0.0f);
 							if(obj != null){
 								obj.setPos(pos.X, pos.Y);
 								obj.setSubID(getSerialNo());

@@ -221,13 +221,13 @@ public class TelvefenSpline2D : TelvefenLineBase2D
 
 		// Clamps out-of-range blend factors to the nearest sample.
 		if( fra_y <= 0 ){
-			rCP.X = (float)vec0.X;
-			rCP.Y = (float)vec0.Y;
+			rCP.X = vec0.X;
+			rCP.Y = vec0.Y;
 			return;
 		}
 		if( fra_y >= 1 ){
-			rCP.X = (float)vec1.X;
-			rCP.Y = (float)vec1.Y;
+			rCP.X = vec1.X;
+			rCP.Y = vec1.Y;
 			return;
 		}
 
@@ -369,7 +369,7 @@ public class TelvefenSplineData : IDisposable
 		// Right-hand side of the tridiagonal system with diagonal 4 and off-diagonals 1.
 		c[ 0 ] = c[ n ] = 0.0f;
 	    for( i = 1 ; i < n ; i++ ){
-	        c[ i ] = 3 * ( (float)m_Value[ i - 1 ] - 2 * (float)m_Value[ i ] + (float)m_Value[ i + 1 ] );
+	        c[ i ] = 3 * ( m_Value[ i - 1 ] - 2 * m_Value[ i ] + m_Value[ i + 1 ] );
 	    }
 
 	    w[ 0 ] = 0.0f;
@@ -391,7 +391,7 @@ public class TelvefenSplineData : IDisposable
 	    // the next value.
 	    for( i = 0 ; i < n ; i++ ){
 	        d[ i ] = ( c[ i + 1 ] - c[ i ] ) / 3;
-	        b[ i ] = (float)m_Value[ i + 1 ] - (float)m_Value[ i ] - c[ i ] - d[ i ];
+	        b[ i ] = m_Value[ i + 1 ] - m_Value[ i ] - c[ i ] - d[ i ];
 	    }    
 	}
 
@@ -417,7 +417,7 @@ public class TelvefenSplineData : IDisposable
 		if( idx <= 0 ){
 			idx = 0;
 		}else if(idx >= m_UseCtrlPointNum){
-			idx = (int)( m_UseCtrlPointNum - 1 );
+			idx = m_UseCtrlPointNum - 1;
 		}
 
 		//出力値

@@ -988,7 +988,7 @@ public class TelvefenUiMan : TelvefenUiObjectBase {
         }
 
         //カーソルの最大値は
-        m_CursorMax = (int)(idx - 1);
+        m_CursorMax = idx - 1;
 
         // idx becomes the number of items that do not fit on one page. It is clamped to 0 so a
         // short list cannot scroll.
