@@ -2112,7 +2112,7 @@ public class Effect
 				// full ring.
 				int num = m_Spr.Length / 3;
 				float fade_delay = 0.0f;
-				int angle_base = ( effect_id == EffectID.GasPoison_Lite_U ) ? ( int )180 : 0;
+				int angle_base = ( effect_id == EffectID.GasPoison_Lite_U ) ? 180 : 0;
 				float angle_diff = 180.0f / num;
 				
 				Vector2 pos_start_dir = TelvefenWork.Vector2.work1;
@@ -2205,7 +2205,7 @@ public class Effect
 				float fade_delay = 0.0f;
 				float min_len = 20.0f;
 				float min_len_2 = 13.0f;
-				int angle_base = ( effect_id == EffectID.HellFireWallSmoke_U ) ? ( int )180 : 0;
+				int angle_base = ( effect_id == EffectID.HellFireWallSmoke_U ) ? 180 : 0;
 				float angle_diff = 180.0f / num;
 				
 				Vector2 pos_start_dir = TelvefenWork.Vector2.work1;
@@ -2728,7 +2728,7 @@ public class Effect
 		spr.onInitFromSpriteDataID( 426 );
 		spr.setScale( scale );
 		spr.setAlpha( 1.0f );
-		spr.setRotate( TelvefenUtility.getRandRate() * (float)360 );
+		spr.setRotate( TelvefenUtility.getRandRate() * 360.0f );
 		spr.setLoop( false );
 		TelvefenSpriteExAnimKeyList key_list;
 		float ofs_time = 0.0255f;

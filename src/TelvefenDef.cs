@@ -71,7 +71,7 @@ class TelvefenDef
 	// ゲームロジック(固定フレーム)
 	//////////////////////////////////
 	// 1Frameの長さ[FPS:30FPS]
-	public const float FPS_30F_F = ( (int)30 + 0.3f); // [1/sec]
+	public const float FPS_30F_F = ( 30 + 0.3f); // [1/sec]
 
 	// 1Frameの長さ[frame time:30FPS]
 	public const float FRAME_TIME_30F_F = 0.033f; // [sec]
