@@ -621,8 +621,7 @@ public class ObjectMan
 		else
 		{
 			float num = TelvefenUtility.DegToRad(angle);
-			float num2 = distance * distance;
-			float num3 = num2;
+			float num3 = distance * distance;
 			Vector2 work = ObjectMan.s_Work_Vec2_1;
 			Vector3 work2 = ObjectMan.s_Work_Vec3_1;
 			Vector3 zero = pos;
@@ -916,8 +915,7 @@ public class ObjectMan
 			if (range > 0)
 			{
 				int num5 = (int)((float)range * 0.5f);
-				int num6 = range;
-				float num7 = (float)TelvefenUtility.RAND_MM(num5, num6);
+				float num7 = (float)TelvefenUtility.RAND_MM(num5, range);
 				float num8 = TelvefenUtility.RAND_F_BS(0f, 360f);
 				Vector2 work = TelvefenWork.Vector2.work1;
 				work.X = 1f;

@@ -55,23 +55,20 @@ public class SaveData
 	{
 		wait();
 		clear();
-		Result res = _LoadCommon();
-		return res;
+		return _LoadCommon();
 	}
 	static public Result loadFile()
 	{
 		wait();
 		clear();
-		Result res = _LoadFile(GameData.getSaveDataIndex());
-		return res;
+		return _LoadFile(GameData.getSaveDataIndex());
 	}
 	/** セーブ */
 	static public Result saveCommon()
 	{
 		wait();
 		clear();
-		Result res = _SaveCommon();
-		return res;
+		return _SaveCommon();
 	}
 	/// <summary>
 	/// With bWait true the write runs on the caller's thread; otherwise the result must be polled

@@ -76,8 +76,7 @@ public class TelvefenUtility {
 	public static float BytesToF32( byte[] bytes, int offset ) {
 		// Uses the platform byte order, which matches the little-endian helpers only on
 		// little-endian hardware.
-		float fRet = BitConverter.ToSingle( bytes, offset );
-		return fRet;
+		return BitConverter.ToSingle( bytes, offset );
 	}
 
 	// s8をバイト配列に
