@@ -69,7 +69,7 @@ public class TelvefenTouch
         while( l_i < m_TouchNum )
         {
             // 解放したタッチポイントは削除
-            if( (m_Data[l_i].m_InputState & 16) != 0 )
+            if( (m_Data[l_i].m_InputState & TelvefenInput.INPUT_STATE_RELEASE) != 0 )
             {
                 int l_iii;
                 
@@ -101,7 +101,7 @@ public class TelvefenTouch
             {
                 // A touch cancelled last frame was reported as trigger+on then; it is turned into
                 // a release now so it gets removed next update.
-                l_Data.m_InputState = 16;
+                l_Data.m_InputState = TelvefenInput.INPUT_STATE_RELEASE;
                 l_Data.m_bCancel = false;
             }
             
@@ -171,11 +171,11 @@ public class TelvefenTouch
                         // 移動中はONのみ、それ以外はTRIGGER | ON
                         if( l_DataSrc.Status == TouchStatus.Move )
                         {
-                            l_Data.m_InputState = 2;
+                            l_Data.m_InputState = TelvefenInput.INPUT_STATE_ON;
                         }
                         else
                         {
-                            l_Data.m_InputState = 1 | 2;
+                            l_Data.m_InputState = TelvefenInput.INPUT_STATE_TRIGGER | TelvefenInput.INPUT_STATE_ON;
                         }
                         l_Data.m_Count++;
                     }
@@ -198,7 +198,7 @@ public class TelvefenTouch
                         l_Data.m_Pos.Y = (l_DataSrc.Y + 0.5f) * l_TouchPad.Y;
 
                         l_Data.m_Pressure = 1.0f;
-                        l_Data.m_InputState = 16;
+                        l_Data.m_InputState = TelvefenInput.INPUT_STATE_RELEASE;
                     }
                 }
                 break;
@@ -211,7 +211,7 @@ public class TelvefenTouch
                 // Repeat timing: bit 4 is set on the trigger frame, then once after 0.3 s of
                 // holding, then every 0.15 s. Subtracting 0.15 rather than resetting keeps the
                 // cadence steady when frame times vary.
-                if( (l_Data.m_InputState & 1) != 0 )
+                if( (l_Data.m_InputState & TelvefenInput.INPUT_STATE_TRIGGER) != 0 )
                 {
                     l_Data.m_OnTimer = 0.0f;
                     l_Data.m_bOnRepeat = false;
@@ -219,7 +219,7 @@ public class TelvefenTouch
                     l_bOn = true;
                 }
                 else
-                if( (l_Data.m_InputState & 2) != 0 )
+                if( (l_Data.m_InputState & TelvefenInput.INPUT_STATE_ON) != 0 )
                 {
                     // When one frame's time exceeds 0.15 s, only one repeat pulse fires and the
                     // rest carries over to later frames.
@@ -253,11 +253,11 @@ public class TelvefenTouch
                 
                 if( l_bOn )
                 {
-                    l_Data.m_InputState |= 4;
+                    l_Data.m_InputState |= TelvefenInput.INPUT_STATE_ONREPEAT;
                 }
                 else
                 {
-                    l_Data.m_InputState &= ~4;
+                    l_Data.m_InputState &= ~TelvefenInput.INPUT_STATE_ONREPEAT;
                 }
             }
             
@@ -451,7 +451,7 @@ public class TelvefenTouch
         
         for( int l_i = 0; l_i < m_Data.Length; l_i++ )
         {
-            if( (m_Data[l_i].m_InputState & 1) != 0 )
+            if( (m_Data[l_i].m_InputState & TelvefenInput.INPUT_STATE_TRIGGER) != 0 )
             {
                 l_bRet = true;
                 break;
@@ -464,7 +464,7 @@ public class TelvefenTouch
     /** 配列位置を指定してのTRIGGERチェック関数 */
     public static bool isTriggerFromIndex( int index )
     {
-        return ((m_Data[index].m_InputState & 1) != 0);
+        return ((m_Data[index].m_InputState & TelvefenInput.INPUT_STATE_TRIGGER) != 0);
     }
     
     /** IDを指定してのTRIGGERチェック関数 */
@@ -485,7 +485,7 @@ public class TelvefenTouch
     /** 配列位置を指定してのONチェック関数 */
     public static bool isOnFromIndex( int index )
     {
-        return ((m_Data[index].m_InputState & 2) != 0);
+        return ((m_Data[index].m_InputState & TelvefenInput.INPUT_STATE_ON) != 0);
     }
     
     /** IDを指定してのONチェック関数 */
@@ -510,7 +510,7 @@ public class TelvefenTouch
         
         for( int l_i = 0; l_i < m_Data.Length; l_i++ )
         {
-            if( (m_Data[l_i].m_InputState & 2) != 0 )
+            if( (m_Data[l_i].m_InputState & TelvefenInput.INPUT_STATE_ON) != 0 )
             {
                 l_bRet = true;
                 break;
@@ -523,7 +523,7 @@ public class TelvefenTouch
     /** 配列位置を指定してのONリピートチェック関数 */
     public static bool isOnRepeatFromIndex( int index )
     {
-        return ((m_Data[index].m_InputState & 4) != 0);
+        return ((m_Data[index].m_InputState & TelvefenInput.INPUT_STATE_ONREPEAT) != 0);
     }
     
     /** IDを指定してのONリピートチェック関数 */
@@ -548,7 +548,7 @@ public class TelvefenTouch
         
         for( int l_i = 0; l_i < m_Data.Length; l_i++ )
         {
-            if( (m_Data[l_i].m_InputState & 4) != 0 )
+            if( (m_Data[l_i].m_InputState & TelvefenInput.INPUT_STATE_ONREPEAT) != 0 )
             {
                 l_bRet = true;
                 break;
@@ -562,7 +562,7 @@ public class TelvefenTouch
     public static bool isReleaseFromIndex( int index )
     {
         // True only during the single frame before the slot is removed.
-        return ((m_Data[index].m_InputState & 16) != 0);
+        return ((m_Data[index].m_InputState & TelvefenInput.INPUT_STATE_RELEASE) != 0);
     }
     
     /** IDを指定してのonリリース関数 */
@@ -587,7 +587,7 @@ public class TelvefenTouch
         
         for( int l_i = 0; l_i < m_Data.Length; l_i++ )
         {
-            if( (m_Data[l_i].m_InputState & 16) != 0 )
+            if( (m_Data[l_i].m_InputState & TelvefenInput.INPUT_STATE_RELEASE) != 0 )
             {
                 l_bRet = true;
                 break;
