@@ -368,7 +368,7 @@ public class ObjectMan
 
 	public Object_Effect addEffect(EffectID effect_id, int pri, float delay = 0f)
 	{
-		return (Object_Effect)this.addObject(7, 274, (int)effect_id, pri, delay);
+		return (Object_Effect)this.addObject(ObjectType.Effect, 274, (int)effect_id, pri, delay);
 	}
 
 	public void removeObjectFromObjectType(int type)
@@ -935,7 +935,7 @@ public class ObjectMan
 		}
 		else
 		{
-			object_Item = (Object_Item)this.addObject(6, obj_id, 1000, 0f);
+			object_Item = (Object_Item)this.addObject(ObjectType.Item, obj_id, 1000, 0f);
 		}
 		if (object_Item != null)
 		{

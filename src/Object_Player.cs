@@ -134,7 +134,7 @@ public class Object_Player : Object_Character
 		{
 			m_SatelliteRotate[i] = 0f;
 		}
-		setObjectForce(1);
+		setObjectForce(ObjectForce.PLAYER);
 		setObjectSubType(ObjectSubType.Player);
 		m_ActionState = ActionState.Idle;
 		m_ActionPhase = 0;
@@ -971,7 +971,7 @@ public class Object_Player : Object_Character
 				{
 					// Auto lock searches within 50 degrees of the facing direction and up to 350
 					// units away.
-					ObjectBase nearObject = ObjectMan.getInstance().getNearObject(2, 3, this, 50f, 350f);
+					ObjectBase nearObject = ObjectMan.getInstance().getNearObject(ObjectType.Enemy, ObjectType.Generator, this, 50f, 350f);
 					if (nearObject != null)
 					{
 						setTarget(nearObject);
@@ -1858,7 +1858,7 @@ public class Object_Player : Object_Character
 					// of that grade is ended first, so only one per grade exists at a time.
 					object_subType = (ObjectSubType)(2000 + (int)actionGradeFromActionType);
 					ObjectMan instance = ObjectMan.getInstance();
-					ObjectArray objectArrayFromObjectSubType = instance.getObjectArrayFromObjectSubType(5, object_subType);
+					ObjectArray objectArrayFromObjectSubType = instance.getObjectArrayFromObjectSubType(ObjectType.Bullet, object_subType);
 					for (int i = 0; i < objectArrayFromObjectSubType.getNum(); i++)
 					{
 						objectArrayFromObjectSubType.getObject(i).end(EndType.None);
@@ -2210,7 +2210,7 @@ public class Object_Player : Object_Character
 					searchPos.Y = m_Pos.Y + satelliteData.m_PosOffset.Y;
 					searchPos.Z = m_Pos.Z + satelliteData.m_PosOffset.Z;
 					float searchRange = objectData2.m_MoveSpeed * (58.82f * objectData2.m_LifeTime * 0.5f);
-					ObjectBase nearObject = instance.getNearObject(2, 3, null, searchPos, m_DirVec, 360f, searchRange, objectData2.m_ColMapW * 4);
+					ObjectBase nearObject = instance.getNearObject(ObjectType.Enemy, ObjectType.Generator, null, searchPos, m_DirVec, 360f, searchRange, objectData2.m_ColMapW * 4);
 					if (nearObject != null)
 					{
 						satelliteData.m_Angle = TelvefenMath.Vector2.getVectorAngleDegFromPos(searchPos, nearObject.getPos());

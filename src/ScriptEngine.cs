@@ -157,7 +157,7 @@ public class ScriptEngine
 				if (this.isEndLocal())
 				{
 					ObjectMan objMan = ObjectMan.getInstance();
-					objMan.removeObjectFromObjectType(7, ObjectSubType.EventEffect);
+					objMan.removeObjectFromObjectType(ObjectType.Effect, ObjectSubType.EventEffect);
 					ScreenFilter.getInstance().startFadeOut_Time(ScreenFilter.Type.All, 0.2f);
 					this.m_SkipPhase++;
 				}
@@ -804,7 +804,7 @@ public class ScriptEngine
 					int type = (int)data.m_Param[2];
 					ObjectSubType objectSubType = (ObjectSubType)data.m_Param[3];
 					ObjectEventID objectEventID = (ObjectEventID)data.m_Param[4];
-					ObjectBase objectBase = objMan.addObject(1, type, 1000, 0f);
+					ObjectBase objectBase = objMan.addObject(ObjectType.Npc, type, 1000, 0f);
 					objectBase.setObjectSubType(objectSubType);
 					objectBase.setPos(x, y);
 					if (objectEventID != ObjectEventID.Invalid)
@@ -826,8 +826,8 @@ public class ScriptEngine
 					int type = (int)data.m_Param[2];
 					ObjectSubType objectSubType = (ObjectSubType)data.m_Param[3];
 					ObjectEventID objectEventID = (ObjectEventID)data.m_Param[4];
-					ObjectBase objectBase = objMan.addObject(2, type, 1000, 0f);
-					objectBase.setObjectForce(2);
+					ObjectBase objectBase = objMan.addObject(ObjectType.Enemy, type, 1000, 0f);
+					objectBase.setObjectForce(ObjectForce.ENEMY);
 					objectBase.setObjectSubType(objectSubType);
 					objectBase.setPos(x, y);
 					objectBase.setTarget(player);
