@@ -1882,7 +1882,7 @@ public class Object_Player : Object_Character
 					Vector3 targetPos = TelvefenWork.Vector3.work1;
 					DBObjectData objectData = DBParam.getObjectData(skillData.m_ObjectID);
 					getDirVectorFromCharaDir(ref dirVec, m_CharaDir);
-					float distance = objectData.m_MoveSpeed * (58.82f * objectData.m_LifeTime * 0.5f);
+					float distance = objectData.m_MoveSpeed * (TelvefenDef.FPS_60F_F * objectData.m_LifeTime * 0.5f);
 					dirVec.X *= distance;
 					dirVec.Y *= distance;
 					targetPos.X = m_Pos.X + dirVec.X;
@@ -1929,7 +1929,7 @@ public class Object_Player : Object_Character
 		// levels.
 		int obj_id = 74 + (sd.m_ObjectID - 44);
 		DBObjectData objectData = DBParam.getObjectData(sd.m_ObjectID);
-		float distance = objectData.m_MoveSpeed * (58.82f * objectData.m_LifeTime);
+		float distance = objectData.m_MoveSpeed * (TelvefenDef.FPS_60F_F * objectData.m_LifeTime);
 		float attack_Sub = objectData.m_Attack_Sub;
 		DBObjectData objectData2 = DBParam.getObjectData(obj_id);
 		float wallW = objectData2.m_ColCharaW * objectData2.m_BaseScale;
@@ -2171,7 +2171,7 @@ public class Object_Player : Object_Character
 						// Reach is the bullet speed times half its lifetime expressed in frames,
 						// at 58.82 frames per second; for example, a speed of 5 and a lifetime of
 						// 1 second give 5 × 29.41 ≈ 147.
-						float range = objectData.m_MoveSpeed * (58.82f * objectData.m_LifeTime * 0.5f);
+						float range = objectData.m_MoveSpeed * (TelvefenDef.FPS_60F_F * objectData.m_LifeTime * 0.5f);
 						float distSq = vec.X * vec.X + vec.Y * vec.Y;
 						float rangeSq = range * range;
 						// A locked target that moves farther than the bullet's reach cancels the
@@ -2209,7 +2209,7 @@ public class Object_Player : Object_Character
 					searchPos.X = m_Pos.X + satelliteData.m_PosOffset.X;
 					searchPos.Y = m_Pos.Y + satelliteData.m_PosOffset.Y;
 					searchPos.Z = m_Pos.Z + satelliteData.m_PosOffset.Z;
-					float searchRange = objectData2.m_MoveSpeed * (58.82f * objectData2.m_LifeTime * 0.5f);
+					float searchRange = objectData2.m_MoveSpeed * (TelvefenDef.FPS_60F_F * objectData2.m_LifeTime * 0.5f);
 					ObjectBase nearObject = instance.getNearObject(ObjectType.Enemy, ObjectType.Generator, null, searchPos, m_DirVec, 360f, searchRange, objectData2.m_ColMapW * 4);
 					if (nearObject != null)
 					{

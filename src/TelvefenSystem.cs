@@ -17,20 +17,20 @@ public sealed class TelvefenSystem
 	private static bool[]			m_bRenderBufferUpdated = new bool[ 1 ];	// 描画バッファが更新済み前フラグ
 
 	private static long				m_FrameTimeMS = 17;					// フレームレート(実計測がサボってなければ1/60秒)
-	private static float			m_FrameTimeF = 0.017f;				// フレームレート(浮動小数チューン)
+	private static float			m_FrameTimeF = TelvefenDef.FRAME_TIME_60F_F;	// フレームレート(浮動小数チューン)
 	private static float			m_FrameTimeRate = 1.0f;				// 60FPS基準フレームレート補正率
 	private static long 			m_FrameTime_Avg = 17;				// 処理落ち含み平均
 	private static long 			m_FrameTime_AvgTmp = 17;			// 過渡期平均計算用
 	private static int				m_FrameTime_AvgCount = 0;			// 平均反映カウンタ
 	private static long				m_UpdateFrameTimeMS = 17;			// 前フレームのUpdate処理待ち込みフレーム時間
-	private static float			m_UpdateFrameTimeF = 0.017f;		// 前フレームのUpdate処理待ち込みフレーム時間(浮動小数チューン)
+	private static float			m_UpdateFrameTimeF = TelvefenDef.FRAME_TIME_60F_F;	// 前フレームのUpdate処理待ち込みフレーム時間(浮動小数チューン)
 	private static float			m_UpdateFrameTimeRate = 1.0f;		// 前フレームのUpdate処理待ち込みフレーム時間補正率
 
 	private static long				m_UpdateSleepTimeMS = 17;			// 前フレームのUpdate処理待ち込み残り時間
-	private static float			m_UpdateSleepTimeF = 0.017f;		// 前フレームのUpdate処理待ち込み残り時間
+	private static float			m_UpdateSleepTimeF = TelvefenDef.FRAME_TIME_60F_F;	// 前フレームのUpdate処理待ち込み残り時間
 
 	private static long				m_RenderFrameTimeMS = 17;			// 前フレームのRender処理待ち込みフレーム時間
-	private static float			m_RenderFrameTimeF = 0.017f;		// 前フレームのRender処理待ち込みフレーム時間(浮動小数チューン)
+	private static float			m_RenderFrameTimeF = TelvefenDef.FRAME_TIME_60F_F;	// 前フレームのRender処理待ち込みフレーム時間(浮動小数チューン)
 	private static float			m_RenderFrameTimeRate = 1.0f;		// 前フレームのRender処理待ち込みフレーム時間補正率
 
 	private static float			m_MainFps = 0;						// メインループFPS
@@ -188,7 +188,7 @@ public sealed class TelvefenSystem
 		m_FrameTimeF = (float)time / 1000.0f;
 		// Times above 34 ms are capped first, so this rate never exceeds 2.0; 17 ms gives 1.0, 8
 		// ms gives about 0.47.
-		m_FrameTimeRate = (float)time / 17.0f;		// 60FPSを基準
+		m_FrameTimeRate = (float)time / TelvefenDef.FRAME_TIME_60F_MS;		// 60FPSを基準
 
 		// 平均用
 		m_FrameTime_AvgTmp = ( m_FrameTime_AvgTmp + time ) / 2;
@@ -202,7 +202,7 @@ public sealed class TelvefenSystem
 
 		// Scales the 60 FPS ratio by a fixed factor; at 17 ms the result is 0.5151309, at 34 ms
 		// about 1.03.
-		m_ConvertRate = m_FrameTimeF / 0.017f * 0.5151309f;
+		m_ConvertRate = m_FrameTimeF / TelvefenDef.FRAME_TIME_60F_F * 0.5151309f;
 	}
 	// Update処理1フレーム時間(補正率)取得
 	public static float getFrameTimeRate() {
@@ -228,7 +228,7 @@ public sealed class TelvefenSystem
 
 		m_UpdateFrameTimeMS = time;
 		m_UpdateFrameTimeF = (float)time / 1000.0f;
-		m_UpdateFrameTimeRate = (float)time / 17.0f;		// 60FPSを基準
+		m_UpdateFrameTimeRate = (float)time / TelvefenDef.FRAME_TIME_60F_MS;		// 60FPSを基準
 	}
 	// 前フレームのUpdate処理フレーム時間(MS)取得
 	public static long getUpdateFrameTimeMS() {
@@ -271,7 +271,7 @@ public sealed class TelvefenSystem
 
 		m_RenderFrameTimeF = (float)time / 1000.0f;
 		// Dividing seconds by 0.017 gives the same 60 FPS rate as time / 17 for millisecond input.
-		m_RenderFrameTimeRate = m_RenderFrameTimeF / 0.017f;
+		m_RenderFrameTimeRate = m_RenderFrameTimeF / TelvefenDef.FRAME_TIME_60F_F;
 	}
 
 	// Render処理1フレーム時間(MS)取得
