@@ -16,7 +16,7 @@ public class DispSystemAlert
 		m_SprBg = TelvefenSpriteMan.getUsableChildSimpleFromSpriteListID( SpriteListID.System_SystemAlert_Bg );
 		m_SprBg.setFromSpriteDataID( 0 );
 		m_SprBg.setPos( 0.0f, 0.0f );
-		m_SprBg.setSize( 960.0f, 544.0f );
+		m_SprBg.setSize( AppDef.APP_RESOLUTION_W, AppDef.APP_RESOLUTION_H );
 		// Black with alpha 160 of 255 dims the screen underneath without hiding it.
 		m_SprBg.setColor( 0.0f, 0.0f, 0.0f, 160.0f );
 	}

@@ -29,13 +29,13 @@ public class DispSystemPause
         m_SprBg.setPos(0.0f, 0.0f);
         // Stretches the background over the full 960x544 screen, and a low alpha on black dims the
         // game behind the text.
-        m_SprBg.setSize(960.0f, 544.0f);
+        m_SprBg.setSize(AppDef.APP_RESOLUTION_W, AppDef.APP_RESOLUTION_H);
         m_SprBg.setColor(0.0f, 0.0f, 0.0f, 160.0f);
 
         m_SprText = TelvefenSpriteMan.getUsableChildSimpleFromSpriteListID(SpriteListID.System_SystemPause);
         m_SprText.setFromSpriteDataID(2);
         // The text is placed at the screen centre, 480,272.
-        m_SprText.setPos(480.0f, 272.0f);
+        m_SprText.setPos(AppDef.APP_RESOLUTION_W_HALF, AppDef.APP_RESOLUTION_H_HALF);
     }
 
     /// <summary>

@@ -207,7 +207,7 @@ public static class AppMain
 		// because onUpdate reads it back from TelvefenSystem.
 		TelvefenSystem.setGraphicsContext( m_GraphicsContext );
 		//  アプリケーション解像度
-		TelvefenSystem.setResolution( ResolutionType.Application, 960, 544 );
+		TelvefenSystem.setResolution( ResolutionType.Application, AppDef.APP_RESOLUTION_W, AppDef.APP_RESOLUTION_H );
 		//  ディスプレイ解像度
 		TelvefenSystem.setResolution( ResolutionType.Device, rect.Width, rect.Height );
 
@@ -244,8 +244,8 @@ public static class AppMain
 		//
 		//  動的表示座標、サイズの計算
 		//
-		var	dispWidth = 960f;
-		var	dispHeight = 544f;
+		var	dispWidth = (float)AppDef.APP_RESOLUTION_W;
+		var	dispHeight = (float)AppDef.APP_RESOLUTION_H;
 
 		var	screenWidth = (float)rect.Width;
 		var	screenHeight = (float)rect.Height;
@@ -293,8 +293,8 @@ public static class AppMain
 		// Off-screen drawing always uses the application resolution, whatever the device size.
 		m_Rect_Render.X = 0;
 		m_Rect_Render.Y = 0;
-		m_Rect_Render.Width = 960;
-		m_Rect_Render.Height = 544;
+		m_Rect_Render.Width = AppDef.APP_RESOLUTION_W;
+		m_Rect_Render.Height = AppDef.APP_RESOLUTION_H;
 
 		m_Rect_Disp.X = 0;
 		m_Rect_Disp.Y = 0;
