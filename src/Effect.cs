@@ -1708,7 +1708,7 @@ public class Effect
 				{
 					// Frames of the first bolt come from 489 onward and those of the second from
 					// 492 onward.
-					int base_sd_id = ( i == 0 ) ? ( int )489 : ( int )492;
+					int base_sd_id = ( i == 0 ) ? SpriteDataID.EFFECT_LIGHTNING_01 : SpriteDataID.EFFECT_LIGHTNING_01_ADD;
 					
 					spr = getUsableSprite();
 					spr.onInitFromSpriteDataID( 489 + sd_id_interval );
@@ -1795,7 +1795,7 @@ public class Effect
 				const int num = 2;
 				for( int i = 0 ; i < num ; i++ )
 				{
-					int base_sd_id = ( i == 0 ) ? ( int )489 : ( int )492;
+					int base_sd_id = ( i == 0 ) ? SpriteDataID.EFFECT_LIGHTNING_01 : SpriteDataID.EFFECT_LIGHTNING_01_ADD;
 					
 					spr = getUsableSprite();
 					spr.onInitFromSpriteDataID( 489 + sd_id_interval );
@@ -2820,11 +2820,11 @@ public class Effect
 			
 			key_list = spr.createKeyList( SpriteAnimType.ChangeSprite );
 			key_list.setDelayTime( delay );
-			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? ( int )437 : ( int )442 );
-			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? ( int )438 : ( int )443 );
-			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? ( int )439 : ( int )444 );
-			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? ( int )440 : ( int )445 );
-			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? ( int )441 : ( int )446 );
+			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_01 : SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_R_01 );
+			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_02 : SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_R_02 );
+			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_03 : SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_R_03 );
+			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_04 : SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_R_04 );
+			key_list.addKeyData1( SpriteAnimCategory.Invalid, TelvefenInterpolate.Type.Normal, 34.0f / 1000.0f * 2.0f, ( is_1 ) ? SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_05 : SpriteDataID.EFFECT_DAMAGE_THUNDER_SHOCK_R_05 );
 			key_list.setIgnoreEnd( true );    
 			
 			delay += interval;
