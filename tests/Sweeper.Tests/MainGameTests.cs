@@ -1,4 +1,4 @@
-// The main game (jobs 13-16): a stage played from the stage select, the pause menu, story events,
+// The main game: a stage played from the stage select, the pause menu, story events,
 // the tutorial, game over and a player's shot, driven through the game's own input.
 using System;
 using System.IO;
