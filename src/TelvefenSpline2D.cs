@@ -176,8 +176,7 @@ public class TelvefenSpline2D : TelvefenLineBase2D
 	{
 		//制御点が１点しかないとき
 		if( m_UseCtrlPointNum == 1 ){
-            rCP.X = m_Data_X.getValueFromIndex( 0 );
-            rCP.Y = m_Data_Y.getValueFromIndex( 0 );
+			getCtrlPointFromIndexF( ref rCP, 0 );
 			return;
 		}
 
