@@ -327,9 +327,6 @@ public class TelvefenBgmPlayer : TelvefenSoundPlayer
 		// フェード処理系の初期化
 		{
 			m_Volume     = 0;
-			// Clearing m_BaseVolume means updateParam gives 0 from then on, even after a later
-			// play(), until the player object is built again.
-			m_BaseVolume = 0;
 
 			m_PlayMuteTimer = 0;
 			m_bPlayMute     = false;
