@@ -68,9 +68,8 @@ public class TelvefenGraphics
 			if( id == ShaderProgramID.Sprite_App_TrsRgba || id == ShaderProgramID.Sprite_App_TrsTex || id == ShaderProgramID.Sprite_App_TrsTexA || id == ShaderProgramID.Sprite_App_TrsTexRgba ){
 				shd.SetUniformBinding( 1, "uMtxWorld" );
 			}
-			// Only Dev_Tex and Dev_TexA get the device projection. Every other shader, including
-			// Dev_TexRgba, gets the application one.
-			if ( id == ShaderProgramID.Sprite_Dev_Tex || id == ShaderProgramID.Sprite_Dev_TexA ) {
+			// The Dev shaders get the device projection; every other shader gets the application one.
+			if ( id == ShaderProgramID.Sprite_Dev_Tex || id == ShaderProgramID.Sprite_Dev_TexA || id == ShaderProgramID.Sprite_Dev_TexRgba ) {
 				shd.SetUniformValue( 0, ref matDevProj );
 			}else{
 				shd.SetUniformValue( 0, ref matAppProj );
