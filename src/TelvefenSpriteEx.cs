@@ -492,7 +492,8 @@ public class TelvefenSpriteExAnimKey
 		case SpriteAnimType.PosOffsetY:
 		case SpriteAnimType.PosOffsetZ:
 		case SpriteAnimType.Scale1:
-		case SpriteAnimType.Size:
+		case SpriteAnimType.ScaleX:
+		case SpriteAnimType.ScaleY:
 		case SpriteAnimType.Rotate:
 		case SpriteAnimType.Alpha:
 			{
@@ -502,6 +503,7 @@ public class TelvefenSpriteExAnimKey
 			break;
 			}
 		case SpriteAnimType.Scale2:
+		case SpriteAnimType.Size:
 			{
 			float				time	= data.m_Time + TelvefenUtility.RAND_F_MM( -data.m_TimeRnd, data.m_TimeRnd );
 			float				val1	= data.m_Value[0] + TelvefenUtility.RAND_F_MM( -data.m_ValueRnd[0], data.m_ValueRnd[0] );
