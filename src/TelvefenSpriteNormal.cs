@@ -115,9 +115,7 @@ public class TelvefenSpriteNormal : TelvefenSpritePolygon{
             m_Buf_Color[(i * 4) + 0] = m_Color.R;
             m_Buf_Color[(i * 4) + 1] = m_Color.G;
             m_Buf_Color[(i * 4) + 2] = m_Color.B;
-            // Alpha from setAlpha is not applied here; only the colour's own alpha reaches the
-            // vertices.
-            m_Buf_Color[(i * 4) + 3] = m_Color.A;
+            m_Buf_Color[(i * 4) + 3] = m_Color.A * m_Alpha;
         }
         m_VtxBuf.SetVertices(2, m_Buf_Color);
 
