@@ -103,7 +103,14 @@ public class TelvefenSpritePolygon : TelvefenSprite{
     {
         GraphicsContext gc = TelvefenSystem.getGraphicsContext();
 
-        ShaderProgram shader_program = TelvefenGraphics.getShaderProgram(ShaderProgramID.Sprite_App_TexA);
+        // The quad is built around the rotation centre: place it at m_Pos, turned by m_Rotate (deg).
+        Matrix4 world = Matrix4.Translation(m_Pos.X, m_Pos.Y, m_Pos.Z);
+        if (m_Rotate != 0.0f)
+        {
+            world = world * Matrix4.RotationAxis(m_RotateAxis, TelvefenUtility.DegToRad(m_Rotate));
+        }
+        ShaderProgram shader_program = TelvefenGraphics.getShaderProgram(ShaderProgramID.Sprite_App_TrsTexA);
+        shader_program.SetUniformValue(1, ref world);
 
         // A texture handle takes priority over a directly given texture; with neither, texture
         // unit 0 is cleared.

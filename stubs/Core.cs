@@ -96,6 +96,31 @@ namespace Sce.PlayStation.Core
 		{
 			return new Matrix4( 1, 0, 0, 0,  0, 1, 0, 0,  0, 0, 1, 0,  x, y, z, 1 );
 		}
+
+		/// <summary>The turn by angle (radians) about the unit vector axis.</summary>
+		public static Matrix4 RotationAxis( Vector3 axis, float angle )
+		{
+			float c = (float)Math.Cos( angle ), s = (float)Math.Sin( angle ), t = 1 - c;
+			float x = axis.X, y = axis.Y, z = axis.Z;
+			return new Matrix4( t * x * x + c, t * x * y + s * z, t * x * z - s * y, 0,
+								t * x * y - s * z, t * y * y + c, t * y * z + s * x, 0,
+								t * x * z + s * y, t * y * z - s * x, t * z * z + c, 0,
+								0, 0, 0, 1 );
+		}
+
+		public static Matrix4 operator *( Matrix4 a, Matrix4 b )
+		{
+			return new Matrix4 { ColumnX = a.transform( b.ColumnX ), ColumnY = a.transform( b.ColumnY ),
+								 ColumnZ = a.transform( b.ColumnZ ), ColumnW = a.transform( b.ColumnW ) };
+		}
+
+		private Vector4 transform( Vector4 v )
+		{
+			return new Vector4( ColumnX.X * v.X + ColumnY.X * v.Y + ColumnZ.X * v.Z + ColumnW.X * v.W,
+								ColumnX.Y * v.X + ColumnY.Y * v.Y + ColumnZ.Y * v.Z + ColumnW.Y * v.W,
+								ColumnX.Z * v.X + ColumnY.Z * v.Y + ColumnZ.Z * v.Z + ColumnW.Z * v.W,
+								ColumnX.W * v.X + ColumnY.W * v.Y + ColumnZ.W * v.Z + ColumnW.W * v.W );
+		}
 	}
 
 	public static class FMath
